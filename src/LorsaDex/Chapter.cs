@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+
+namespace LorsaDex
+{
+	[Serializable]
+	public class Chapter
+	{
+		public int				chapterIndex;
+		public string			chapterName;
+		public string			sceneName;
+		public InterludeSkinAsset	interludeSkinAsset;
+		public InterludeSkinAsset	openingSkinAsset;
+		public ColorAsset		ambientColor;
+		public bool				skipInterlude;
+		
+		public bool		CopyFrom(Chapter chapter)
+		{
+			bool	isDiff		= false;
+
+			if (chapterName != chapter.chapterName)
+			{
+				chapterName		= chapter.chapterName;
+				isDiff			= true;
+			}
+			
+			if (sceneName != chapter.sceneName)
+			{
+				sceneName		= chapter.sceneName;
+				isDiff			= true;
+			}
+			
+			if (interludeSkinAsset != chapter.interludeSkinAsset)
+			{
+				interludeSkinAsset		= chapter.interludeSkinAsset;
+				isDiff					= true;
+			}
+
+			return isDiff;
+		}
+	}
+}

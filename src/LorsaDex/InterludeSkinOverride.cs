@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace LorsaDex
+{
+  [AddComponentMenu("LorsaDex/InterludeSkinOverride")]
+  public class InterludeSkinOverride : MonoBehaviour
+  {
+    public InterludeSkinAsset interludeSkinAsset;
+  }
+}

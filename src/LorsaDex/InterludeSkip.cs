@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace LorsaDex
+{
+  [AddComponentMenu("LorsaDex/InterludeSkip")]
+  public class InterludeSkip : MonoBehaviour
+  {
+  }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace LorsaDex
+{
+	[Serializable]
+	public class	Story 
+	{
+		public string	storyName;
+		public InterludeSkinAsset launchStorySkinAsset;
+		public InterludeSkinAsset openingSkinAsset;
+
+		public List<Chapter>	chapters = new List<Chapter>();
+
+		public		int	ChapterCount { get { return chapters.Count; } }
+		public bool		CopyFrom(Story story)
+		{
+			if (story.ChapterCount != ChapterCount)
+			{
+				chapters = story.chapters;
+				return true;
+			}
+
+			bool hasValueChanged = false;
+			for (int i = 0; i < ChapterCount; i++)
+			{
+				Chapter	a = chapters[i];
+				Chapter	b = story.chapters[i];
+				
+				if (a.CopyFrom(b))
+					hasValueChanged = true;
+			}
+			return hasValueChanged;
+		}
+	}
+}
