@@ -1,4 +1,3 @@
-using gk.Xml;
 using System.Collections.Generic;
 using UnityEngine;
 

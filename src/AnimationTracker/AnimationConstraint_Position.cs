@@ -1,5 +1,4 @@
 using UnityEngine;
-using gk.Xml;
 
 namespace AnimationTracker
 {

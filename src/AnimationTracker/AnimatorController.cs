@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using gk.Xml;
 
 namespace AnimationTracker
 {

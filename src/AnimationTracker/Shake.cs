@@ -6,7 +6,6 @@
  * position and rotation of the shaken transform. Stop, rewind and restart all return to time 0.
  */
 using UnityEngine;
-using Animation;
 using System;
 
 namespace AnimationTracker

@@ -3,8 +3,6 @@ using selsavio;
 using UnityEngine.Networking;
 using UniLocalisation;
 using System.Xml.Serialization;
-using LorsaDex.DialogueSystem;
-using LorsaDex.SentenceEditor;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif

@@ -1,7 +1,6 @@
 /*
  * Lists interlude states: None, LaunchStory, Opening and Interlude.
  */
-using UniTween.Core;
 
 
 namespace LorsaDex
