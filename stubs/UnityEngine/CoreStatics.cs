@@ -63,7 +63,7 @@ namespace UnityEngine
 
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 
-		public static void SetResolution(int width, int height, bool fullscreen)
+		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate = 0)
 		{
 			Screen.width = width;
 			Screen.height = height;

@@ -27,25 +27,25 @@ namespace UnityEngine
 		{
 			get
 			{
-				// Rotation matrix entries of R = Ry * Rx * Rz.
-				float m02 = 2f * (x * z + w * y);
-				float m22 = 1f - 2f * (x * x + y * y);
-				float m10 = 2f * (x * y + w * z);
-				float m11 = 1f - 2f * (x * x + z * z);
-				float m12 = 2f * (y * z - w * x);
-				double ex, ey, ez;
-				if (Math.Abs(m12) < 0.999999f)
+				// Entries of R = Ry * Rx * Rz (scaled by the squared norm), in double.
+				double qx = x, qy = y, qz = z, qw = w;
+				double m02 = 2.0 * (qx * qz + qw * qy);
+				double m22 = qw * qw - qx * qx - qy * qy + qz * qz;
+				double m10 = 2.0 * (qx * qy + qw * qz);
+				double m11 = qw * qw - qx * qx + qy * qy - qz * qz;
+				double m12 = 2.0 * (qy * qz - qw * qx);
+				double cosX = Math.Sqrt(m10 * m10 + m11 * m11);
+				double ex = Math.Atan2(-m12, cosX), ey, ez;
+				if (cosX > 1e-9 * (qx * qx + qy * qy + qz * qz + qw * qw))
 				{
-					ex = Math.Asin(-m12);
 					ey = Math.Atan2(m02, m22);
 					ez = Math.Atan2(m10, m11);
 				}
 				else
 				{
 					// Gimbal lock: the Z turn is folded into Y.
-					float m00 = 1f - 2f * (y * y + z * z);
-					float m20 = 2f * (x * z - w * y);
-					ex = m12 < 0f ? Math.PI * 0.5 : -Math.PI * 0.5;
+					double m00 = qw * qw + qx * qx - qy * qy - qz * qz;
+					double m20 = 2.0 * (qx * qz - qw * qy);
 					ey = Math.Atan2(-m20, m00);
 					ez = 0.0;
 				}
