@@ -105,6 +105,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.gameObjectField = this;
 			components.Add(c);
+			Cloner.InitSerializedFields(c, 0);
 			c.OnAdded();
 			if (activeInHierarchy)
 				Engine.Activate(c);
@@ -249,12 +250,13 @@ namespace UnityEngine
 			for (int i = t.childCount - 1; i >= 0; --i)
 				t.GetChild(i).gameObject.DestroyNow();
 			Engine.Deactivate(this);
-			for (int i = components.Count - 1; i >= 0; --i)
+			for (int i = components.Count - 1; i >= 1; --i)
 				components[i].DestroyNow();
 			if (t.parent != null)
 				t.parent.children.Remove(t);
 			Engine.Unregister(this);
-			base.DestroyNow();
+			t.MarkDestroyed();
+			MarkDestroyed();
 		}
 	}
 

@@ -46,7 +46,15 @@ namespace UnityEngine
 		// Called once when the object is destroyed.
 		protected internal virtual void OnDestroyed() { }
 
-		internal virtual void DestroyNow() { if (!destroyed) { destroyed = true; OnDestroyed(); } }
+		internal virtual void DestroyNow() { MarkDestroyed(); }
+
+		internal void MarkDestroyed()
+		{
+			if (destroyed)
+				return;
+			destroyed = true;
+			OnDestroyed();
+		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -205,6 +213,29 @@ namespace UnityEngine
 			}
 		}
 
+		// As Unity's serializer does for a new component: serialized fields of serializable classes, arrays and lists are never null.
+		internal static void InitSerializedFields(object target, int depth)
+		{
+			if (depth > 4 || target.GetType().Assembly == typeof(Object).Assembly)
+				return;
+			foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				var type = f.FieldType;
+				if (!IsSerialized(f) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(type))
+					continue;
+				if (type.IsArray && type.GetArrayRank() == 1)
+					f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+					f.SetValue(target, Activator.CreateInstance(type));
+				else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null && type != typeof(string))
+				{
+					var value = Activator.CreateInstance(type);
+					InitSerializedFields(value, depth + 1);
+					f.SetValue(target, value);
+				}
+			}
+		}
+
 		static bool IsSerialized(FieldInfo f)
 		{
 			if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral)
@@ -256,6 +287,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Cloner.InitSerializedFields(so, 0);
 			Messages.Call(so, "Awake");
 			Messages.Call(so, "OnEnable");
 			return so;
