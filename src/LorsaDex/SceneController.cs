@@ -578,7 +578,7 @@ namespace LorsaDex
 				return result;
 			}
 			
-			CancelInvoke("NotifyChapterEnd");
+			CancelInvoke("NotifyChapterCompletion");
 			
 			if (chapterIndex + 1 >= CurrentStory.ChapterCount)
 			{

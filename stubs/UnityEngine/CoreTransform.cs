@@ -212,6 +212,18 @@ namespace UnityEngine
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
 		}
 
+		// The upper right corner relative to the upper right anchor.
+		public Vector2 offsetMax
+		{
+			get { return anchoredPosition + new Vector2(sizeDelta.x * (1f - pivot.x), sizeDelta.y * (1f - pivot.y)); }
+			set
+			{
+				var offset = value - offsetMax;
+				sizeDelta += offset;
+				anchoredPosition += new Vector2(offset.x * pivot.x, offset.y * pivot.y);
+			}
+		}
+
 		// The rectangle in local space; anchors are taken as together, so the size is sizeDelta.
 		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 

@@ -67,6 +67,13 @@ namespace UnityEngine
 		}
 
 		// Bodies never sleep here.
+		// Bodies never sleep here; a body put to sleep stops moving.
+		public void Sleep()
+		{
+			velocity = Vector2.zero;
+			angularVelocity = 0f;
+		}
+
 		public void WakeUp() { }
 
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
