@@ -99,6 +99,8 @@ namespace UnityEngine.SceneManagement
 			return new Scene(handle);
 		}
 
+		public static void MoveGameObjectToScene(GameObject go, Scene scene) { go.sceneField = scene; }
+
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
 		public static void LoadScene(string sceneName, LoadSceneMode mode)
