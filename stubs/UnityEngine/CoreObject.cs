@@ -201,7 +201,7 @@ namespace UnityEngine
 
 		internal static void CopyFields(object source, object target, Dictionary<object, object> map)
 		{
-			bool engineType = source.GetType().Assembly == typeof(Object).Assembly;
+			bool engineType = IsEngineType(source.GetType());
 			for (var t = source.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(ScriptableObject) && t != typeof(object); t = t.BaseType)
 			{
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -216,7 +216,7 @@ namespace UnityEngine
 		// As Unity's serializer does for a new component: serialized fields of serializable classes, arrays and lists are never null.
 		internal static void InitSerializedFields(object target, int depth)
 		{
-			if (depth > 4 || target.GetType().Assembly == typeof(Object).Assembly)
+			if (depth > 4 || IsEngineType(target.GetType()))
 				return;
 			foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
@@ -235,6 +235,9 @@ namespace UnityEngine
 				}
 			}
 		}
+
+		// The engine's own components keep their state in private fields; the game's are serialized as Unity does.
+		static bool IsEngineType(Type type) { return type.Namespace != null && type.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal); }
 
 		static bool IsSerialized(FieldInfo f)
 		{

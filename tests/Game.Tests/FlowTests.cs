@@ -1,0 +1,267 @@
+using System.Linq;
+using LorsaDex;
+using Player;
+using selsavio;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class FlowTests : GameTestBase
+	{
+		static SceneController Start()
+		{
+			var controller = GameHost.Boot();
+			EngineHost.Frames(3);
+			GameHost.PlayTransition();
+			return controller;
+		}
+
+		static bool Shown(string sceneName)
+		{
+			var scene = SceneManager.GetSceneByName(sceneName);
+			return scene.isLoaded && scene.GetRootGameObjects().Any(root => root.activeSelf);
+		}
+
+		static void CompleteChapter(SceneController controller)
+		{
+			controller.NotifyChapterCompletion();
+			EngineHost.Frames(2);
+		}
+
+		[Fact]
+		public void J01_StartLoadsScenesBuildsStoriesAndRestoresTheSave()
+		{
+			GameSave.SetCurrentStoryAndChapterIndex(2, 1);
+			var controller = Start();
+
+			Assert.True(SceneManager.GetSceneByName("[03]InterludeScreen").isLoaded);
+			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
+			Assert.Equal(new[] { "Prologue", "Intro", "Forest" }, controller.Stories.Select(s => s.storyName));
+			Assert.Equal(new[] { "Path", "Clearing", "River" }, controller.Stories[2].chapters.Select(c => c.chapterName));
+			Assert.Equal(2, controller.StoryIndex);
+			Assert.Equal(1, controller.ChapterIndex);
+			Assert.Equal(EInterludeState.Opening, InterludeStateManager.State);
+			Assert.True(Shown("[12]Forest_Clearing"));
+			Assert.Equal("[12]Forest_Clearing", SceneManager.GetActiveScene().name);
+			// The chapter's step controller is a SceneBehaviour registered in the started scene.
+			Assert.True(StepController.Instance.HaveSceneStartAtLeastOnce);
+		}
+
+		[Fact]
+		public void J02_NavigationGoesThroughTheMenuTransition()
+		{
+			var controller = Start();
+			var selector = MenuTransitionController.Instance.GetComponent<ActivationSelector>();
+
+			controller.LaunchMenu();
+			Assert.True(MenuTransitionController.Instance.InProgress);
+			Assert.Equal(1, selector.SelectedIndex);
+			Assert.Equal("Menu", AudioMixerSnapshot.current.name);
+			GameHost.PlayTransition();
+			Assert.False(MenuTransitionController.Instance.InProgress);
+			Assert.Equal(0, selector.SelectedIndex);
+			Assert.Equal(EBookState.Menu, controller.BookState);
+			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
+
+			controller.LaunchChapter(2, 2);
+			Assert.Equal("Chapter", AudioMixerSnapshot.current.name);
+			GameHost.PlayTransition();
+			Assert.Equal(EBookState.Story, controller.BookState);
+			Assert.True(Shown("[13]Forest_River"));
+			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
+
+			controller.LaunchCredits();
+			GameHost.PlayTransition();
+			Assert.Equal(EBookState.Credits, controller.BookState);
+			Assert.Equal("[07]Credits", SceneManager.GetActiveScene().name);
+
+			controller.ForceBackToMenu();
+			GameHost.PlayTransition();
+			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
+		}
+
+		[Fact]
+		public void J02_LaunchMenuIsIgnoredWhileATransitionRuns()
+		{
+			var controller = Start();
+			controller.LaunchChapter(2, 1);
+			controller.LaunchMenu();
+			GameHost.PlayTransition();
+			Assert.Equal(EBookState.Story, controller.BookState);
+		}
+
+		[Fact]
+		public void J03_CompletionGoesToTheInterludeThenTheNextChapter()
+		{
+			var controller = Start();
+			controller.LaunchChapter(2, 0);
+			GameHost.PlayTransition();
+
+			CompleteChapter(controller);
+			Assert.True(GameSave.IsCompleted(2, 0));
+			Assert.Equal(EInterludeState.Opening, InterludeStateManager.State);
+
+			GameHost.PlayInterlude();
+			Assert.Equal(1, controller.ChapterIndex);
+			Assert.True(Shown("[12]Forest_Clearing"));
+			Assert.Equal(EInterludeState.None, InterludeStateManager.State);
+			Assert.Equal(1, GameSave.ChapterIndex);
+
+			CompleteChapter(controller);
+			Assert.Equal(EInterludeState.Interlude, InterludeStateManager.State);
+		}
+
+		[Fact]
+		public void J03_LastChapterOfTheLastStoryEndsInTheCredits()
+		{
+			var controller = Start();
+			controller.LaunchChapter(2, 2);
+			GameHost.PlayTransition();
+			CompleteChapter(controller);
+			GameHost.PlayTransition();
+			Assert.Equal(EBookState.Credits, controller.BookState);
+			Assert.Equal(7, GameSave.MaxStoryIndex);
+		}
+
+		[Fact]
+		public void J03_LastChapterOfTheIntroLaunchesTheNextStory()
+		{
+			var controller = Start();
+			controller.LaunchChapter(1, 1);
+			GameHost.PlayTransition();
+			CompleteChapter(controller);
+			GameHost.PlayTransition();
+			Assert.Equal(EBookState.Story, controller.BookState);
+			Assert.Equal(2, controller.StoryIndex);
+			Assert.Equal(0, controller.ChapterIndex);
+			Assert.Equal(EInterludeState.LaunchStory, InterludeStateManager.State);
+		}
+
+		[Fact]
+		public void J03_SkipCancelsAPendingDelayedCompletion()
+		{
+			var controller = Start();
+			controller.LaunchChapter(2, 1);
+			GameHost.PlayTransition();
+			controller.NotifyChapterCompletion(1f);
+			controller.Skip();
+			EngineHost.RunFor(2f);
+			Assert.False(GameSave.IsCompleted(2, 1));
+			Assert.Equal(EInterludeState.Interlude, InterludeStateManager.State);
+		}
+
+		[Fact]
+		public void J04_TheSaveFollowsTheGameAndARestartResumesThere()
+		{
+			var controller = Start();
+			controller.LaunchChapter(2, 1);
+			GameHost.PlayTransition();
+			Assert.Equal(2, GameSave.StoryIndex);
+			Assert.Equal(1, GameSave.ChapterIndex);
+
+			// Once story 2 is reached, the introduction is not saved.
+			controller.LaunchIntro();
+			GameHost.PlayTransition();
+			Assert.Equal(1, controller.StoryIndex);
+			Assert.Equal(2, GameSave.StoryIndex);
+
+			EngineHost.Reset();
+			var restarted = Start();
+			Assert.Equal(2, restarted.StoryIndex);
+			Assert.Equal(1, restarted.ChapterIndex);
+			Assert.True(restarted.JustRestoredGameSave);
+		}
+
+		[Fact]
+		public void J04_RestoreRules()
+		{
+			// Within its first chapters, the introduction starts over.
+			GameSave.SetCurrentStoryAndChapterIndex(1, 1);
+			var controller = Start();
+			Assert.Equal(1, controller.StoryIndex);
+			Assert.Equal(0, controller.ChapterIndex);
+			Assert.Equal(EInterludeState.LaunchStory, InterludeStateManager.State);
+		}
+
+		[Fact]
+		public void J04_GameSaveKeepsProgressAndCompletion()
+		{
+			GameSave.SetCurrentStoryAndChapterIndex(2, 3);
+			Assert.Equal(2, GameSave.MaxStoryIndex);
+			Assert.Equal(3, GameSave.MaxChapterIndex);
+
+			// Going back keeps the maximum; a new story resets the maximum chapter.
+			GameSave.SetCurrentStoryAndChapterIndex(2, 1);
+			Assert.Equal(3, GameSave.MaxChapterIndex);
+			GameSave.SetCurrentStoryAndChapterIndex(3, 0);
+			Assert.Equal(3, GameSave.MaxStoryIndex);
+			Assert.Equal(0, GameSave.MaxChapterIndex);
+
+			GameSave.SetCompleted(2, 3);
+			Assert.True(GameSave.IsCompleted(2, 3));
+			Assert.False(GameSave.IsCompleted(2, 4));
+
+			GameSave.Clear();
+			Assert.Equal(0, GameSave.StoryIndex);
+			Assert.False(GameSave.IsCompleted(2, 3));
+		}
+
+		[Fact]
+		public void J04_EditionGameSaveOverridesTheSaveInTheEditorOnly()
+		{
+			var edition = new GameObject("Edition");
+			edition.SetActive(false);
+			var save = edition.AddComponent<Edition_GameSave>();
+			save.overrideSave = true;
+			save.chapterIndex = 2;
+			edition.SetActive(true);
+			Assert.Equal(0, GameSave.StoryIndex);
+
+			EngineHost.SetEditor(true);
+			var inEditor = new GameObject("Edition");
+			inEditor.SetActive(false);
+			save = inEditor.AddComponent<Edition_GameSave>();
+			save.overrideSave = true;
+			save.chapterIndex = 2;
+			save.completedChapters.Add(new Edition_GameSave.StoryAndChapter { story = 2, chapter = 1 });
+			inEditor.SetActive(true);
+			Assert.Equal(2, GameSave.StoryIndex);
+			Assert.Equal(2, GameSave.ChapterIndex);
+			Assert.True(GameSave.IsCompleted(2, 1));
+		}
+
+		[Fact]
+		public void J05_RestartingAChapterResetsItsSceneBehaviours()
+		{
+			var controller = Start();
+			GameObject door = null;
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				if (scene.name != "[12]Forest_Clearing")
+					return;
+				door = new GameObject("Door");
+				door.transform.SetParent(scene.GetRootGameObjects()[0].transform, false);
+				door.transform.localPosition = new Vector3(1f, 2f, 0f);
+				door.AddComponent<Rigidbody2D>().isKinematic = true;
+				door.AddComponent<SceneBehaviour_ResetTransform>();
+				door.AddComponent<SceneBehaviour_ResetPhysic2D_IsKinematic>();
+				door.AddComponent<SceneBehaviour_ResetActivation>();
+			};
+			controller.LaunchChapter(2, 1);
+			GameHost.PlayTransition();
+
+			door.transform.localPosition = new Vector3(5f, 5f, 0f);
+			door.GetComponent<Rigidbody2D>().isKinematic = false;
+			door.SetActive(false);
+
+			controller.RestartChapter();
+			GameHost.PlayTransition();
+			Assert.True(door.activeSelf);
+			Assert.Equal(new Vector3(1f, 2f, 0f), door.transform.localPosition);
+			Assert.True(door.GetComponent<Rigidbody2D>().isKinematic);
+		}
+	}
+}
