@@ -73,6 +73,13 @@ namespace Game.Tests
 			Assert.True(Shown("[13]Forest_River"));
 			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
 
+			// Reloading the chapter loads its scene anew.
+			var chapterRoot = SceneManager.GetSceneByName("[13]Forest_River").GetRootGameObjects()[0];
+			controller.ReloadChapter();
+			GameHost.PlayTransition();
+			Assert.True(chapterRoot == null);
+			Assert.True(Shown("[13]Forest_River"));
+
 			controller.LaunchCredits();
 			GameHost.PlayTransition();
 			Assert.Equal(EBookState.Credits, controller.BookState);
@@ -81,6 +88,12 @@ namespace Game.Tests
 			controller.ForceBackToMenu();
 			GameHost.PlayTransition();
 			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
+
+			// Reloading the game unloads every scene of the group and loads the automatic ones again.
+			controller.ReloadGame();
+			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
+			EngineHost.Frames(2);
+			Assert.True(SceneManager.GetSceneByName("[03]InterludeScreen").isLoaded);
 		}
 
 		[Fact]
