@@ -68,7 +68,7 @@ namespace AnimationTracker
             }
         }
 
-        void OnStartScene(bool firstStart)
+        void OnStartLevel(bool firstStart)
         {
             if (firstStart)
             {

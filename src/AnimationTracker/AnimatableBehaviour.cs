@@ -25,7 +25,7 @@ namespace AnimationTracker
         float                               initialAnimatedSpeed;
         bool						        editorPlaying;
 
-        void OnStartScene(bool firstStart)
+        void OnStartLevel(bool firstStart)
         {
             RuntimeRestart();
         }

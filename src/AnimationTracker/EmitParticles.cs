@@ -13,7 +13,7 @@ namespace AnimationTracker
 		public bool trigger = false;
 		bool lastTrigger = false;
 
-		void OnStartScene(bool firstStart)
+		void OnStartLevel(bool firstStart)
 		{
 		RuntimeRestart();
 		}

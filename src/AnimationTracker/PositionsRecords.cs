@@ -62,6 +62,8 @@ namespace AnimationTracker
 		//---------------------------------------------------------------------
 		public void Clear() 
 		{
+			for (int i = 0; i < tracks.Count; i++)
+				tracks[i] = new Track();
 		}
 
 		//-------------------------------------------------

@@ -31,7 +31,6 @@ namespace AnimationTracker
 		Vector3 lastTargetPosition;
 		
 		bool firstUpdate = true;
-		bool firstStart = true;
 
 		public override bool CanPlayInEditor
 		{
@@ -93,7 +92,7 @@ namespace AnimationTracker
 		//-------------------------------------------------
 		protected override void OnRuntimeRestart()
 		{
-			if (firstStart)
+			if (FirstRuntimeRestart)
 			{
 				initialLocalSlavePosition = slave.localPosition;
 			}

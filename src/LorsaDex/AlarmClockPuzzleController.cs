@@ -64,7 +64,7 @@ namespace LorsaDex
 					return false;
 				}
 			}
-			return Mathf.Abs(timeSolution - Mathf.Repeat(time.Time,12)) <= solutionTolerance;
+			return Mathf.Abs(Mathf.Repeat(timeSolution,12) - Mathf.Repeat(time.Time,12)) <= solutionTolerance;
 		}
 		void OnComplete()
 		{

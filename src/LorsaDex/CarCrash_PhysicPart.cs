@@ -31,7 +31,7 @@ namespace LorsaDex
                 if (deltaTime <= 0)
                     return;
                 velocity = (positionEnd - positionBegin) / deltaTime;
-                angularVelocity = -Angle2DUtility.DistanceBetweenAngleSigned(angleBegin, angleEnd) / deltaTime;
+                angularVelocity = Angle2DUtility.DistanceBetweenAngleSigned(angleBegin, angleEnd) / deltaTime;
             }
             body.isKinematic = false;
             body.velocity = velocity;

@@ -29,9 +29,8 @@ namespace LorsaDex
         float ContentHeight
         {
             get {
-                // The bounds start as an empty Rect at the origin and are grown with
-                // gkRectUtility.ComputeBounds by each visible child, all in this object's local
-                // space.
+                // The bounds start empty and are grown with gkRectUtility.ComputeBounds by each
+                // visible child, all in this object's local space.
                 Rect rect = new Rect();
                 foreach (RectTransform child in content) {
                     var chapterItem = child.GetComponent<ChapterItem>();

@@ -20,6 +20,7 @@ namespace LorsaDex{
 					return;
 				}
 			}
+			StepController.Instance.NextStep();
 		}
 	}
 }

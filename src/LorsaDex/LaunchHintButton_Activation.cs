@@ -47,6 +47,8 @@ namespace LorsaDex
 
         private void SetActiveWithFade(bool active)
         {
+            StopAllCoroutines();
+
             if (active)
             {
                 SetActiveWithoutFade(true);

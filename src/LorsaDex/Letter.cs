@@ -572,10 +572,10 @@ namespace LorsaDex
                 colliderComponent.isTrigger = true;
             }
 
-            CreateLetterBehaviour<LetterBehaviour_MoveSound>();
-
             UpdateDebugArea();
             area = ComputeArea(colliderComponent);
+
+            CreateLetterBehaviour<LetterBehaviour_MoveSound>();
 
             gkComponentBuilderUtility.GetOrAddComponent<ColliderSkin>(gameObject);
         }

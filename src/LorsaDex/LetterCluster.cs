@@ -398,7 +398,7 @@ namespace LorsaDex
                 // Recherche parmi les doubles le plus proche
                 float closestsPlacementDistance = float.PositiveInfinity;
                 Letter closestsPlacementDistanceLetter = null;
-                foreach (Letter duplicatedLetter in duplicatedGroup.letters)
+                foreach (Letter duplicatedLetter in lettersNotHandled)
                 {
                     float distance = (position - (Vector2)duplicatedLetter.transform.position).magnitude;
                     if (distance <= closestsPlacementDistance)

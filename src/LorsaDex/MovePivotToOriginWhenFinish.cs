@@ -25,7 +25,7 @@ namespace LorsaDex {
 
 	        // move cluster
 	        LetterCluster letterCluster = GetComponent<LetterCluster>();
-	        transform.position = letterCluster.Barycenter - letterCluster.Barycenter_InAssembledState;
+	        transform.position = finalPositionPivot = letterCluster.Barycenter - letterCluster.Barycenter_InAssembledState;
 	        
 	        
 	        // restore letter transformparent

@@ -28,6 +28,7 @@ namespace LorsaDex{
 				timerExplosion = 0f;
 				isExplosing = true;
 			}
+			hasClickedDown = false;
 			timer = 0f;
 		}
 		void Update(){

@@ -42,6 +42,7 @@ namespace LorsaDex
 		List<string> scenes_ToUnload = new List<string>();
 		List<Scene> scenes_Active = new List<Scene>();
 		HashSet<Scene> scenes_Started = new HashSet<Scene>();
+		HashSet<Scene> scenes_StartedOnce = new HashSet<Scene>();
 		
 		List<string> scenes_ToReload = new List<string>();
 		
@@ -869,6 +870,11 @@ namespace LorsaDex
 		
 		void NotifyStartScene(Scene scene)
 		{
+			// OnStartLevel(firstStart) restarts the scene's AnimationTracker parts; firstStart: first start since the scene was loaded.
+			var firstStart = scenes_StartedOnce.Add(scene);
+			foreach (var root in scene.GetRootGameObjects())
+				root.BroadcastMessage("OnStartLevel", firstStart, SendMessageOptions.DontRequireReceiver);
+			
 			HashSet<SceneBehaviour> behaviours;
 			
 			if (behavioursByScene.TryGetValue(scene, out behaviours))

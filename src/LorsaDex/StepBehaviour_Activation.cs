@@ -21,6 +21,7 @@ namespace LorsaDex
 			}
 			else
 			{
+				CancelInvoke("Deactive");
 				this.gameObject.SetActive(active);
 			}
 		}

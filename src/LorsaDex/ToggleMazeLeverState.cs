@@ -78,7 +78,7 @@ namespace LorsaDex
 				clickedInTransition = false;
 			}
 
-			state.Position1 = !state.Position1;
+			state.Position1 = !state.Position1InProgress;
 		}
 	}
 }

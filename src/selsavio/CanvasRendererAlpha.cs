@@ -38,8 +38,8 @@ namespace selsavio
                 if (canvasRenderer == null) { return; }
             }
 
-            canvasRenderer.SetAlpha(alpha);
             canvasRenderer.SetColor(color);
+            canvasRenderer.SetAlpha(alpha);
         }
     }
 }

@@ -13,9 +13,11 @@ namespace selsavio
 			return new Vector2(Mathf.Clamp(point.x, rect.xMin, rect.xMax), Mathf.Clamp(point.y, rect.yMin, rect.yMax));
 		}
 
-		// Both rects count as they are, an empty rect at the origin included.
+		// A rect with no size (the empty start of a sum) adds nothing.
 		public static Rect ComputeBounds(Rect a, Rect b)
 		{
+			if (a.width == 0f && a.height == 0f)
+				return b;
 			float xMin = Mathf.Min(a.xMin, b.xMin);
 			float yMin = Mathf.Min(a.yMin, b.yMin);
 			float xMax = Mathf.Max(a.xMax, b.xMax);

@@ -93,6 +93,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
+			if (componentType == typeof(Transform))
+				return transform;
 			if (componentType == typeof(RectTransform))
 			{
 				if (!(transform is RectTransform))

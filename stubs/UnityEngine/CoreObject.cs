@@ -221,15 +221,24 @@ namespace UnityEngine
 			foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 			{
 				var type = f.FieldType;
-				if (!IsSerialized(f) || f.GetValue(target) != null || typeof(Object).IsAssignableFrom(type))
+				if (!IsSerialized(f) || typeof(Object).IsAssignableFrom(type))
 					continue;
+				var current = f.GetValue(target);
+				if (current != null)
+				{
+					// A value set by a field initializer gets its own unset serializable fields filled too.
+					if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type != typeof(string))
+						InitSerializedFields(current, depth + 1);
+					continue;
+				}
 				if (type.IsArray && type.GetArrayRank() == 1)
 					f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
 				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 					f.SetValue(target, Activator.CreateInstance(type));
-				else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null && type != typeof(string))
+				else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && type != typeof(string))
 				{
-					var value = Activator.CreateInstance(type);
+					// A class without a parameterless constructor is made without running one, as Unity's serializer does.
+					var value = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 					InitSerializedFields(value, depth + 1);
 					f.SetValue(target, value);
 				}

@@ -73,6 +73,11 @@ namespace UnityEngine
 			Time.timeScale = 1f;
 			Application.isPlaying = true;
 			Application.isEditor = false;
+			Application.platform = RuntimePlatform.LinuxPlayer;
+			Application.systemLanguage = SystemLanguage.English;
+			Application.targetFrameRate = -1;
+			SetScreen(1920, 1080, 96f);
+			Input.multiTouchEnabled = true;
 		}
 	}
 }

@@ -37,6 +37,9 @@ namespace UnityEngine
 
 		public float gravityScale { get; set; } = 1f;
 
+		// Linear drag: slows the body each step.
+		public float drag { get; set; }
+
 		public Vector2 position
 		{
 			get { return transform.position; }
@@ -114,6 +117,9 @@ namespace UnityEngine
 		internal static void Simulate(float dt)
 		{
 			foreach (Rigidbody2D b in all.ToArray())
+				foreach (RelativeJoint2D j in b.GetComponents<RelativeJoint2D>())
+					j.Pull(dt);
+			foreach (Rigidbody2D b in all.ToArray())
 			{
 				if (b == null)
 					continue;
@@ -124,6 +130,7 @@ namespace UnityEngine
 				if (b.isKinematic || !b.gameObject.activeInHierarchy)
 					continue;
 				b.velocity += (force / b.mass + Physics2D.gravity * b.gravityScale) * dt;
+				b.velocity *= 1f / (1f + dt * b.drag);
 				if (torque != 0f && b.Inertia() > 0f)
 					b.angularVelocity += torque / b.Inertia() * RadToDeg * dt;
 				Transform t = b.transform;
@@ -158,6 +165,16 @@ namespace UnityEngine
 	public class RelativeJoint2D : Joint2D
 	{
 		public Vector2 linearOffset { get; set; }
+
+		// Moves the connected body towards linearOffset (in this body's space) from this body: a part of the gap each
+		// step (0.3, Unity's default correction scale).
+		internal void Pull(float dt)
+		{
+			if (!isActiveAndEnabled || connectedBody == null || connectedBody.isKinematic)
+				return;
+			Vector2 target = transform.position + transform.rotation * (Vector3)linearOffset;
+			connectedBody.velocity = (target - connectedBody.position) * 0.3f / dt;
+		}
 	}
 
 	public struct JointAngleLimits2D

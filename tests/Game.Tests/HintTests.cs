@@ -1,0 +1,326 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using LorsaDex;
+using Player;
+using UniAudio;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class HintTests : GameTestBase
+	{
+		static readonly Color LetterColor = new Color(0.2f, 0.4f, 0.6f, 1f);
+
+		Button button;
+		LetterCluster word;
+		Letter placed, misplaced;
+		Text keyword;
+		TextHint_TextController textHint, laterHint;
+		Renderer shadow;
+
+		public HintTests() { System.Console.SetError(new System.IO.StreamWriter("/tmp/hint8/err-" + System.Guid.NewGuid().ToString("N").Substring(0,6) + ".txt") { AutoFlush = true }); }
+
+		// The chapter's common objects: camera and touches, sound and letter managers, the hint managers and the hint button
+		// (its cooldown lasts 3 s whenever it is pressed).
+		void MakeCommon()
+		{
+			var cam = Make<Camera>("Main Camera");
+			cam.tag = "MainCamera";
+			cam.orthographic = true;
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			var area = Make<ScreenClickArea>("Touch");
+			area.gameObject.AddComponent<PuzzleManager>().screenEvent = area;
+			var managers = new GameObject("Managers");
+			managers.AddComponent<LetterClusterManager>();
+			managers.AddComponent<SoundNormaliser>();
+			managers.AddComponent<ColliderSkinManager>();
+			managers.AddComponent<AudioManager>();
+			var sounds = managers.AddComponent<LetterSoundManager>();
+			sounds.move.sound = AudioClip.Create("move", 44100, 1, 44100, false);
+			sounds.move.audioSourceModel = Make<AudioSource>("Model");
+			var success = ScriptableObject.CreateInstance<SoundSequenceAsset>();
+			success.soundSequence = new SoundSequence();
+			success.soundSequence.clips.Add(AudioClip.Create("success", 44100, 1, 44100, false));
+			managers.AddComponent<SoundManager>().successSound = success;
+			managers.AddComponent<LaunchHintButtonManager>().cooldownByAssemblingElapsedTime = new AnimationCurve(new Keyframe(0f, 3f));
+			managers.AddComponent<HintKeyword_Manager>();
+			managers.AddComponent<Mastermind_Manager>();
+			managers.AddComponent<TextHint_Manager>();
+
+			var touch = new GameObject("TouchToContinue");
+			touch.SetActive(false);
+			touch.AddComponent<TouchToContinueController>().touchCanvasAnimator = Make<Animator>("TouchCanvas", touch.transform);
+			touch.SetActive(true);
+
+			var hint = new GameObject("HintButton");
+			hint.SetActive(false);
+			button = hint.AddComponent<Button>();
+			hint.AddComponent<LaunchHintButton_Action>();
+			var cooldown = hint.AddComponent<LaunchHintButton_Cooldown>();
+			cooldown.button = button;
+			cooldown.mask = new GameObject("Mask").AddComponent<RectTransform>();
+			cooldown.masked = new GameObject("Icon").AddComponent<RectTransform>();
+			cooldown.masked.sizeDelta = new Vector2(100f, 100f);
+			hint.AddComponent<LaunchHintButton_Activation>();
+			hint.SetActive(true);
+		}
+
+		// A chapter of two steps whose word is assembled at step 1: one letter lies where the word is assembled, the other
+		// away from it. The keyword text and the text hint belong to step 1.
+		void StartChapter(bool withKeyword = true, Action<Transform> more = null)
+		{
+			MakeCommon();
+			var controller = GameHost.Boot();
+			SceneManager.sceneLoaded += (scene, mode) =>
+			{
+				if (scene.name != "[11]Forest_Path")
+					return;
+				var root = scene.GetRootGameObjects().First(r => r.name == "Chapter").transform;
+				typeof(StepController).GetField("stepCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(root.GetComponent<StepController>(), 2);
+				word = Make<LetterCluster>("Word", root);
+				placed = MakeLetter("Placed", Vector3.zero);
+				misplaced = MakeLetter("Misplaced", new Vector3(3f, 0f, 0f));
+				if (withKeyword)
+				{
+					keyword = Make<Text>("Keyword", root);
+					keyword.text = "Find the [key] under the [mat]";
+					var asset = ScriptableObject.CreateInstance<HintKeywordColorAsset>();
+					asset.color = Color.red;
+					keyword.gameObject.AddComponent<HintKeyword_TextController>().specificProperties.colorAsset = asset;
+				}
+				// The misplaced letter's shadow, drawn by its own renderer.
+				var shadowObject = new GameObject("Shadow");
+				shadowObject.transform.SetParent(root, false);
+				shadow = MakeRenderer(shadowObject);
+				shadowObject.AddComponent<LetterMastermind_ExternRendererlController>().parentLetter = misplaced;
+				textHint = MakeTextHint(root, 1);
+				laterHint = MakeTextHint(root, 2);
+				if (more != null)
+					more(root);
+			};
+			EngineHost.Frames(3);
+			GameHost.PlayTransition();
+			controller.LaunchChapter(2, 0);
+			GameHost.PlayTransition();
+			GameHost.PlayInterlude();
+		}
+
+		Letter MakeLetter(string name, Vector3 position, LetterCluster cluster = null)
+		{
+			var go = new GameObject(name);
+			go.transform.SetParent((cluster ?? word).transform, false);
+			go.transform.position = position;
+			go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
+			MakeRenderer(go);
+			return go.AddComponent<Letter>();
+		}
+
+		static Renderer MakeRenderer(GameObject go)
+		{
+			var material = new Material(Shader.Find("Sprites/Default")) { color = LetterColor };
+			var renderer = go.AddComponent<SpriteRenderer>();
+			renderer.sharedMaterial = material;
+			return renderer;
+		}
+
+		static TextHint_TextController MakeTextHint(Transform root, int step)
+		{
+			var go = new GameObject("TextHint" + step);
+			go.transform.SetParent(root, false);
+			go.AddComponent<CanvasRenderer>();
+			go.AddComponent<Text>().text = "Look under things";
+			var hint = go.AddComponent<TextHint_TextController>();
+			typeof(StepBehaviour_ActivityBase).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hint, step);
+			return hint;
+		}
+
+		// What the event system does on a tap: a shown, interactable button is clicked.
+		static bool Press(Button button)
+		{
+			if (!button.isActiveAndEnabled || !button.IsInteractable())
+				return false;
+			button.onClick.Invoke();
+			return true;
+		}
+
+		static void Touch(TouchPhase phase, Vector3 world)
+		{
+			EngineHost.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(world) });
+			EngineHost.Frame();
+		}
+
+		static void Drag(Vector3 from, Vector3 to)
+		{
+			var hold = new Vector3(0.05f, 0.05f, 0f);
+			Touch(TouchPhase.Began, from);
+			Touch(TouchPhase.Moved, from + hold);
+			Touch(TouchPhase.Moved, to + hold);
+			Touch(TouchPhase.Ended, to + hold);
+			EngineHost.SetTouches();
+			EngineHost.Frame();
+		}
+
+		static Color ColorOf(Component c) { return c.GetComponent<Renderer>().material.color; }
+
+		static float Alpha(Component c) { return c.GetComponent<CanvasRenderer>().GetAlpha(); }
+
+		const string KeywordText = "Find the <color=#{0}>key</color> under the <color=#{0}>mat</color>";
+
+		[Fact]
+		public void J15_HintButtonShowsWhileAWordIsAssembledAndEscalates()
+		{
+			StartChapter();
+			Assert.Equal(1, StepController.Instance.Step);
+			Assert.True(button.gameObject.activeSelf);
+			var group = button.GetComponent<CanvasGroup>();
+			EngineHost.RunFor(4.1f);
+			Assert.Equal(1f, group.alpha);
+
+			Assert.Equal(string.Format(KeywordText, "FFFFFFFF"), keyword.text);
+			Assert.True(Press(button));
+			Assert.False(button.interactable);
+			EngineHost.RunFor(0.5f);
+			Assert.Equal(string.Format(KeywordText, "FF0000FF"), keyword.text);
+			Assert.False(Press(button));
+			Assert.Equal(LetterColor, ColorOf(misplaced));
+			EngineHost.RunFor(2.6f);
+
+			Assert.True(Press(button));
+			EngineHost.RunFor(0.5f);
+			Assert.NotEqual(LetterColor, ColorOf(misplaced));
+			Assert.False(textHint.gameObject.activeSelf);
+			EngineHost.RunFor(2.6f);
+
+			Assert.True(Press(button));
+			EngineHost.RunFor(2f);
+			Assert.True(textHint.gameObject.activeSelf);
+			Assert.Equal(1f, Alpha(textHint));
+
+			Drag(misplaced.transform.position, Vector3.zero);
+			Assert.True(word.IsObjectAssembled);
+			EngineHost.RunFor(1.5f);
+			Assert.False(button.gameObject.activeSelf);
+		}
+	
+		[Fact]
+		public void J16_KeywordHintColoursTheBracketedWordsTowardsItsColour()
+		{
+			StartChapter();
+			Assert.Equal(string.Format(KeywordText, "FFFFFFFF"), keyword.text);
+			HintKeyword_Manager.Instance.Launch();
+			EngineHost.RunFor(0.12f);
+			Assert.DoesNotContain("FFFFFFFF", keyword.text);
+			Assert.DoesNotContain("FF0000FF", keyword.text);
+			EngineHost.RunFor(0.2f);
+			Assert.Equal(string.Format(KeywordText, "FF0000FF"), keyword.text);
+		}
+
+		[Fact]
+		public void J17_MastermindFlashesMisplacedLettersAndTextHintFadesIn()
+		{
+			StartChapter();
+			var shared = misplaced.GetComponent<Renderer>().sharedMaterial;
+			Mastermind_Manager.Instance.Launch();
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(Color.red, ColorOf(misplaced));
+			Assert.Equal(Color.red, ColorOf(shadow));
+			Assert.Equal(LetterColor, ColorOf(placed));
+			Mastermind_Manager.Instance.Stop();
+			EngineHost.RunFor(0.3f);
+			Assert.Same(shared, misplaced.GetComponent<Renderer>().sharedMaterial);
+			Assert.Equal(LetterColor, ColorOf(misplaced));
+			Assert.Equal(LetterColor, ColorOf(shadow));
+
+			Assert.False(textHint.gameObject.activeSelf);
+			TextHint_Manager.Instance.Launch();
+			EngineHost.RunFor(0.5f);
+			Assert.True(textHint.gameObject.activeSelf);
+			Assert.InRange(Alpha(textHint), 0.01f, 0.99f);
+			EngineHost.RunFor(0.6f);
+			Assert.Equal(1f, Alpha(textHint));
+			Assert.False(laterHint.gameObject.activeSelf);
+		}
+
+		// Keyword is skipped when no text listens; the hints end on TextHint, which each later press launches again.
+		[Fact]
+		public void HintEscalationSkipsKeywordWithoutListenerAndStaysOnTextHint()
+		{
+			StartChapter(false);
+			Assert.True(Press(button));
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(Color.red, ColorOf(misplaced));
+			Assert.False(textHint.gameObject.activeSelf);
+			EngineHost.RunFor(3f);
+			Assert.True(Press(button));
+			EngineHost.RunFor(1.1f);
+			Assert.Equal(1f, Alpha(textHint));
+			EngineHost.RunFor(2f);
+			Assert.True(Press(button));
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(Color.red, ColorOf(misplaced));
+			Assert.True(textHint.gameObject.activeSelf);
+		}
+
+		// The cooldown follows the curve at the time spent on the word; the mask uncovers the button as it passes.
+		[Fact]
+		public void CooldownLengthFollowsTheTimeSpentAssembling()
+		{
+			StartChapter();
+			LaunchHintButtonManager.Instance.cooldownByAssemblingElapsedTime = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(10f, 5f));
+			var cooldown = button.GetComponent<LaunchHintButton_Cooldown>();
+			Assert.True(Press(button));
+			EngineHost.RunFor(0.5f);
+			Assert.False(button.interactable);
+			Assert.InRange(cooldown.mask.offsetMax.y, -60f, -40f);
+			EngineHost.RunFor(0.6f);
+			Assert.True(button.interactable);
+			Assert.Equal(0f, cooldown.mask.offsetMax.y);
+
+			EngineHost.RunFor(9f);
+			Assert.True(Press(button));
+			EngineHost.RunFor(4.8f);
+			Assert.False(button.interactable);
+			EngineHost.RunFor(0.3f);
+			Assert.True(button.interactable);
+		}
+
+		// A letter dragged while the misplaced letters flash ends the hint.
+		[Fact]
+		public void MastermindEndsWhenALetterIsDragged()
+		{
+			StartChapter();
+			Mastermind_Manager.Instance.Launch();
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(Color.red, ColorOf(misplaced));
+			Drag(misplaced.transform.position, new Vector3(2f, 1f, 0f));
+			Assert.False(word.IsObjectAssembled);
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(LetterColor, ColorOf(misplaced));
+			Assert.Equal(LetterColor, ColorOf(shadow));
+		}
+	
+		// A word assembled quickly, followed at once by the next word: the button fading out for the first one shows again.
+		[Fact]
+		public void HintButtonStaysForTheNextWord()
+		{
+			StartChapter(true, root =>
+			{
+				word.assembleTransition.letterMovement.duration = 0.2f;
+				var next = Make<LetterCluster>("NextWord", root);
+				next.stepAtWhichToAssemble = 2;
+				MakeLetter("A", new Vector3(0f, 3f, 0f), next);
+				MakeLetter("B", new Vector3(3f, 3f, 0f), next);
+			});
+			Drag(misplaced.transform.position, Vector3.zero);
+			EngineHost.RunFor(0.5f);
+			Assert.Equal(2, StepController.Instance.Step);
+			EngineHost.RunFor(5f);
+			Assert.True(button.gameObject.activeSelf);
+			Assert.Equal(1f, button.GetComponent<CanvasGroup>().alpha);
+		}
+	}
+}

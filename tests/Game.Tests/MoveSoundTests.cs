@@ -1,0 +1,8 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	public class MoveSoundTests : GameTestBase
+	{
+	}
+}
