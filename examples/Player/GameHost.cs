@@ -109,14 +109,15 @@ namespace Player
 			return null;
 		}
 
-		// Plays the interlude screen's clip: the opening and interlude clips load the next chapter, then every clip ends.
-		// After a restored save the clip starts past its load event (InterludeSkipTimeOnRestoreGameSave).
+		// Plays the interlude screen's clip: the opening and interlude transition clips load the next chapter, then every clip
+		// ends. The launch clips load nothing, and after a restored save the clip starts past its load event
+		// (InterludeSkipTimeOnRestoreGameSave).
 		public static void PlayInterlude()
 		{
 			var state = InterludeStateManager.State;
 			if (state == EInterludeState.None)
 				return;
-			if (state != EInterludeState.LaunchStory && !SceneController.Instance.JustRestoredGameSave)
+			if (state != EInterludeState.LaunchStory && InterludeStateManager.TransitionType == EInterludeTransitionType.Transition && !SceneController.Instance.JustRestoredGameSave)
 				interlude.SendMessage("LoadNextChapter");
 			EngineHost.Frames(3);
 			interlude.SendMessage("InterludeEnd");

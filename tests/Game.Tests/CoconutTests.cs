@@ -120,6 +120,7 @@ namespace Game.Tests
 				var piece = Make<Rigidbody>("Piece" + i, coconut.transform);
 				piece.isKinematic = true;
 				piece.gameObject.AddComponent<BoxCollider>().enabled = false;
+				piece.gameObject.AddComponent<SpriteRenderer>();
 			}
 			return coconut;
 		}

@@ -22,8 +22,6 @@ namespace Game.Tests
 		TextHint_TextController textHint, laterHint;
 		Renderer shadow;
 
-		public HintTests() { System.Console.SetError(new System.IO.StreamWriter("/tmp/hint8/err-" + System.Guid.NewGuid().ToString("N").Substring(0,6) + ".txt") { AutoFlush = true }); }
-
 		// The chapter's common objects: camera and touches, sound and letter managers, the hint managers and the hint button
 		// (its cooldown lasts 3 s whenever it is pressed).
 		void MakeCommon()
@@ -109,6 +107,7 @@ namespace Game.Tests
 			GameHost.PlayInterlude();
 		}
 
+		// A letter counts as placed near its word's barycentre, which stays at the origin until a letter is released.
 		Letter MakeLetter(string name, Vector3 position, LetterCluster cluster = null)
 		{
 			var go = new GameObject(name);
@@ -205,7 +204,7 @@ namespace Game.Tests
 			EngineHost.RunFor(1.5f);
 			Assert.False(button.gameObject.activeSelf);
 		}
-	
+
 		[Fact]
 		public void J16_KeywordHintColoursTheBracketedWordsTowardsItsColour()
 		{
@@ -302,7 +301,7 @@ namespace Game.Tests
 			Assert.Equal(LetterColor, ColorOf(misplaced));
 			Assert.Equal(LetterColor, ColorOf(shadow));
 		}
-	
+
 		// A word assembled quickly, followed at once by the next word: the button fading out for the first one shows again.
 		[Fact]
 		public void HintButtonStaysForTheNextWord()

@@ -28,8 +28,8 @@ namespace Game.Tests
 		readonly InterludeSkinAsset interludeDefault = Skin("InterludeDefault", Color.black, 0);
 		readonly InterludeSkinAsset clearingOpening = Skin("ClearingOpening", Color.green, 1);
 		readonly InterludeSkinAsset clearingInterlude = Skin("ClearingInterlude", Color.blue, 2);
+		readonly InterludeSkinAsset river = Skin("River", Color.black, 1);
 
-		GameObject screen;
 		GameObject interlude;
 		readonly Look[] looks = new Look[4];
 
@@ -46,25 +46,22 @@ namespace Game.Tests
 			return asset;
 		}
 
-		static T Part<T>(string name, Transform parent) where T : Component
-		{
-			return Make<T>(name, parent);
-		}
-
-		// Boots the game with skins on "[12]Forest_Clearing" and an interlude screen whose selector has one child a state
-		// (None, LaunchStory, Opening, Interlude), each holding the skinned parts, the texts and the clip's animator.
+		// Boots the game with skins on "[12]Forest_Clearing" (opening and interlude) and "[13]Forest_River" (interlude), and
+		// an interlude screen whose selector has one child a state (None, LaunchStory, Opening, Interlude), each holding the
+		// skinned parts, the texts and the clip's animator.
 		SceneController Boot()
 		{
 			var controller = GameHost.Boot();
 			var clearing = UniSceneManager.Instance.sceneGroup.scenes.First(s => s.name == "[12]Forest_Clearing");
 			clearing.interludeSkinAsset = clearingInterlude;
 			clearing.openingSkinAsset = clearingOpening;
+			UniSceneManager.Instance.sceneGroup.scenes.First(s => s.name == "[13]Forest_River").interludeSkinAsset = river;
 			SceneManager.sceneLoaded += (scene, mode) =>
 			{
 				if (scene.name != "[03]InterludeScreen")
 					return;
 				interlude = scene.GetRootGameObjects().First(r => r.name == "Interlude");
-				screen = new GameObject("Screen");
+				var screen = new GameObject("Screen");
 				screen.SetActive(false);
 				screen.transform.SetParent(interlude.transform, false);
 				var skins = screen.AddComponent<InterludeSkinManager>();
@@ -77,12 +74,12 @@ namespace Game.Tests
 					var child = new GameObject(((EInterludeState)i).ToString()).transform;
 					child.SetParent(screen.transform, false);
 					var look = looks[i] = new Look();
-					look.background = Part<Image>("Background", child);
+					look.background = Make<Image>("Background", child);
 					look.background.gameObject.AddComponent<InterludeSkinComponent_BackgroundColor>();
-					look.skinnedText = Part<Text>("Skinned", child);
+					look.skinnedText = Make<Text>("Skinned", child);
 					look.skinnedText.color = new Color(1f, 1f, 1f, 0.25f);
 					look.skinnedText.gameObject.AddComponent<InterludeSkinComponent_TextColor>();
-					look.light = Part<Light>("Light", child);
+					look.light = Make<Light>("Light", child);
 					look.light.gameObject.AddComponent<InterludeSkinComponent_LightColor>();
 					var types = new GameObject("Types");
 					types.SetActive(false);
@@ -92,13 +89,13 @@ namespace Game.Tests
 					look.type = types.AddComponent<ActivationSelector>();
 					types.AddComponent<InterludeSkinComponent_InterludeType>();
 					types.SetActive(true);
-					look.title = Part<Text>("Title", child);
+					look.title = Make<Text>("Title", child);
 					look.title.gameObject.AddComponent<InterludeTextContent>().title = true;
-					look.text = Part<Text>("Text", child);
+					look.text = Make<Text>("Text", child);
 					look.text.gameObject.AddComponent<InterludeTextContent>();
-					look.launchText = Part<Text>("LaunchText", child);
+					look.launchText = Make<Text>("LaunchText", child);
 					look.launchText.gameObject.AddComponent<LaunchStoryTextContent>();
-					look.chapterTitle = Part<Text>("ChapterTitle", child);
+					look.chapterTitle = Make<Text>("ChapterTitle", child);
 					look.chapterTitle.gameObject.AddComponent<LaunchStoryChapterTitle>();
 					var clip = new GameObject("Clip");
 					clip.SetActive(false);
@@ -107,7 +104,6 @@ namespace Game.Tests
 					look.animator.SetStateLength("Transition", 8f);
 					clip.AddComponent<SelectInterludeTransitionType>().animator = look.animator;
 					clip.AddComponent<InterludeSkipTimeOnRestoreGameSave>().startTimeOnRestorGameSave = 2f;
-					clip.AddComponent<InterludeTitleVoiceOver>();
 					clip.SetActive(true);
 				}
 				screen.SetActive(true);
@@ -157,6 +153,92 @@ namespace Game.Tests
 			EngineHost.Frames(2);
 			Assert.Same(looks[3], Shown());
 			AssertSkin(clearingInterlude, "Transition");
+		}
+
+		// The interlude's clip ends through InterludeEnd, and the opening's and interludes' clips load the next chapter first.
+		void PlayClip(bool loadNextChapter)
+		{
+			if (loadNextChapter)
+				interlude.SendMessage("LoadNextChapter");
+			EngineHost.Frames(3);
+			interlude.SendMessage("InterludeEnd");
+			EngineHost.Frames(3);
+		}
+
+		[Fact]
+		public void J19_InterludesShowTheStorysTextsAndTheirEventsGoOn()
+		{
+			var controller = Boot();
+			GameHost.PlayTransition();
+			PlayClip(false);
+			controller.LaunchChapter(2, 0);
+			GameHost.PlayTransition();
+			var look = looks[1];
+			Assert.Same(look, Shown());
+			Assert.Equal(Localisation.GetString("Forest_Launch").ToUpper(), look.launchText.text);
+			Assert.Equal(Localisation.GetString("Chapter").ToUpper() + " 1", look.chapterTitle.text);
+			Assert.Equal(Localisation.GetString("Forest_Title"), look.title.text);
+			PlayClip(false);
+			Assert.Equal(EInterludeState.None, InterludeStateManager.State);
+			Assert.Equal(1, StepController.Instance.Step);
+
+			controller.NotifyChapterCompletion();
+			Assert.Equal(EInterludeState.Opening, InterludeStateManager.State);
+			Assert.Equal(Localisation.GetString("Forest_Opening"), looks[2].text.text);
+			Assert.InRange(looks[2].animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 0f, 0.01f);
+			PlayClip(true);
+			Assert.Equal(1, controller.ChapterIndex);
+			Assert.Equal("[12]Forest_Clearing", StepController.Instance.gameObject.scene.name);
+			Assert.Equal(1, StepController.Instance.Step);
+
+			controller.NotifyChapterCompletion();
+			Assert.Equal(Localisation.GetString("Forest_Interlude1"), looks[3].text.text);
+			PlayClip(true);
+			Assert.Equal(2, controller.ChapterIndex);
+			Assert.Equal(EInterludeState.None, InterludeStateManager.State);
+			Assert.Equal("[13]Forest_River", StepController.Instance.gameObject.scene.name);
+			Assert.Equal(1, StepController.Instance.Step);
+		}
+
+		// A restored save reopens the interlude after the chapter it saved: the text still tells of the chapter before, and
+		// the clip starts past its chapter load.
+		[Fact]
+		public void RestoredSaveSkipsIntoTheInterludeOfTheChapterBefore()
+		{
+			GameSave.SetCurrentStoryAndChapterIndex(2, 2);
+			var controller = Boot();
+			Assert.True(controller.JustRestoredGameSave);
+			var look = looks[3];
+			Assert.Same(look, Shown());
+			Assert.Equal(Localisation.GetString("Forest_Interlude1"), look.text.text);
+			Assert.InRange(look.animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 0.25f, 0.26f);
+			PlayClip(false);
+			Assert.Equal(2, controller.ChapterIndex);
+			Assert.Equal(1, StepController.Instance.Step);
+		}
+
+		// The chapter's skin wins over the defaults; an opening uses the chapter's interlude skin when the chapter has no
+		// opening skin of its own; no interlude has no skin.
+		[Fact]
+		public void SkinComesFromTheChapterOrTheDefaults()
+		{
+			var controller = Boot();
+			var states = InterludeStateManager.Instance;
+			var skins = InterludeSkinManager.Instance;
+			System.Func<int, EInterludeState, InterludeSkin> skinOf = (chapter, state) =>
+			{
+				controller.SetChapter(2, chapter);
+				states.SetState(state);
+				return skins.CurrentSkin;
+			};
+			Assert.Same(launchDefault.skin, skinOf(0, EInterludeState.LaunchStory));
+			Assert.Same(openingDefault.skin, skinOf(0, EInterludeState.Opening));
+			Assert.Same(interludeDefault.skin, skinOf(0, EInterludeState.Interlude));
+			Assert.Null(skinOf(0, EInterludeState.None));
+			Assert.Same(clearingInterlude.skin, skinOf(1, EInterludeState.LaunchStory));
+			Assert.Same(clearingOpening.skin, skinOf(1, EInterludeState.Opening));
+			Assert.Same(clearingInterlude.skin, skinOf(1, EInterludeState.Interlude));
+			Assert.Same(river.skin, skinOf(2, EInterludeState.Opening));
 		}
 	}
 }

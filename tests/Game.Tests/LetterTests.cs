@@ -110,8 +110,8 @@ namespace Game.Tests
 			Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", got " + actual);
 		}
 
-		static readonly Vector2[] Word = { new Vector2(-1f, 0f), new Vector2(0f, 0f), new Vector2(1f, 0f) };
-		static readonly Vector2[] Scattered = { new Vector2(-3f, 2f), new Vector2(0f, -2f), new Vector2(3f, 1f) };
+		internal static readonly Vector2[] Word = { new Vector2(-1f, 0f), new Vector2(0f, 0f), new Vector2(1f, 0f) };
+		internal static readonly Vector2[] Scattered = { new Vector2(-3f, 2f), new Vector2(0f, -2f), new Vector2(3f, 1f) };
 
 		// Drags the 2nd and 3rd letters beside the 1st one (at (-3, 2)); the last one lands 0.3 above its slot.
 		static void AssembleByTouches(float lastOffset = 0.3f)

@@ -221,7 +221,7 @@ namespace Game.Tests
 			Assert.Equal(1f, body.speed);
 		}
 
-		// The machine's beam and pans, and four weights; the pans' sensors are linked, each weight has its own.
+		// The machine's beam with its two pans (parts of the beam's body, each with linked sensors) and five weights.
 		class Machine
 		{
 			public WeighningMachineEquilibrium beam;
@@ -231,11 +231,10 @@ namespace Game.Tests
 			public Machine(Transform root)
 			{
 				beam = Make<WeighningMachineEquilibrium>("Beam", root);
-				var body = beam.gameObject.AddComponent<Rigidbody2D>();
-				body.gravityScale = 0f;
+				beam.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0f;
 				beam.gameObject.AddComponent<HingeJoint2D>().limits = new JointAngleLimits2D { min = -20f, max = 20f };
-				beam.linkedContactSensor_Left = Pan("Left", root, -2f, out left);
-				beam.linkedContactSensor_Right = Pan("Right", root, 2f, out right);
+				beam.linkedContactSensor_Left = Pan("Left", beam.transform, -2f, out left);
+				beam.linkedContactSensor_Right = Pan("Right", beam.transform, 2f, out right);
 				var masses = new[] { 2f, 1f, 1f, 2f, 1f };
 				for (int i = 0; i < masses.Length; ++i)
 				{
@@ -246,10 +245,9 @@ namespace Game.Tests
 				}
 			}
 
-			static LinkedContactSensor Pan(string name, Transform root, float x, out ContactSensor sensor)
+			static LinkedContactSensor Pan(string name, Transform beam, float x, out ContactSensor sensor)
 			{
-				sensor = Box<ContactSensor>(name, root, new Vector2(x, 0f), new Vector2(1f, 0.2f));
-				sensor.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
+				sensor = Box<ContactSensor>(name, beam, new Vector2(x, 0f), new Vector2(1f, 0.2f));
 				return sensor.gameObject.AddComponent<LinkedContactSensor>();
 			}
 
@@ -290,7 +288,7 @@ namespace Game.Tests
 			Assert.Equal(2, steps.Step);
 		}
 
-		// Equal weights balance only with two weights a pan, none shared; a weight resting on another counts for its pan.
+		// Equal weights balance only with two weights a pan, none on both; a weight resting on another counts for its pan.
 		[Fact]
 		public void WeighingMachineBalancesTwoSeparateWeightsAPan()
 		{
@@ -309,13 +307,15 @@ namespace Game.Tests
 
 			Machine.Touch(w[1], w[0]);
 			EngineHost.Frame();
-			Assert.Equal(2, machine.beam.linkedContactSensor_Left.Contacts.Count);
 			Assert.True(machine.beam.Equilibrated);
 
-			Machine.Touch(machine.right, w[4]);
-			Machine.Touch(machine.left, w[4]);
+			Machine.Touch(w[1], w[0], false);
 			Machine.Touch(machine.right, w[3], false);
+			Machine.Touch(machine.left, w[4]);
+			Machine.Touch(machine.right, w[4]);
 			EngineHost.Frame();
+			Assert.Equal(2, machine.beam.linkedContactSensor_Left.Contacts.Count);
+			Assert.Equal(2, machine.beam.linkedContactSensor_Right.Contacts.Count);
 			Assert.False(machine.beam.Equilibrated);
 		}
 
@@ -578,7 +578,7 @@ namespace Game.Tests
 
 		// As written, the tap is timed but loads nothing.
 		[Fact]
-		public void J35_TapOnChangeSceneLeavesTheChapter()
+		public void J35_TapOnChangeSceneLoadsNothing()
 		{
 			Chapter(3, root => Box<OnTouchChangeScene>("Sign", root, Vector2.zero, Vector2.one).levelToLoad = "[06]MainMenu");
 			var scene = SceneManager.GetActiveScene().name;
