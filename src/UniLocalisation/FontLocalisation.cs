@@ -3,8 +3,8 @@
  * lists one LanguageFont per language, in the order of the Localisation's language definitions.
  * The settings always start from the TextMesh's initial parameters: the language's font replaces
  * the initial one when set, its character scale offset is added to the initial character size and
- * its font style is applied. Without a scheme or an entry for the language, the initial font and
- * size are put back.
+ * its font style and text case are applied. Without a scheme or an entry for the language, the
+ * initial font and size are put back.
  */
 using UnityEngine;
 
@@ -27,6 +27,10 @@ namespace UniLocalisation
 				textMesh.font = languageFont.font;
 			textMesh.characterSize = initialParameters.characterSize + languageFont.characterScaleOffset;
 			textMesh.fontStyle = languageFont.fontStyle;
+			if (languageFont.textCase == selsavio.gkTextMeshCase.ETextCase.Upper)
+				textMesh.text = textMesh.text.ToUpper();
+			else if (languageFont.textCase == selsavio.gkTextMeshCase.ETextCase.Lower)
+				textMesh.text = textMesh.text.ToLower();
 		}
 	}
 }
