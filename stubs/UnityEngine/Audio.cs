@@ -40,7 +40,6 @@ namespace UnityEngine
 		float volumeField = 1f;
 		float pitchField = 1f;
 		bool playing;
-		bool paused;
 		float position;   // seconds into the clip
 		float lastTime;   // Time.time up to which position is counted (later than now while a delay runs)
 		List<float> oneShotEnds = new List<float>();
@@ -102,7 +101,7 @@ namespace UnityEngine
 				oneShotEnds.RemoveAll(end => end <= now);
 				if (oneShotEnds.Count > 0)
 					return true;
-				if (!playing || paused || clipField == null)
+				if (!playing || clipField == null)
 					return false;
 				Advance();
 				return loop || (position >= 0f && position < clipField.length);
@@ -112,7 +111,7 @@ namespace UnityEngine
 		void Advance()
 		{
 			float now = Time.time;
-			if (playing && !paused && now > lastTime)
+			if (playing && now > lastTime)
 				position += (now - lastTime) * pitchField;
 			if (now > lastTime)
 				lastTime = now;
@@ -126,7 +125,6 @@ namespace UnityEngine
 		public void PlayDelayed(float delay)
 		{
 			playing = true;
-			paused = false;
 			position = 0f;
 			lastTime = Time.time + Mathf.Max(0f, delay);
 		}
@@ -145,15 +143,8 @@ namespace UnityEngine
 		public void Stop()
 		{
 			playing = false;
-			paused = false;
 			position = 0f;
 			oneShotEnds.Clear();
-		}
-
-		public void Pause()
-		{
-			Advance();
-			paused = true;
 		}
 
 		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve)

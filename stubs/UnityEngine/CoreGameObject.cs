@@ -71,8 +71,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isStatic { get; set; }
-
 		public int layer { get; set; }
 
 		public string tag { get { return tagField; } set { tagField = value; } }

@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		internal bool awakened, enableCalled, started;
 
-		public bool useGUILayout { get; set; }
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }

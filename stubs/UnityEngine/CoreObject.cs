@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceID; }
-
 		public override int GetHashCode() { return instanceID; }
 
 		public override bool Equals(object other)
@@ -66,8 +64,6 @@ namespace UnityEngine
 		}
 
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
-
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static T FindObjectOfType<T>() where T : Object
 		{

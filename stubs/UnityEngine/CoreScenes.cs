@@ -20,11 +20,7 @@ namespace UnityEngine.SceneManagement
 
 		public string path { get { var d = Data; return d == null ? null : d.name; } }
 
-		public int buildIndex { get { return handle - 1; } }
-
 		public bool isLoaded { get { var d = Data; return d != null && d.loaded; } }
-
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 
 		public bool IsValid() { return Data != null; }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
 
 		public static int frameCount { get; internal set; }
 
-		public static float timeSinceLevelLoad { get { return time; } }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, tvOS = 31 }
@@ -42,11 +41,6 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-
-		public static bool quitRequested { get; private set; }
-
-		public static void Quit() { quitRequested = true; }
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
@@ -79,11 +73,7 @@ namespace UnityEngine
 
 		public Vector2 position { get; set; }
 
-		public Vector2 deltaPosition { get; set; }
-
 		public float deltaTime { get; set; }
-
-		public int tapCount { get; set; }
 
 		public TouchPhase phase { get; set; }
 	}
@@ -98,7 +88,6 @@ namespace UnityEngine
 
 		public Vector3 userAcceleration { get; internal set; }
 
-		public float updateInterval { get; set; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
@@ -121,8 +110,6 @@ namespace UnityEngine
 
 		public static Gyroscope gyro { get { return gyroscope; } }
 
-		public static bool touchSupported { get { return true; } }
-
 		public static int touchCount { get { return touchList.Length; } }
 
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
@@ -140,10 +127,6 @@ namespace UnityEngine
 		public static bool GetButton(string buttonName) { bool v; return buttons.TryGetValue(buttonName, out v) && v; }
 
 		public static bool GetButtonDown(string buttonName) { return GetButton(buttonName) && !buttonsLastFrame.Contains(buttonName); }
-
-		public static bool GetButtonUp(string buttonName) { return !GetButton(buttonName) && buttonsLastFrame.Contains(buttonName); }
-
-		public static bool GetKeyDown(KeyCode key) { return key == KeyCode.Escape && GetButtonDown("Cancel"); }
 
 		internal static void EndFrame()
 		{
@@ -186,9 +169,6 @@ namespace UnityEngine
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	// Keeps its keys in a file outside the repository, as Unity keeps them outside the game, so a save survives a restart.
@@ -262,10 +242,6 @@ namespace UnityEngine
 
 		public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-
 		public static void DeleteAll()
 		{
 			Values.Clear();
@@ -299,7 +275,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get { return true; } }
 
 		public float progress { get { return 1f; } }
 	}

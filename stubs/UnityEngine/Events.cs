@@ -24,10 +24,6 @@ namespace UnityEngine.Events
 			calls.RemoveAll(c => c.Equals(call));
 		}
 
-		public void RemoveAllListeners()
-		{
-			calls.Clear();
-		}
 	}
 
 	[Serializable]

@@ -63,8 +63,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector4 GetColumn(int i) { return new Vector4(this[0, i], this[1, i], this[2, i], this[3, i]); }
-
 		public void SetColumn(int i, Vector4 v)
 		{
 			this[0, i] = v.x;
@@ -132,13 +130,6 @@ namespace UnityEngine
 						dst[r + c * 4] = (float)a[r, 4 + c];
 				return FromArray(dst);
 			}
-		}
-
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			Vector3 p = MultiplyPoint3x4(v);
-			float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			return p / w;
 		}
 
 		public Vector3 MultiplyPoint3x4(Vector3 v)

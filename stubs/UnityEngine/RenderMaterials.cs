@@ -28,12 +28,6 @@ namespace UnityEngine
 			set { if (materialsField.Length == 0) materialsField = new Material[1]; materialsField[0] = value; }
 		}
 
-		public Material[] sharedMaterials
-		{
-			get { return (Material[])materialsField.Clone(); }
-			set { materialsField = (Material[])value.Clone(); }
-		}
-
 		// Reading material(s) gives this renderer its own copies, made once and kept, as in Unity.
 		public Material material
 		{
@@ -187,12 +181,6 @@ namespace UnityEngine
 		}
 
 		public Color GetPixel(int x, int y) { return pixels[Wrap(x, width) + Wrap(y, height) * width]; }
-
-		public void SetPixel(int x, int y, Color color)
-		{
-			if (x >= 0 && x < width && y >= 0 && y < height)
-				pixels[x + y * width] = color;
-		}
 
 		// u, v in 0..1; texel centres lie at half-texel offsets.
 		public Color GetPixelBilinear(float u, float v)
