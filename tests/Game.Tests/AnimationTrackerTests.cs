@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using AnimationTracker;
-using LorsaDex;
 using Player;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -35,7 +33,7 @@ namespace Game.Tests
 			ActivationGroupTriggerController trigger = null;
 			List<GameObject> windows = null;
 			AnimatorController door = null;
-			var controller = LookTests.StartChapter(root =>
+			StartChapter(2, root =>
 			{
 				trigger = MakeWindows(root, 2, out windows);
 				var go = new GameObject("Door");
@@ -56,7 +54,7 @@ namespace Game.Tests
 			Assert.True(door.animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.4f);
 
 			// Restarting the chapter starts the scene again: the parts go back to how the scene began.
-			controller.RestartChapter();
+			SceneController.Instance.RestartChapter();
 			GameHost.PlayTransition();
 			Assert.All(windows, w => Assert.False(w.activeSelf));
 			Assert.False(trigger.trigger);

@@ -1,10 +1,8 @@
 using System.Linq;
-using LorsaDex;
 using Player;
-using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -17,7 +15,7 @@ namespace Game.Tests
 			go.SetActive(false);
 			var sources = Enumerable.Range(0, count).Select(i => go.AddComponent<AudioSource>()).ToArray();
 			var manager = go.AddComponent<GlobalAudioSourceManager>();
-			typeof(GlobalAudioSourceManager).GetField("audioSources", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(manager, sources);
+			Set(manager, "audioSources", sources);
 			go.SetActive(true);
 			return sources;
 		}

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using LorsaDex;
 using UniAudio;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {

@@ -1,9 +1,7 @@
-using LorsaDex;
 using selsavio;
-using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -26,11 +24,7 @@ namespace Game.Tests
 		static void MakeCamera()
 		{
 			EngineHost.SetScreen(800, 600, 160f);
-			var camera = Make<Camera>("Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.orthographicSize = 3f;
-			camera.transform.position = new Vector3(0f, 0f, -10f);
+			MakeMainCamera().orthographicSize = 3f;
 		}
 
 		static void Touch(int id, Vector2 position, TouchPhase phase, float deltaTime = 1f / 60f)
@@ -276,10 +270,10 @@ namespace Game.Tests
 			Assert.Same(play.gameObject, eventSystem.currentSelectedGameObject);
 		}
 
-		// A dragging handle on a 1 by 1 button at world (0, 0), and a free body there to drag.
-		static gkDraggingHandle MakeHandle(out Rigidbody2D body)
+		// A free body at world (0, 0) pulled through a joint by a dragging handle on a 1 by 1 button there.
+		static gkDragging_Pull_gkJoint MakeAppleDrag()
 		{
-			body = Make<Rigidbody2D>("Apple");
+			var body = Make<Rigidbody2D>("Apple");
 			body.gravityScale = 0f;
 			var go = new GameObject("Handle");
 			go.SetActive(false);
@@ -291,20 +285,23 @@ namespace Game.Tests
 			handle.button = button;
 			handle.touchButtonController = controller;
 			go.SetActive(true);
-			return handle;
+			var joint = Make<gkJoint>("AppleJoint");
+			joint.connectedBody = body;
+			var pull = Make<gkDragging_Pull_gkJoint>("AppleDrag");
+			pull.draggingHandle = handle;
+			pull.rigidBodyToDrag = body;
+			pull.pullJoint = joint;
+			return pull;
 		}
 
 		[Fact]
 		public void J40_DragPullsJointTargetTowardsFingerAndReleasesOnTouchEnd()
 		{
 			MakeCamera();
-			var handle = MakeHandle(out var apple);
-			var joint = Make<gkJoint>("AppleJoint");
-			joint.connectedBody = apple;
-			var pull = Make<gkDragging_Pull_gkJoint>("AppleDrag");
-			pull.draggingHandle = handle;
-			pull.rigidBodyToDrag = apple;
-			pull.pullJoint = joint;
+			var pull = MakeAppleDrag();
+			var handle = pull.draggingHandle;
+			var apple = pull.rigidBodyToDrag;
+			var joint = pull.pullJoint;
 
 			// The same handle also drives a cart through a relative joint on a kinematic pulling body.
 			var cart = Make<Rigidbody2D>("Cart");
@@ -349,13 +346,9 @@ namespace Game.Tests
 		public void DragPullKeepsItsLimitsAndReleaseImpulse()
 		{
 			MakeCamera();
-			var handle = MakeHandle(out var apple);
-			var joint = Make<gkJoint>("AppleJoint");
-			joint.connectedBody = apple;
-			var pull = Make<gkDragging_Pull_gkJoint>("AppleDrag");
-			pull.draggingHandle = handle;
-			pull.rigidBodyToDrag = apple;
-			pull.pullJoint = joint;
+			var pull = MakeAppleDrag();
+			var apple = pull.rigidBodyToDrag;
+			var joint = pull.pullJoint;
 			pull.freezeY = true;
 			pull.limitDistance = true;
 			pull.maxDistance = 1f;
@@ -374,11 +367,6 @@ namespace Game.Tests
 			// Released after a step that pulls the body 1 unit left: the impulse doubles that velocity.
 			Touch(1, new Vector2(420f, 500f), TouchPhase.Ended, 0.02f);
 			Near(new Vector2(-100f, 0f), apple.velocity);
-		}
-
-		static void Near(Vector3 expected, Vector3 actual)
-		{
-			Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "expected " + expected + ", got " + actual);
 		}
 
 		static void Press(string button)

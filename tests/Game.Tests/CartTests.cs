@@ -1,45 +1,15 @@
 using System.Collections.Generic;
-using LorsaDex;
 using Player;
 using selsavio;
-using UnityEngine;
-using Xunit;
-using static Game.Tests.ClockTests;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	public class CartTests : GameTestBase
 	{
-		// A cart on rails (no gravity; drag stands for the rails' friction) that the finger pulls through a relative joint.
-		internal static gkDragging_Pull_Joint2D MakeCart(Transform parent, Vector3 position)
-		{
-			var cart = new GameObject("Cart");
-			cart.transform.SetParent(parent, false);
-			cart.transform.position = position;
-			var body = cart.AddComponent<Rigidbody2D>();
-			body.gravityScale = 0f;
-			body.drag = 2f;
-			cart.AddComponent<BoxCollider2D>().size = new Vector2(2f, 1f);
-			var handle = cart.AddComponent<gkDraggingHandle>();
-			handle.button = cart.AddComponent<gkButton>();
-			handle.touchButtonController = cart.AddComponent<gkTouchButtonController>();
-			handle.touchButtonController.controlledButton = handle.button;
-			var pull = new GameObject("Pull");
-			pull.transform.SetParent(parent, false);
-			pull.AddComponent<Rigidbody2D>();
-			var joint = pull.AddComponent<RelativeJoint2D>();
-			joint.connectedBody = body;
-			var puller = cart.AddComponent<gkDragging_Pull_Joint2D>();
-			puller.draggingHandle = handle;
-			puller.rigidBodyToDrag = body;
-			puller.pullJoint = joint;
-			return puller;
-		}
-
 		static Transform Point(string name, Transform parent, float x)
 		{
-			var t = new GameObject(name).transform;
-			t.SetParent(parent, false);
+			var t = Child(name, parent);
 			t.position = new Vector3(x, 0f, 0f);
 			return t;
 		}
@@ -49,6 +19,7 @@ namespace Game.Tests
 		{
 			gkDragging_Pull_Joint2D puller = null;
 			GameObject wall = null, fallTrigger = null, outTrigger = null;
+			MakeMainCamera();
 			var steps = StartChapter(4, root =>
 			{
 				puller = MakeCart(root, Vector3.zero);
@@ -85,12 +56,11 @@ namespace Game.Tests
 
 			// Pulled 3 units to the right by the finger.
 			var start = cart.position;
-			Touch(start, TouchPhase.Began);
+			Touch(TouchPhase.Began, start);
 			for (int i = 1; i <= 10; ++i)
-				Touch(start + Vector3.right * 0.3f * i, TouchPhase.Moved);
+				Touch(TouchPhase.Moved, start + Vector3.right * 0.3f * i);
 			EngineHost.Frames(30);
-			Touch(start + Vector3.right * 3f, TouchPhase.Ended);
-			EngineHost.SetTouches();
+			Touch(TouchPhase.Ended, start + Vector3.right * 3f);
 			Assert.Equal(start.x + 3f, cart.position.x, 1);
 
 			// Into a hole: after a fade the cart is back where the scene put it, at rest.

@@ -1,10 +1,8 @@
-using LorsaDex;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
-	public class CleaningTests : PuzzleTestBase
+	public class CleaningTests : GameTestBase
 	{
 		[Fact]
 		public void J34_HoldingALetterSpinsTheAeratorWhichBlowsTheDustAway()
@@ -12,9 +10,9 @@ namespace Game.Tests
 			Aerator aerator = null;
 			PartToCleanByAerator[] dust = new PartToCleanByAerator[2];
 			CanvasGroup text = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
-				var word = Word(root, new Vector2(0f, -3f), 3);
+				var word = MakeWord(root, new Vector2(0f, -3f), 3);
 				aerator = word.gameObject.AddComponent<Aerator>();
 				aerator.smoothTime = 0.1f;
 				aerator.blowStrength = 10f;

@@ -1,11 +1,5 @@
-using System;
-using System.Linq;
-using LorsaDex;
-using Player;
 using selsavio;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -13,48 +7,6 @@ namespace Game.Tests
 	{
 		AlarmClockTime time;
 		AlarmClockHand hourHand;
-
-		// Boots the game with a main camera and plays the launch of a chapter whose scene holds, under its step controller,
-		// what fill adds (inactive until the chapter is shown, as a scene's objects are), to step 1.
-		internal static StepController StartChapter(int stepCount, Action<Transform> fill)
-		{
-			var controller = GameHost.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name != "[11]Forest_Path")
-					return;
-				var root = scene.GetRootGameObjects().First(r => r.name == "Chapter");
-				root.GetComponent<StepController>().StepCount = stepCount;
-				fill(root.transform);
-			};
-			MakeCamera();
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			controller.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
-			return StepController.Instance;
-		}
-
-		internal static Camera MakeCamera()
-		{
-			var camera = Make<Camera>("Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.transform.position = new Vector3(0f, 0f, -10f);
-			return camera;
-		}
-
-		internal static Vector2 Screen(Vector3 world)
-		{
-			return Camera.main.WorldToScreenPoint(world);
-		}
-
-		internal static void Touch(Vector3 world, TouchPhase phase)
-		{
-			EngineHost.SetTouches(new Touch { fingerId = 1, position = Screen(world), phase = phase });
-			EngineHost.Frame();
-		}
 
 		static Vector3 OnCircle(float degrees)
 		{
@@ -75,6 +27,7 @@ namespace Game.Tests
 
 		StepController StartAlarmClock()
 		{
+			MakeMainCamera();
 			return StartChapter(3, root =>
 			{
 				Make<LetterClusterManager>("Letters", root);
@@ -106,16 +59,15 @@ namespace Game.Tests
 			Assert.Equal(90f - 37.5f, Angle2DUtility.Angle(hourHand.transform.up), 3);
 
 			// The finger takes the tip and turns it back 45 degrees, to a quarter to twelve.
-			Touch(OnCircle(52.5f), TouchPhase.Began);
+			Touch(TouchPhase.Began, OnCircle(52.5f));
 			for (float a = 52.5f; a <= 97.5f; a += 7.5f)
-				Touch(OnCircle(a), TouchPhase.Moved);
+				Touch(TouchPhase.Moved, OnCircle(a));
 			Assert.Equal(-0.25f, time.Time, 3);
 			Assert.Equal(97.5f, Angle2DUtility.Angle(hourHand.transform.up), 3);
 
 			EngineHost.RunFor(0.5f);
 			Assert.Equal(1, steps.Step);
-			Touch(OnCircle(97.5f), TouchPhase.Ended);
-			EngineHost.SetTouches();
+			Touch(TouchPhase.Ended, OnCircle(97.5f));
 			EngineHost.RunFor(1.1f);
 			Assert.Equal(2, steps.Step);
 		}
@@ -131,10 +83,9 @@ namespace Game.Tests
 			// Within tolerance, but a hand taken before the second is over starts the count again on release.
 			time.Time = 11.75f - 0.1f;
 			EngineHost.RunFor(0.8f);
-			Touch(OnCircle(Angle2DUtility.Angle(hourHand.transform.up)), TouchPhase.Began);
+			Touch(TouchPhase.Began, OnCircle(Angle2DUtility.Angle(hourHand.transform.up)));
 			EngineHost.RunFor(1f);
-			Touch(OnCircle(Angle2DUtility.Angle(hourHand.transform.up)), TouchPhase.Ended);
-			EngineHost.SetTouches();
+			Touch(TouchPhase.Ended, OnCircle(Angle2DUtility.Angle(hourHand.transform.up)));
 			EngineHost.RunFor(0.8f);
 			Assert.Equal(1, steps.Step);
 			EngineHost.RunFor(0.3f);
@@ -144,7 +95,7 @@ namespace Game.Tests
 		[Fact]
 		public void ClockHandStopsAtItsLimitsStretchesPastThemAndSpringsBackWithTheTree()
 		{
-			MakeCamera();
+			MakeMainCamera();
 			var clock = new GameObject("Clock");
 			var clockTime = clock.AddComponent<ClockTime>();
 			var tree = Make<Animator>("Tree");
@@ -161,17 +112,16 @@ namespace Game.Tests
 			Assert.Equal(90f - 37.5f, Angle2DUtility.Angle(hand.transform.up), 3);
 
 			// Turned clockwise 45 degrees past six o'clock (its maximum): the time stops at 6, the hand goes a part of the way.
-			Touch(OnCircle(52.5f), TouchPhase.Began);
+			Touch(TouchPhase.Began, OnCircle(52.5f));
 			for (float a = 52.5f; a >= -135f; a -= 7.5f)
-				Touch(OnCircle(a), TouchPhase.Moved);
+				Touch(TouchPhase.Moved, OnCircle(a));
 			Assert.Equal(6f, clockTime.Time);
 			Assert.InRange(Angle2DUtility.Angle(hand.transform.up), -135f + 1f, -90f - 1f);
 			Assert.True(tree.GetCurrentAnimatorStateInfo(0).IsName("Grow"));
 			Assert.Equal(1f, tree.GetCurrentAnimatorStateInfo(0).normalizedTime);
 
 			// Released, it springs back to six o'clock.
-			Touch(OnCircle(-135f), TouchPhase.Ended);
-			EngineHost.SetTouches();
+			Touch(TouchPhase.Ended, OnCircle(-135f));
 			EngineHost.RunFor(1.5f);
 			Assert.Equal(-90f, Angle2DUtility.Angle(hand.transform.up), 1);
 

@@ -1,19 +1,8 @@
-using System;
-using LorsaDex;
-using UnityEngine;
-using Xunit;
-
 namespace Game.Tests
 {
 	// J32: crashes. The crash clip moves the parts and sends the group's begin and end events; physics then carries them on.
-	public class CrashTests : GameTestBase, IDisposable
+	public class CrashTests : LoggedErrorsTestBase
 	{
-		// What the engine logs as errors (exceptions in messages and coroutines) during a test.
-		readonly System.IO.StringWriter errors = new System.IO.StringWriter();
-		readonly System.IO.TextWriter stderr = Console.Error;
-		public CrashTests() { Console.SetError(errors); }
-		public new void Dispose() { Console.SetError(stderr); base.Dispose(); }
-
 		// The scene's objects wake together when it is shown.
 		static Transform Scene()
 		{

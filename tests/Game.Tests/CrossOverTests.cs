@@ -1,16 +1,12 @@
 using System;
-using System.Linq;
-using LorsaDex;
 using Player;
 using selsavio;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	// J30: crossbreeding plants, in a chapter scene started by SceneController.
-	public class CrossOverTests : GameTestBase, IDisposable
+	public class CrossOverTests : LoggedErrorsTestBase
 	{
 		class Plant
 		{
@@ -21,12 +17,6 @@ namespace Game.Tests
 			public gkButton handle;
 			public ActivationSelector look;
 		}
-
-		// What the engine logs as errors (exceptions in messages and coroutines) during a test.
-		readonly System.IO.StringWriter errors = new System.IO.StringWriter();
-		readonly System.IO.TextWriter stderr = Console.Error;
-		public CrossOverTests() { Console.SetError(errors); }
-		public new void Dispose() { Console.SetError(stderr); base.Dispose(); }
 
 		CrossOver_PuzzleController puzzle;
 		CrossOver_PourOnClick pour;
@@ -56,13 +46,6 @@ namespace Game.Tests
 				ground.SendMessage("OnParticleCollision", particles);
 				EngineHost.Frame();
 			}
-		}
-
-		static Transform Child(string name, Transform parent)
-		{
-			var t = new GameObject(name).transform;
-			t.SetParent(parent, false);
-			return t;
 		}
 
 		static T Box<T>(string name, Transform parent, Vector3 position) where T : Component
@@ -127,10 +110,7 @@ namespace Game.Tests
 
 		void BuildCan(Transform root)
 		{
-			root.GetComponent<StepController>().StepCount = 6;
-			var screen = Make<ScreenClickArea>("Screen", root);
-			var puzzleManager = screen.gameObject.AddComponent<PuzzleManager>();
-			puzzleManager.screenEvent = screen;
+			var screen = MakeTouchArea("Screen", root);
 			var letterSounds = screen.gameObject.AddComponent<LetterSoundManager>();
 			letterSounds.move.audioSourceModel = screen.gameObject.AddComponent<AudioSource>();
 			screen.gameObject.AddComponent<SoundNormaliser>();
@@ -159,7 +139,7 @@ namespace Game.Tests
 			var othersFade = Make<StepBehaviour_Fade>("OthersFade", puzzle.transform);
 			othersFade.gameObject.AddComponent<AudioSource>();
 			othersFade.range = StepBehaviour_ActivityBase.Range.BeforeStep;
-			SetStep(othersFade, 3);
+			Set(othersFade, "step", 3);
 			puzzle.deactivateOnFadeOut = Make<CrossOver_DeactivateOnFadeOut>("Deactivate", puzzle.transform);
 			puzzle.deactivateOnFadeOut.stepFade = othersFade;
 
@@ -181,7 +161,7 @@ namespace Game.Tests
 			failureText = Make<StepBehaviour_Text>("FailureText", root);
 			failureText.blockingText = true;
 			failureText.nextStepAfterBlocking = false;
-			SetStep(failureText, 3);
+			Set(failureText, "step", 3);
 			failureText.gameObject.AddComponent<CanvasRenderer>();
 			failureText.gameObject.AddComponent<UnityEngine.UI.Text>();
 			failureText.gameObject.AddComponent<CrossOver_RestartAfterFailure>();
@@ -192,30 +172,11 @@ namespace Game.Tests
 			ambiance.gameObject.AddComponent<CrossOver_RestartAmbianceSound>();
 		}
 
-		// The step a StepBehaviour is set to in the scene.
-		static void SetStep(StepBehaviour_ActivityBase behaviour, int step)
-		{
-			typeof(StepBehaviour_ActivityBase).GetField("step", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(behaviour, step);
-		}
-
 		static void Boot(Action<Transform> build)
 		{
 			EngineHost.SetScreen(800, 600, 160);
-			var camera = Make<Camera>("Main Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.transform.position = new Vector3(0, 0, -10);
-			var c = GameHost.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name == "[11]Forest_Path")
-					build(scene.GetRootGameObjects().First(g => g.name == "Chapter").transform);
-			};
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			c.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
+			MakeMainCamera();
+			StartChapter(6, build);
 		}
 
 		void HoldCan(bool down)

@@ -1,23 +1,10 @@
 using UniCurves;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	public class CurveTests : GameTestBase
 	{
-		static void Near(Vector3 expected, Vector3 actual)
-		{
-			Assert.True(Vector3.Distance(expected, actual) < 1e-4f, "expected " + expected + ", got " + actual);
-		}
-
-		static T Child<T>(string name, Transform parent, Vector3 localPosition) where T : Component
-		{
-			var component = Make<T>(name, parent);
-			component.transform.localPosition = localPosition;
-			return component;
-		}
-
 		// A curve at world (1, 2) from local (0, 0) to (4, 0), leaving towards (1, 1) and arriving from (3, 1);
 		// built inactive, as a scene is, and then switched on.
 		static BezierCurve MakeCurve(GameObject root)
@@ -51,26 +38,26 @@ namespace Game.Tests
 			root.SetActive(true);
 			trail.gameObject.SetActive(true);
 
-			Near(new Vector3(1f, 2f, 0f), curve.GetPoint(0f));
-			Near(new Vector3(3f, 2.75f, 0f), curve.GetPoint(0.5f));
-			Near(new Vector3(5f, 2f, 0f), curve.GetPoint(1f));
-			Near(new Vector3(3f, 3f, 0f), curve.GetTangent(0f));
-			Near(new Vector3(4.5f, 0f, 0f), curve.GetTangent(0.5f));
+			Near(new Vector3(1f, 2f, 0f), curve.GetPoint(0f), 1e-4f);
+			Near(new Vector3(3f, 2.75f, 0f), curve.GetPoint(0.5f), 1e-4f);
+			Near(new Vector3(5f, 2f, 0f), curve.GetPoint(1f), 1e-4f);
+			Near(new Vector3(3f, 3f, 0f), curve.GetTangent(0f), 1e-4f);
+			Near(new Vector3(4.5f, 0f, 0f), curve.GetTangent(0.5f), 1e-4f);
 
 			// The collider holds the curve's vertices in its own space.
 			var points = edge.points;
 			Assert.Equal(11, points.Length);
-			Near(Vector2.zero, points[0]);
-			Near(new Vector2(2f, 0.75f), points[5]);
-			Near(new Vector2(4f, 0f), points[10]);
+			Near(Vector2.zero, points[0], 1e-4f);
+			Near(new Vector2(2f, 0.75f), points[5], 1e-4f);
+			Near(new Vector2(4f, 0f), points[10], 1e-4f);
 
 			// The trail is a strip of 5 vertex pairs, 0.2 wide across the curve, its v running 0 to 1 along it.
 			var built = trail.sharedMesh;
 			Assert.Equal("Path_FlyPath", built.name);
 			var vertices = built.vertices;
 			Assert.Equal(10, vertices.Length);
-			Near(new Vector3(3f, 2.85f, 0f), vertices[2]);
-			Near(new Vector3(3f, 2.65f, 0f), vertices[7]);
+			Near(new Vector3(3f, 2.85f, 0f), vertices[2], 1e-4f);
+			Near(new Vector3(3f, 2.65f, 0f), vertices[7], 1e-4f);
 			Assert.Equal(new[] { 0, 1, 6, 0, 6, 5 }, built.triangles[0..6]);
 			Assert.Equal(24, built.triangles.Length);
 			Assert.Equal(0f, built.uv[0].y);
@@ -78,12 +65,12 @@ namespace Game.Tests
 
 			// The plane sits on the curve and points along it.
 			EngineHost.Frame();
-			Near(new Vector3(1f, 2f, 0f), plane.transform.position);
-			Near(new Vector3(1f, 1f, 0f).normalized, plane.transform.up);
+			Near(new Vector3(1f, 2f, 0f), plane.transform.position, 1e-4f);
+			Near(new Vector3(1f, 1f, 0f).normalized, plane.transform.up, 1e-4f);
 			plane.positionPercent = 0.5f;
 			EngineHost.Frame();
-			Near(new Vector3(3f, 2.75f, 0f), plane.transform.position);
-			Near(new Vector3(1f, 0f, 0f), plane.transform.up);
+			Near(new Vector3(3f, 2.75f, 0f), plane.transform.position, 1e-4f);
+			Near(new Vector3(1f, 0f, 0f), plane.transform.up, 1e-4f);
 		}
 
 		[Fact]
@@ -102,8 +89,8 @@ namespace Game.Tests
 			EngineHost.Frame();
 			var vertices = trail.sharedMesh.vertices;
 			Assert.Equal(8, vertices.Length);
-			Near(new Vector3(3f, 2.85f, 0f), vertices[2]);
-			Near(new Vector3(3f, 2.85f, 0f), vertices[3]);
+			Near(new Vector3(3f, 2.85f, 0f), vertices[2], 1e-4f);
+			Near(new Vector3(3f, 2.85f, 0f), vertices[3], 1e-4f);
 
 			// From a quarter to the end: the first pair sits at the quarter.
 			mesh.pathPercent = 1f;
@@ -112,16 +99,16 @@ namespace Game.Tests
 			vertices = trail.sharedMesh.vertices;
 			Assert.Equal(8, vertices.Length);
 			Vector3 quarter = curve.GetPoint(0.25f);
-			Near(quarter, (vertices[0] + vertices[4]) * 0.5f);
-			Near(new Vector3(5f, 2f, 0f), (vertices[3] + vertices[7]) * 0.5f);
+			Near(quarter, (vertices[0] + vertices[4]) * 0.5f, 1e-4f);
+			Near(new Vector3(5f, 2f, 0f), (vertices[3] + vertices[7]) * 0.5f, 1e-4f);
 
 			// A curve of one point holds there, and with none at its own place.
 			var single = new GameObject("Single");
 			single.transform.position = new Vector3(-2f, 0f, 0f);
 			var lone = single.AddComponent<BezierCurve>();
-			Near(new Vector3(-2f, 0f, 0f), lone.GetPoint(0.5f));
+			Near(new Vector3(-2f, 0f, 0f), lone.GetPoint(0.5f), 1e-4f);
 			Child<BezierPoint>("Only", single.transform, new Vector3(0f, 1f, 0f));
-			Near(new Vector3(-2f, 1f, 0f), lone.GetPoint(0.5f));
+			Near(new Vector3(-2f, 1f, 0f), lone.GetPoint(0.5f), 1e-4f);
 			Assert.Equal(Vector3.zero, lone.GetTangent(0.5f));
 		}
 	}

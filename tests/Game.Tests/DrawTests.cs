@@ -1,6 +1,4 @@
 using UniDraw;
-using UnityEngine;
-using Xunit;
 
 namespace Game.Tests
 {

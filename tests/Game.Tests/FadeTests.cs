@@ -1,7 +1,4 @@
-using LorsaDex;
-using UnityEngine;
-using Xunit;
-using static Game.Tests.StepTests;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {

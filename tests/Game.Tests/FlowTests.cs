@@ -1,11 +1,9 @@
 using System.Linq;
-using LorsaDex;
 using Player;
 using selsavio;
-using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -17,12 +15,6 @@ namespace Game.Tests
 			EngineHost.Frames(3);
 			GameHost.PlayTransition();
 			return controller;
-		}
-
-		static bool Shown(string sceneName)
-		{
-			var scene = SceneManager.GetSceneByName(sceneName);
-			return scene.isLoaded && scene.GetRootGameObjects().Any(root => root.activeSelf);
 		}
 
 		static void CompleteChapter(SceneController controller)

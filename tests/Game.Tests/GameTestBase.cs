@@ -1,7 +1,8 @@
+global using LorsaDex;
+global using UnityEngine;
+global using Xunit;
 using System;
 using System.IO;
-using UnityEngine;
-using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -24,12 +25,21 @@ namespace Game.Tests
 				Directory.Delete(dir, true);
 		}
 
-		protected static T Make<T>(string name, Transform parent = null) where T : Component
+		internal static T Make<T>(string name, Transform parent = null) where T : Component
 		{
 			var go = new GameObject(name);
 			if (parent != null)
 				go.transform.SetParent(parent, false);
 			return go.AddComponent<T>();
 		}
+	}
+
+	// A test that reads what the engine logs as errors (exceptions in messages and coroutines).
+	public abstract class LoggedErrorsTestBase : GameTestBase, IDisposable
+	{
+		protected readonly StringWriter errors = new StringWriter();
+		readonly TextWriter stderr = Console.Error;
+		protected LoggedErrorsTestBase() { Console.SetError(errors); }
+		public new void Dispose() { Console.SetError(stderr); base.Dispose(); }
 	}
 }

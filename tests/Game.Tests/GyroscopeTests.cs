@@ -1,6 +1,5 @@
 using selsavio;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -9,11 +8,6 @@ namespace Game.Tests
 		// Device attitudes (device space): lying flat screen up, and stood up on its bottom edge (turned 90 degrees about its x axis).
 		static readonly Quaternion Flat = Quaternion.identity;
 		static readonly Quaternion Upright = Quaternion.Euler(90f, 0f, 0f);
-
-		static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f)
-		{
-			Assert.True(Vector3.Distance(expected, actual) < tolerance, "expected " + expected + ", got " + actual);
-		}
 
 		[Fact]
 		public void J41_ObjectsFollowDeviceAttitudeAndAcceleration()

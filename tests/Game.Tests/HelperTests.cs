@@ -1,29 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using LorsaDex;
 using selsavio;
 using UniSceneManagement;
-using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Xunit;
 
 namespace Game.Tests
 {
 	// J46: start-up settings and small helpers.
-	public class HelperTests : GameTestBase, IDisposable
+	public class HelperTests : GameTestBase
 	{
-		// The screen and start-up settings outlive the engine's reset: the next test gets the stand-in's start values back.
-		public new void Dispose()
-		{
-			EngineHost.SetScreen(1920, 1080, 96f);
-			Input.multiTouchEnabled = true;
-			Application.targetFrameRate = -1;
-			base.Dispose();
-		}
-
 		// Adds T to a new object with its fields set as the scene holds them, then wakes it.
 		static T Woken<T>(Action<T> set) where T : Component
 		{

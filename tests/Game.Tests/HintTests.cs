@@ -1,13 +1,6 @@
 using System;
-using System.Linq;
-using System.Reflection;
-using LorsaDex;
-using Player;
-using UniAudio;
-using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -22,28 +15,10 @@ namespace Game.Tests
 		TextHint_TextController textHint, laterHint;
 		Renderer shadow;
 
-		// The chapter's common objects: camera and touches, sound and letter managers, the hint managers and the hint button
-		// (its cooldown lasts 3 s whenever it is pressed).
-		void MakeCommon()
+		// The chapter's common objects, the hint managers and the hint button (its cooldown lasts 3 s whenever it is pressed).
+		void MakeCommonAndHintObjects()
 		{
-			var cam = Make<Camera>("Main Camera");
-			cam.tag = "MainCamera";
-			cam.orthographic = true;
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			var area = Make<ScreenClickArea>("Touch");
-			area.gameObject.AddComponent<PuzzleManager>().screenEvent = area;
-			var managers = new GameObject("Managers");
-			managers.AddComponent<LetterClusterManager>();
-			managers.AddComponent<SoundNormaliser>();
-			managers.AddComponent<ColliderSkinManager>();
-			managers.AddComponent<AudioManager>();
-			var sounds = managers.AddComponent<LetterSoundManager>();
-			sounds.move.sound = AudioClip.Create("move", 44100, 1, 44100, false);
-			sounds.move.audioSourceModel = Make<AudioSource>("Model");
-			var success = ScriptableObject.CreateInstance<SoundSequenceAsset>();
-			success.soundSequence = new SoundSequence();
-			success.soundSequence.clips.Add(AudioClip.Create("success", 44100, 1, 44100, false));
-			managers.AddComponent<SoundManager>().successSound = success;
+			var managers = MakeCommonObjects();
 			managers.AddComponent<LaunchHintButtonManager>().cooldownByAssemblingElapsedTime = new AnimationCurve(new Keyframe(0f, 3f));
 			managers.AddComponent<HintKeyword_Manager>();
 			managers.AddComponent<Mastermind_Manager>();
@@ -71,14 +46,9 @@ namespace Game.Tests
 		// away from it. The keyword text and the text hint belong to step 1.
 		void StartChapter(bool withKeyword = true, Action<Transform> more = null)
 		{
-			MakeCommon();
-			var controller = GameHost.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
+			MakeCommonAndHintObjects();
+			ChapterScene.StartChapter(2, root =>
 			{
-				if (scene.name != "[11]Forest_Path")
-					return;
-				var root = scene.GetRootGameObjects().First(r => r.name == "Chapter").transform;
-				typeof(StepController).GetField("stepCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(root.GetComponent<StepController>(), 2);
 				word = Make<LetterCluster>("Word", root);
 				placed = MakeLetter("Placed", Vector3.zero);
 				misplaced = MakeLetter("Misplaced", new Vector3(3f, 0f, 0f));
@@ -99,12 +69,7 @@ namespace Game.Tests
 				laterHint = MakeTextHint(root, 2);
 				if (more != null)
 					more(root);
-			};
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			controller.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
+			});
 		}
 
 		// A letter counts as placed near its word's barycentre, which stays at the origin until a letter is released.
@@ -133,8 +98,7 @@ namespace Game.Tests
 			go.AddComponent<CanvasRenderer>();
 			go.AddComponent<Text>().text = "Look under things";
 			var hint = go.AddComponent<TextHint_TextController>();
-			typeof(StepBehaviour_ActivityBase).GetField("step", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(hint, step);
-			return hint;
+			return Set(hint, "step", step);
 		}
 
 		// What the event system does on a tap: a shown, interactable button is clicked.
@@ -144,23 +108,6 @@ namespace Game.Tests
 				return false;
 			button.onClick.Invoke();
 			return true;
-		}
-
-		static void Touch(TouchPhase phase, Vector3 world)
-		{
-			EngineHost.SetTouches(new Touch { fingerId = 0, phase = phase, position = Camera.main.WorldToScreenPoint(world) });
-			EngineHost.Frame();
-		}
-
-		static void Drag(Vector3 from, Vector3 to)
-		{
-			var hold = new Vector3(0.05f, 0.05f, 0f);
-			Touch(TouchPhase.Began, from);
-			Touch(TouchPhase.Moved, from + hold);
-			Touch(TouchPhase.Moved, to + hold);
-			Touch(TouchPhase.Ended, to + hold);
-			EngineHost.SetTouches();
-			EngineHost.Frame();
 		}
 
 		static Color ColorOf(Component c) { return c.GetComponent<Renderer>().material.color; }
@@ -199,7 +146,7 @@ namespace Game.Tests
 			Assert.True(textHint.gameObject.activeSelf);
 			Assert.Equal(1f, Alpha(textHint));
 
-			Drag(misplaced.transform.position, Vector3.zero);
+			Drag(misplaced.transform.position, Vector3.zero, false);
 			Assert.True(word.IsObjectAssembled);
 			EngineHost.RunFor(1.5f);
 			Assert.False(button.gameObject.activeSelf);
@@ -295,7 +242,7 @@ namespace Game.Tests
 			Mastermind_Manager.Instance.Launch();
 			EngineHost.RunFor(0.3f);
 			Assert.Equal(Color.red, ColorOf(misplaced));
-			Drag(misplaced.transform.position, new Vector3(2f, 1f, 0f));
+			Drag(misplaced.transform.position, new Vector3(2f, 1f, 0f), false);
 			Assert.False(word.IsObjectAssembled);
 			EngineHost.RunFor(0.3f);
 			Assert.Equal(LetterColor, ColorOf(misplaced));
@@ -314,7 +261,7 @@ namespace Game.Tests
 				MakeLetter("A", new Vector3(0f, 3f, 0f), next);
 				MakeLetter("B", new Vector3(3f, 3f, 0f), next);
 			});
-			Drag(misplaced.transform.position, Vector3.zero);
+			Drag(misplaced.transform.position, Vector3.zero, false);
 			EngineHost.RunFor(0.5f);
 			Assert.Equal(2, StepController.Instance.Step);
 			EngineHost.RunFor(5f);

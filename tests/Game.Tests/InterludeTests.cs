@@ -1,13 +1,10 @@
 using System.Linq;
-using LorsaDex;
 using Player;
 using selsavio;
 using UniLocalisation;
 using UniSceneManagement;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Xunit;
 
 namespace Game.Tests
 {

@@ -1,118 +1,11 @@
 using System;
 using System.Collections.Generic;
-using LorsaDex;
-using Player;
-using selsavio;
-using UniAudio;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
-using Object = UnityEngine.Object;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	public class LetterTests : GameTestBase
 	{
-		// The chapter's common objects: camera, touch area and puzzle manager, sound and letter managers.
-		internal static GameObject MakeCommon()
-		{
-			var cam = Make<Camera>("Main Camera");
-			cam.tag = "MainCamera";
-			cam.orthographic = true;
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			var area = Make<ScreenClickArea>("Touch");
-			area.gameObject.AddComponent<PuzzleManager>().screenEvent = area;
-			var managers = new GameObject("Managers");
-			managers.AddComponent<LetterClusterManager>();
-			managers.AddComponent<SoundNormaliser>();
-			managers.AddComponent<ColliderSkinManager>();
-			managers.AddComponent<AudioManager>();
-			var sounds = managers.AddComponent<LetterSoundManager>();
-			sounds.move.sound = AudioClip.Create("move", 44100, 1, 44100, false);
-			sounds.move.audioSourceModel = Make<AudioSource>("Model");
-			var success = ScriptableObject.CreateInstance<SoundSequenceAsset>();
-			success.soundSequence = new SoundSequence();
-			success.soundSequence.clips.Add(AudioClip.Create("success", 44100, 1, 44100, false));
-			managers.AddComponent<SoundManager>().successSound = success;
-			return managers;
-		}
-
-		// A word as the editor saves it: letters laid out as the word, saved as the assembled state, then scattered.
-		internal static LetterCluster AuthorWord(Vector2[] word, Vector2[] scattered)
-		{
-			EngineHost.SetPlaying(false);
-			var root = new GameObject("Word");
-			root.SetActive(false);
-			var cluster = root.AddComponent<LetterCluster>();
-			var letters = new List<Letter>();
-			for (int i = 0; i < word.Length; ++i)
-			{
-				var box = Make<BoxCollider2D>("Letter" + i, root.transform);
-				box.size = new Vector2(0.8f, 0.8f);
-				box.transform.position = scattered[i];
-				letters.Add(box.gameObject.AddComponent<Letter>());
-			}
-			cluster.State = LetterCluster.EState.Assembled;
-			for (int i = 0; i < word.Length; ++i)
-				letters[i].transform.position = word[i];
-			cluster.State = LetterCluster.EState.Disassembled;
-			EngineHost.SetPlaying(true);
-			return cluster;
-		}
-
-		// Boots the game, puts copies of the saved objects in the first chapter of story 2 (as its scene loads) and starts it.
-		internal static GameObject StartChapter(GameObject template)
-		{
-			GameObject copy = null;
-			var controller = GameHost.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name != "[11]Forest_Path")
-					return;
-				copy = Object.Instantiate(template, Array.Find(scene.GetRootGameObjects(), go => go.name == "Chapter").transform);
-				copy.SetActive(true);
-			};
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			controller.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
-			Assert.Equal(1, StepController.Instance.Step);
-			return copy;
-		}
-
-		internal static LetterCluster StartChapter(LetterCluster template)
-		{
-			return StartChapter(template.gameObject).GetComponent<LetterCluster>();
-		}
-
-		internal static void Touch(TouchPhase phase, Vector3 world, int finger = 0)
-		{
-			EngineHost.SetTouches(new Touch { fingerId = finger, phase = phase, position = Camera.main.WorldToScreenPoint(world) });
-			EngineHost.Frame();
-		}
-
-		// The finger first moves a little (where the letter takes its hold), then carries the letter to the given point.
-		internal static void Drag(Vector3 from, Vector3 to)
-		{
-			var hold = new Vector3(0.05f, 0.05f, 0f);
-			Touch(TouchPhase.Began, from);
-			Touch(TouchPhase.Moved, from + hold);
-			Touch(TouchPhase.Moved, (from + to) * 0.5f + hold);
-			Touch(TouchPhase.Moved, to + hold);
-			Touch(TouchPhase.Ended, to + hold);
-			EngineHost.SetTouches();
-			EngineHost.Frame();
-		}
-
-		internal static void Near(Vector3 expected, Vector3 actual)
-		{
-			Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", got " + actual);
-		}
-
-		internal static readonly Vector2[] Word = { new Vector2(-1f, 0f), new Vector2(0f, 0f), new Vector2(1f, 0f) };
-		internal static readonly Vector2[] Scattered = { new Vector2(-3f, 2f), new Vector2(0f, -2f), new Vector2(3f, 1f) };
-
 		// Drags the 2nd and 3rd letters beside the 1st one (at (-3, 2)); the last one lands 0.3 above its slot.
 		static void AssembleByTouches(float lastOffset = 0.3f)
 		{
@@ -123,7 +16,7 @@ namespace Game.Tests
 		[Fact]
 		public void J11_WordAssemblesFromTouches()
 		{
-			var managers = MakeCommon();
+			var managers = MakeCommonObjects();
 			int begun = 0, ended = 0;
 			Action onBegin = () => begun++, onEnd = () => ended++;
 			LetterClusterManager.onAssemblingBegin += onBegin;
@@ -141,7 +34,7 @@ namespace Game.Tests
 					hook.activate = on;
 					hook.priorityActivation = on ? 0 : 1;
 				}
-				var cluster = StartChapter(template);
+				var cluster = StartChapterWithCopyOf(template);
 				var letters = cluster.LettersToAssemble;
 				Assert.Equal(1, begun);
 
@@ -171,8 +64,8 @@ namespace Game.Tests
 		[Fact]
 		public void MisplacedLetterKeepsWordApart()
 		{
-			var managers = MakeCommon();
-			var cluster = StartChapter(AuthorWord(Word, Scattered));
+			var managers = MakeCommonObjects();
+			var cluster = StartChapterWithCopyOf(AuthorWord(Word, Scattered));
 			AssembleByTouches(1f);
 			EngineHost.RunFor(1.2f);
 			Assert.False(cluster.IsObjectAssembled);
@@ -189,11 +82,11 @@ namespace Game.Tests
 		public void DuplicatedLettersTakeEitherSlot()
 		{
 			// The 2nd and 3rd letters are the same: swapped, the word still assembles, each one staying in the slot it fills.
-			MakeCommon();
+			MakeCommonObjects();
 			var template = AuthorWord(Word, Scattered);
 			var saved = template.GetComponentsInChildren<Letter>(true);
 			template.gameObject.AddComponent<DuplicatedLetterGroup>().letters = new[] { saved[1], saved[2] };
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 			var letters = cluster.LettersToAssemble;
 			Drag(Scattered[2], new Vector3(-2f, 2f, 0f));
 			Drag(Scattered[1], new Vector3(-1f, 2.3f, 0f));
@@ -207,11 +100,11 @@ namespace Game.Tests
 		public void PastItsStepTheWordAssemblesAtOnce()
 		{
 			// No touch: the step after the word's own assembles it, each of the two same letters taking its own slot.
-			MakeCommon();
+			MakeCommonObjects();
 			var template = AuthorWord(Word, new[] { new Vector2(-3f, 2f), new Vector2(0.6f, 0f), new Vector2(0f, -3f) });
 			var saved = template.GetComponentsInChildren<Letter>(true);
 			template.gameObject.AddComponent<DuplicatedLetterGroup>().letters = new[] { saved[1], saved[2] };
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 			StepController.Instance.NextStep();
 			Assert.True(cluster.IsObjectAssembled);
 			EngineHost.RunFor(1.2f);
@@ -221,28 +114,20 @@ namespace Game.Tests
 			Assert.False(SceneController.Instance.ChapterEnd);
 		}
 
-		static T Shape<T>(string name, Transform parent, Vector2 position, float size) where T : gkRectangleShape
-		{
-			var shape = Make<T>(name, parent);
-			shape.transform.position = position;
-			shape.rectangle.Size = new Vector2(size, size);
-			return shape;
-		}
-
 		[Fact]
 		public void J12_ValidatorDecidesWhereALetterBelongs()
 		{
 			// The last letter belongs in a zone above its slot (through a reference to a shape comparison), not in the slot itself.
-			MakeCommon();
+			MakeCommonObjects();
 			var template = AuthorWord(Word, Scattered);
 			var last = template.GetComponentsInChildren<Letter>(true)[2];
 			var inZone = last.gameObject.AddComponent<LetterValidator_ShapeComparaison>();
-			inZone.container = Shape<gkRectangleShape>("Zone", template.transform, new Vector2(-1f, 3f), 1f);
-			inZone.containee = Shape<gkRectangleShape>("Foot", last.transform, last.transform.position, 0.4f);
+			inZone.container = Rectangle("Zone", template.transform, new Vector2(-1f, 3f), Vector2.one);
+			inZone.containee = Rectangle("Foot", last.transform, last.transform.position, new Vector2(0.4f, 0.4f));
 			var reference = last.gameObject.AddComponent<LetterValidator_Reference>();
 			reference.referedValidator = inZone;
 			last.validatorOverride = reference;
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 
 			AssembleByTouches(0f);
 			Assert.False(cluster.IsObjectAssembled);
@@ -253,13 +138,13 @@ namespace Game.Tests
 		[Fact]
 		public void ValidatorCombinations()
 		{
-			MakeCommon();
+			MakeCommonObjects();
 			var letter = Make<BoxCollider2D>("Letter").gameObject.AddComponent<Letter>();
-			var foot = Shape<gkRectangleShape>("Foot", letter.transform, Vector2.zero, 0.4f);
+			var foot = Rectangle("Foot", letter.transform, Vector2.zero, new Vector2(0.4f, 0.4f));
 			Func<Vector2, bool, LetterValidatorBase> zone = (at, not) =>
 			{
 				var v = letter.gameObject.AddComponent<LetterValidator_ShapeComparaison>();
-				v.container = Shape<gkRectangleShape>("Zone", null, at, 2f);
+				v.container = Rectangle("Zone", null, at, new Vector2(2f, 2f));
 				v.containee = foot;
 				v.not = not;
 				return v;
@@ -306,14 +191,13 @@ namespace Game.Tests
 			Touch(TouchPhase.Began, from);
 			Touch(TouchPhase.Moved, to);
 			Touch(TouchPhase.Ended, to);
-			EngineHost.SetTouches();
 			EngineHost.Frame();
 		}
 
 		[Fact]
 		public void J13_AssembledWordIsCarriedToTheBasketAndFished()
 		{
-			MakeCommon();
+			MakeCommonObjects();
 			var prize = new GameObject("Prize");
 			var face = Make<Animator>("Face");
 			var basket = Make<MoveItemFished>("Basket");
@@ -340,7 +224,7 @@ namespace Game.Tests
 			close.transition.duration = 0.5f;
 			close.SendMessageToTarget = true;
 			close.followObjectTransformOnceAttached = false;
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 			basket.lettersToFish = new List<Letter> { cluster.LettersToAssemble[0] };
 			Assert.False(prize.activeSelf);
 
@@ -377,7 +261,7 @@ namespace Game.Tests
 		[Fact]
 		public void AssembledWordIsReplacedByItsPrefabWhereItStands()
 		{
-			MakeCommon();
+			MakeCommonObjects();
 			var statue = new GameObject("Statue");
 			statue.transform.position = new Vector3(9f, 9f, 0f);
 			var dance = Make<Animator>("Dance");
@@ -385,7 +269,7 @@ namespace Game.Tests
 			var template = AuthorWord(Word, Scattered);
 			template.gameObject.AddComponent<ReplaceObjectByPrefab>().prefab = statue;
 			template.gameObject.AddComponent<ActivateAnimatorComponent>().animator = dance;
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 			var chapter = cluster.transform.parent;
 			AssembleByTouches();
 			EngineHost.RunFor(1.2f);
@@ -397,7 +281,7 @@ namespace Game.Tests
 		[Fact]
 		public void AssembledWordReportsClicksButNotHolds()
 		{
-			MakeCommon();
+			MakeCommonObjects();
 			var face = Make<Animator>("Face");
 			var template = AuthorWord(Word, Scattered);
 			var click = template.gameObject.AddComponent<OnClickChangeState>();
@@ -405,7 +289,7 @@ namespace Game.Tests
 			click.nameTriggerToSendOnPress = "Press";
 			click.nameTriggerToSendOnRelease = "Release";
 			click.nameTriggerToSendOnClick = "Click";
-			var cluster = StartChapter(template);
+			var cluster = StartChapterWithCopyOf(template);
 			AssembleByTouches();
 			EngineHost.RunFor(1.2f);
 
@@ -431,7 +315,7 @@ namespace Game.Tests
 		public void TwoAssembledWordsBroughtTogetherChangeState()
 		{
 			// Both words in one saved group: the second one assembled by touch moves the chapter on, which assembles the first.
-			MakeCommon();
+			MakeCommonObjects();
 			var meet = Make<Animator>("Meet");
 			var group = new GameObject("Words");
 			group.SetActive(false);
@@ -451,7 +335,7 @@ namespace Game.Tests
 			state.anchor2 = anchors[1];
 			state.animatorsToSendTriggerOnActivate.Add(meet);
 			state.nameTriggerToSend = "Meet";
-			var clusters = StartChapter(group).GetComponentsInChildren<LetterCluster>();
+			var clusters = StartChapterWithCopyOf(group).GetComponentsInChildren<LetterCluster>();
 
 			Drag(new Vector3(6f, -4f, 0f), new Vector3(-5f, -4f, 0f));
 			Drag(new Vector3(6f, 4f, 0f), new Vector3(-4f, -4f, 0f));

@@ -1,30 +1,21 @@
 using System.Collections.Generic;
-using System.Reflection;
-using LorsaDex;
 using PaperPlaneTools;
 using UniLocalisation;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	// The French strings come from the tests' own Data/Localisation/fr.txt, copied beside the build under Resources/.
 	public class LocalisationTests : GameTestBase
 	{
-		// Sets a serialized private field as the scene's data would.
-		static void SetSerialized(object target, string field, object value)
-		{
-			target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-		}
-
 		static Text MakeLocalisedText(string id)
 		{
 			var go = new GameObject("Label");
 			go.SetActive(false);
 			var text = go.AddComponent<Text>();
 			var localised = go.AddComponent<LocalisedUIText>();
-			SetSerialized(localised.localisedText, "localisationID", id);
+			Set(localised.localisedText, "localisationID", id);
 			go.SetActive(true);
 			return text;
 		}

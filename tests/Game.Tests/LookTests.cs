@@ -1,66 +1,12 @@
-using System;
-using System.Linq;
 using AppleTvTennis;
-using LorsaDex;
-using Player;
 using selsavio;
 using UniSceneManagement;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
-	public class LookTests : GameTestBase, IDisposable
+	public class LookTests : GameTestBase
 	{
-		// The screen's size and dpi outlive the engine's reset: the next test gets the stand-in's start values back.
-		public new void Dispose()
-		{
-			EngineHost.SetScreen(1920, 1080, 96f);
-			base.Dispose();
-		}
-
-		// Boots the game and launches the first chapter of the Forest story; fill adds the chapter scene's objects
-		// (inactive until the chapter is shown, as a scene's objects are). Every chapter gets the given ambient colour.
-		internal static SceneController StartChapter(Action<Transform> fill, ColorAsset ambient = null)
-		{
-			var controller = GameHost.Boot();
-			foreach (var scene in UniSceneManager.Instance.sceneGroup.scenes)
-				scene.ambientColor = ambient;
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				var root = scene.GetRootGameObjects().FirstOrDefault(r => r.name == "Chapter");
-				if (root != null)
-					fill(root.transform);
-			};
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			controller.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
-			return controller;
-		}
-
-		static Camera MakeMainCamera(float size)
-		{
-			var camera = Make<Camera>("Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.orthographicSize = size;
-			camera.transform.position = new Vector3(0f, 0f, -10f);
-			return camera;
-		}
-
-		static void AssertNear(float expected, float actual)
-		{
-			Assert.Equal(expected, actual, 3);
-		}
-
-		static void AssertNear(Vector2 expected, Vector2 actual)
-		{
-			Assert.True((expected - actual).magnitude < 1e-4f, expected + " != " + actual);
-		}
-
 		[Fact]
 		public void J36_ShadowFallsOnTheBackgroundInTheChaptersAmbient()
 		{
@@ -71,7 +17,7 @@ namespace Game.Tests
 			var dusk = ScriptableObject.CreateInstance<ColorAsset>();
 			dusk.color = new Color(0.2f, 0.3f, 0.6f);
 			ShadowSprite shadow = null;
-			StartChapter(root =>
+			var controller = BootWithChapter(2, root =>
 			{
 				var background = Make<SpriteRenderer>("Background", root);
 				background.sharedMaterial = new Material(Shader.Find("Sprites/Default")) { color = new Color(1f, 1f, 0f) };
@@ -87,12 +33,15 @@ namespace Game.Tests
 				shadow = Make<ShadowSprite>("Shadow", caster.transform);
 				shadow.sprite = shadow.gameObject.AddComponent<SpriteRenderer>();
 				caster.gameObject.AddComponent<Shadow>().shadowSprite = shadow;
-			}, dusk);
+			});
+			foreach (var scene in UniSceneManager.Instance.sceneGroup.scenes)
+				scene.ambientColor = dusk;
+			PlayChapterLaunch(controller);
 			EngineHost.Frame();
 
 			// The chapter's ambient colour, at the manager's intensity scaled by the dimmer.
 			Assert.Equal(dusk.color, RenderSettings.ambientLight);
-			AssertNear(0.1f, RenderSettings.ambientIntensity);
+			Assert.Equal(0.1f, RenderSettings.ambientIntensity, 3);
 			// Projected from the point light through the apple onto the background's plane, twice as far: scale 2 x 2.
 			Assert.Equal(new Vector3(2f, 2f, 10f), shadow.transform.position);
 			Assert.Equal(new Vector3(4f, 4f, 1f), shadow.transform.localScale);
@@ -114,7 +63,7 @@ namespace Game.Tests
 		{
 			// 1000 pixels for 10 units, 254 dpi: half a centimetre is 50 pixels, 0.5 unit.
 			EngineHost.SetScreen(1000, 1000, 254f);
-			MakeMainCamera(5f);
+			MakeMainCamera();
 			Make<ColliderSkinManager>("Skin");
 			var wall = Make<CameraWallCollider>("Right wall");
 			wall.wallType = CameraWallCollider.EWallType.Right;
@@ -127,15 +76,15 @@ namespace Game.Tests
 			EngineHost.Frame();
 
 			// 0.5 unit on each side, in the button's local space (scale 2).
-			AssertNear(new Vector2(1.5f, 1.5f), box.size);
-			AssertNear(new Vector2(1.5f, 1.5f), zone.rectangle.Size);
-			AssertNear(5f, wall.transform.position.x);
+			Near(new Vector2(1.5f, 1.5f), box.size, 1e-4f);
+			Near(new Vector2(1.5f, 1.5f), zone.rectangle.Size, 1e-4f);
+			Assert.Equal(5f, wall.transform.position.x, 3);
 
 			// A denser screen: the same half centimetre is a whole unit.
 			EngineHost.SetScreen(1000, 1000, 508f);
 			EngineHost.Frame();
-			AssertNear(new Vector2(2f, 2f), box.size);
-			AssertNear(new Vector2(2f, 2f), zone.rectangle.Size);
+			Near(new Vector2(2f, 2f), box.size, 1e-4f);
+			Near(new Vector2(2f, 2f), zone.rectangle.Size, 1e-4f);
 		}
 
 		[Fact]

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
-using LorsaDex;
 using Player;
 using selsavio;
-using UnityEngine;
-using Xunit;
-using static Game.Tests.ClockTests;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -16,13 +13,6 @@ namespace Game.Tests
 		MazeLeverState lever;
 		PanCamera panCamera;
 
-		static T Target<T>(string name, Transform door, Vector3 local) where T : Component
-		{
-			var t = Make<T>(name, door);
-			t.transform.localPosition = local;
-			return t;
-		}
-
 		// A door at x whose cart goes in on its right (1 unit, 2 deeper) and comes out of its mirror on the left.
 		static MazeDoor MakeDoor(string name, Transform parent, float x, int step)
 		{
@@ -31,20 +21,21 @@ namespace Game.Tests
 			door.step = step;
 			door.openState = door.gameObject.AddComponent<MazeDoorOpenState>();
 			door.mazeDoorLinks = door.gameObject.AddComponent<MazeDoorLinks>();
-			door.entranceZone = Target<MazeDoorEntranceZone>("Zone", door.transform, Vector3.zero);
+			door.entranceZone = Child<MazeDoorEntranceZone>("Zone", door.transform, Vector3.zero);
 			door.entranceZone.size = 1f;
-			door.depthBegin = Target<MazeDoorEntranceTarget>("Depth begin", door.transform, new Vector3(-1f, 0f, 0f));
-			door.depthEnd = Target<MazeDoorEntranceTarget>("Depth end", door.transform, new Vector3(1f, 0f, 2f));
-			door.movementEnd = Target<MazeDoorEntranceTarget>("End", door.transform, new Vector3(1f, 0f, 0f));
-			door.scaleFactorStart = Target<MazeDoorEntranceTarget>("Scale", door.transform, Vector3.zero);
+			door.depthBegin = Child<MazeDoorEntranceTarget>("Depth begin", door.transform, new Vector3(-1f, 0f, 0f));
+			door.depthEnd = Child<MazeDoorEntranceTarget>("Depth end", door.transform, new Vector3(1f, 0f, 2f));
+			door.movementEnd = Child<MazeDoorEntranceTarget>("End", door.transform, new Vector3(1f, 0f, 0f));
+			door.scaleFactorStart = Child<MazeDoorEntranceTarget>("Scale", door.transform, Vector3.zero);
 			door.scaleFactorStart.transform.localScale = new Vector3(0.5f, 1f, 1f);
-			door.movementBeginDeccelerate = Target<MazeDoorEntranceTarget>("Slow down", door.transform, new Vector3(2f, 0f, 0f));
+			door.movementBeginDeccelerate = Child<MazeDoorEntranceTarget>("Slow down", door.transform, new Vector3(2f, 0f, 0f));
 			return door;
 		}
 
 		// Door A (step 2) leads to B (step 3) with the lever in its first position, to C (step 4) in its second.
 		StepController StartMaze()
 		{
+			MakeMainCamera();
 			return StartChapter(5, root =>
 			{
 				var maze = new GameObject("Maze").transform;
@@ -53,7 +44,7 @@ namespace Game.Tests
 				manager.mazeSceneRoot = maze;
 				maze.gameObject.AddComponent<MazeDoorManager>();
 
-				puller = CartTests.MakeCart(maze, Vector3.zero);
+				puller = MakeCart(maze, Vector3.zero);
 				var cart = puller.gameObject;
 				var left = new GameObject("Left").transform;
 				var right = new GameObject("Right").transform;
@@ -78,8 +69,8 @@ namespace Game.Tests
 				mainEntrance = Make<MazeDoor_MainEntrance>("Main entrance", maze);
 				mainEntrance.openState = mainEntrance.gameObject.AddComponent<MazeDoorOpenState>();
 				mainEntrance.openState.open = false;
-				mainEntrance.movementStart = Target<MazeDoorEntranceTarget>("Start", maze, new Vector3(-8f, 0f, 0f));
-				mainEntrance.movementBeginDeccelerate = Target<MazeDoorEntranceTarget>("Slow down", maze, new Vector3(-6f, 0f, 0f));
+				mainEntrance.movementStart = Child<MazeDoorEntranceTarget>("Start", maze, new Vector3(-8f, 0f, 0f));
+				mainEntrance.movementBeginDeccelerate = Child<MazeDoorEntranceTarget>("Slow down", maze, new Vector3(-6f, 0f, 0f));
 				var enterMain = cart.AddComponent<CartPassThroughMazeDoor_EnterMainEntrance>();
 				enterMain.rigidbodyComponent = puller.rigidBodyToDrag;
 				enterMain.puller = puller;
@@ -121,13 +112,6 @@ namespace Game.Tests
 			return state;
 		}
 
-		static void Tap(Vector3 world)
-		{
-			Touch(world, TouchPhase.Began);
-			Touch(world, TouchPhase.Ended);
-			EngineHost.SetTouches();
-		}
-
 		[Fact]
 		public void J28_TheCartEntersTheMazeAndGoesThroughTheDoorTheLeverOpens()
 		{
@@ -162,13 +146,12 @@ namespace Game.Tests
 
 			// The cart pulled to door A and let go drives itself in; after the fade it comes out of C, on C's step.
 			var from = cart.position;
-			Touch(from, TouchPhase.Began);
+			Touch(TouchPhase.Began, from);
 			for (int i = 1; i <= 40; ++i)
-				Touch(Vector3.Lerp(from, new Vector3(5.5f, 0f, 0f), i / 40f), TouchPhase.Moved);
+				Touch(TouchPhase.Moved, Vector3.Lerp(from, new Vector3(5.5f, 0f, 0f), i / 40f));
 			for (int i = 0; i < 60; ++i)
-				Touch(new Vector3(5.5f, 0f, 0f), TouchPhase.Moved);
-			Touch(new Vector3(5.5f, 0f, 0f), TouchPhase.Ended);
-			EngineHost.SetTouches();
+				Touch(TouchPhase.Moved, new Vector3(5.5f, 0f, 0f));
+			Touch(TouchPhase.Ended, new Vector3(5.5f, 0f, 0f));
 			Assert.False(button.enabled);
 			EngineHost.RunFor(2f);
 			Assert.True(cart.position.x >= 7f);
@@ -188,7 +171,7 @@ namespace Game.Tests
 		[Fact]
 		public void LeverChangesAfterItsClipCanBeTurnedBackMidwayAndResetsOnComeback()
 		{
-			MakeCamera();
+			MakeMainCamera();
 			var maze = new GameObject("Maze").transform;
 			maze.gameObject.SetActive(false);
 			var b = MakeDoor("B", maze, 3f, 3);

@@ -1,14 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using LorsaDex;
 using PaperPlaneTools;
 using Player;
 using selsavio;
 using UniAudio;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -16,14 +14,6 @@ namespace Game.Tests
 	{
 		// The default chapter scenes plus a one-chapter story 3.
 		static readonly string[] Scenes = GameHost.ChapterScenes.Concat(new[] { "[14]Sea_Shore" }).ToArray();
-
-		static SoundSequenceAsset Sound()
-		{
-			var asset = ScriptableObject.CreateInstance<SoundSequenceAsset>();
-			asset.soundSequence = new SoundSequence();
-			asset.soundSequence.clips.Add(AudioClip.Create("clip", 44100, 1, 44100, false));
-			return asset;
-		}
 
 		static T UIButton<T>(string name, Transform parent = null) where T : Component
 		{
@@ -104,13 +94,13 @@ namespace Game.Tests
 				var book = Make<Book>("Book" + (b + 2), shelf.scroll.transform);
 				book.storyIndex = b + 2;
 				var open = book.gameObject.AddComponent<BookOpenController>();
-				open.openSound = Sound();
-				open.closeSound = Sound();
+				open.openSound = SoundAsset("clip");
+				open.closeSound = SoundAsset("clip");
 				open.cancelButton = shelf.cancel;
 				book.completionController = Make<Animator>("Cover", book.transform).gameObject.AddComponent<BookCompletionController>();
-				book.completionController.completionSound = Sound();
+				book.completionController.completionSound = SoundAsset("clip");
 				book.discoveringController = Make<Animator>("New", book.transform).gameObject.AddComponent<BookDiscoveringController>();
-				book.discoveringController.discoveringSound = Sound();
+				book.discoveringController.discoveringSound = SoundAsset("clip");
 				UIButton<ToggleOpenBookButton>("Touch", book.transform).bookOpenController = open;
 				var hint = Make<TouchBookHint>("Hint", book.transform);
 				hint.bookOpenController = open;
@@ -345,12 +335,6 @@ namespace Game.Tests
 
 			Press(shelf.cancel);
 			Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.moveTaskToBack(True)" }, AndroidJavaObject.Calls);
-		}
-
-		static bool Shown(string sceneName)
-		{
-			var scene = SceneManager.GetSceneByName(sceneName);
-			return scene.isLoaded && scene.GetRootGameObjects().Any(root => root.activeSelf);
 		}
 
 		[Fact]

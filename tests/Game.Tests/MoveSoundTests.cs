@@ -1,8 +1,6 @@
-using LorsaDex;
 using selsavio;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -11,10 +9,10 @@ namespace Game.Tests
 		[Fact]
 		public void J14_DraggedLetterSoundsWithItsSpeed()
 		{
-			var move = LetterTests.MakeCommon().GetComponent<LetterSoundManager>().move;
+			var move = MakeCommonObjects().GetComponent<LetterSoundManager>().move;
 			move.pitchMin = -2f;
 			move.pitchMax = -1f;
-			var cluster = LetterTests.StartChapter(LetterTests.AuthorWord(LetterTests.Word, LetterTests.Scattered));
+			var cluster = StartChapterWithCopyOf(AuthorWord(Word, Scattered));
 			var letter = cluster.LettersToAssemble[1];
 			var sound = letter.GetComponent<LetterMoveSound>();
 			var source = sound.audioSourceComponent;
@@ -26,13 +24,13 @@ namespace Game.Tests
 
 			// 0.1 a frame is 6 units a second: 0.3 of the way to the loudest and highest speed (20).
 			var from = new Vector3(0f, -2f, 0f);
-			LetterTests.Touch(TouchPhase.Began, from);
+			Touch(TouchPhase.Began, from);
 			for (int i = 1; i <= 30; ++i)
-				LetterTests.Touch(TouchPhase.Moved, from + new Vector3(0.1f * i, 0f, 0f));
+				Touch(TouchPhase.Moved, from + new Vector3(0.1f * i, 0f, 0f));
 			Assert.Equal(0.3f, source.volume, 2);
 			Assert.Equal(-2f + pitchOffset + 0.3f, source.pitch, 2);
 			for (int i = 0; i < 30; ++i)
-				LetterTests.Touch(TouchPhase.Stationary, from + new Vector3(3f, 0f, 0f));
+				Touch(TouchPhase.Stationary, from + new Vector3(3f, 0f, 0f));
 			Assert.Equal(0f, source.volume, 2);
 			Assert.Equal(-2f + pitchOffset, source.pitch, 2);
 		}
@@ -71,7 +69,7 @@ namespace Game.Tests
 		[Fact]
 		public void MovedObjectsSoundAlwaysOrWhileDragged()
 		{
-			var common = LetterTests.MakeCommon();
+			var common = MakeCommonObjects();
 			var rock = Make<BoxCollider2D>("Rock");
 			rock.gameObject.AddComponent<CircleCollider2D>().radius = 0.5f;
 			var component = rock.gameObject.AddComponent<LetterMoveSoundComponent>();
@@ -90,11 +88,10 @@ namespace Game.Tests
 			var handleSound = handle.GetComponent<LetterMoveSound>();
 			Assert.Equal(3f, handleSound.area, 4);
 			Assert.False(handleSound.Active);
-			LetterTests.Touch(TouchPhase.Began, handle.transform.position);
+			Touch(TouchPhase.Began, handle.transform.position);
 			Assert.True(handleSound.Active);
-			LetterTests.Touch(TouchPhase.Ended, handle.transform.position);
+			Touch(TouchPhase.Ended, handle.transform.position);
 			Assert.False(handleSound.Active);
-			EngineHost.SetTouches();
 
 			Slide(rock.transform, new Vector3(0.1f, 0f, 0f), 30);
 			Assert.Equal(0.3f, component.moveSound.audioSourceComponent.volume, 2);

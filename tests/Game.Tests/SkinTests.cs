@@ -1,11 +1,9 @@
 using System.Collections.Generic;
-using System.Reflection;
 using selsavio;
 using SkinManager;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
 using Skins = SkinManager.SkinManager;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -17,9 +15,7 @@ namespace Game.Tests
 			var skin = asset.Skin;
 			skin.name = name;
 			// Serialized private fields, set as the asset's data would.
-			typeof(Skin).GetField("displayName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(skin, displayName);
-			typeof(Skin).GetField("overDisplayName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(skin, "Skin");
-			typeof(Skin).GetField("unlockedAtStart", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(skin, unlockedAtStart);
+			Set(Set(Set(skin, "displayName", displayName), "overDisplayName", "Skin"), "unlockedAtStart", unlockedAtStart);
 			return asset;
 		}
 

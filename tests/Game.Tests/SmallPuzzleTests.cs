@@ -1,49 +1,20 @@
-using LorsaDex;
 using selsavio;
-using UniAudio;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	// J35: one case a small puzzle, then the rules of the weighing machine and the wheelchair.
-	public class SmallPuzzleTests : PuzzleTestBase
+	public class SmallPuzzleTests : GameTestBase
 	{
-		static T OnStep<T>(Transform root, int step, string name) where T : StepBehaviour_ActivityBase
-		{
-			return Set(Make<T>(name, root), "step", step);
-		}
-
-		static void Near(Vector3 expected, Vector3 actual)
-		{
-			Assert.True((expected - actual).magnitude < 1e-3f, "expected " + expected + ", got " + actual);
-		}
-
-		static SoundSequenceAsset Sound(string name)
-		{
-			var asset = ScriptableObject.CreateInstance<SoundSequenceAsset>();
-			asset.soundSequence = new SoundSequence();
-			asset.soundSequence.clips.Add(AudioClip.Create(name, 44100, 1, 44100, false));
-			return asset;
-		}
-
-		static gkRectangleShape Rectangle(string name, Transform root, Vector2 at, Vector2 size)
-		{
-			var shape = Make<gkRectangleShape>(name, root);
-			shape.transform.position = at;
-			shape.rectangle.Size = size;
-			return shape;
-		}
-
 		[Fact]
 		public void J35_AppleBitesWaitForTheirAnimationThenATouchGoesOn()
 		{
 			Apple_Bite apple = null;
 			var waits = new Apple_WaitForAnimation[2];
 			TouchToContinueController touch = null;
-			var steps = Chapter(5, root =>
+			var steps = StartPuzzleChapter(5, root =>
 			{
 				var screen = Box<gkButton>("ScreenButton", root, Vector2.zero, new Vector2(100f, 100f));
 				screen.gameObject.AddComponent<ScreenButton>();
@@ -81,9 +52,9 @@ namespace Game.Tests
 		{
 			LetterCluster bottle = null;
 			DropBottleTrigger ground = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
-				bottle = Word(root, new Vector2(0f, 2f), 2);
+				bottle = MakeWord(root, new Vector2(0f, 2f), 2);
 				var move = bottle.gameObject.AddComponent<MoveLetterCluster>();
 				var letGo = Set(bottle.gameObject.AddComponent<Bottle_LetGoOnRelease>(), "step", 1);
 				Set(Set(letGo, "letterCluster", bottle), "moveLetterCluster", move);
@@ -117,7 +88,7 @@ namespace Game.Tests
 			Pickaxe_Dig pickaxe = null;
 			Pickaxe_Dig_AnimationEvent swing = null;
 			Rigidbody2D[] bricks = new Rigidbody2D[2];
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
 				var wall = Make<DiggingWall>("Wall", root);
 				wall.wallCollider = wall.gameObject.AddComponent<PolygonCollider2D>();
@@ -167,7 +138,7 @@ namespace Game.Tests
 		{
 			BulbLight bulb = null;
 			PartToLightWithBulb near = null, edge = null, far = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				bulb = Make<BulbLight>("Bulb", root);
 				bulb.lightRadius = 2f;
@@ -198,7 +169,7 @@ namespace Game.Tests
 		public void J35_UmbrellaHeldOverTheBodyLongEnoughGoesOn()
 		{
 			Umbrella_ProtectBody protect = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
 				protect = Make<Umbrella_ProtectBody>("Protect", root);
 				protect.bodyAnimator = Make<Animator>("Body", root);
@@ -266,7 +237,7 @@ namespace Game.Tests
 		public void J35_BalancedWeighingMachineGoesOn()
 		{
 			Machine machine = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
 				machine = new Machine(root);
 				var check = Make<WeighningMachineCheckEquilibrium>("Check", root);
@@ -293,7 +264,7 @@ namespace Game.Tests
 		public void WeighingMachineBalancesTwoSeparateWeightsAPan()
 		{
 			Machine machine = null;
-			Chapter(3, root => machine = new Machine(root));
+			StartPuzzleChapter(3, root => machine = new Machine(root));
 			var w = machine.weights;
 			Machine.Touch(machine.left, w[1]);
 			Machine.Touch(machine.right, w[2]);
@@ -359,8 +330,8 @@ namespace Game.Tests
 				var tool = Make<WheelchairTool>(name, root);
 				tool.useToolPosition = tool.transform;
 				tool.indexIncrement = increment;
-				tool.sound = Sound("hit");
-				tool.missedSound = Sound("miss");
+				tool.sound = SoundAsset("hit");
+				tool.missedSound = SoundAsset("miss");
 				return tool;
 			}
 
@@ -385,7 +356,7 @@ namespace Game.Tests
 		public void J35_WheelchairToolSizesThePartsUntilAllFit()
 		{
 			Wheelchair chair = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
 				chair = new Wheelchair(root);
 				chair.Activate(1, 4);
@@ -413,7 +384,7 @@ namespace Game.Tests
 		public void WheelchairPartFitsOnlyAtItsSuccessIndexHeldLongEnough()
 		{
 			Wheelchair chair = null;
-			var steps = Chapter(3, root =>
+			var steps = StartPuzzleChapter(3, root =>
 			{
 				chair = new Wheelchair(root);
 				chair.Activate(3, 2);
@@ -449,7 +420,7 @@ namespace Game.Tests
 		{
 			ToTheVoid_VoidZone zone = null;
 			ToTheVoidPart[] parts = new ToTheVoidPart[3];
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				zone = Make<ToTheVoid_VoidZone>("Zone", root);
 				zone.scaleRadius = 5f;
@@ -481,7 +452,7 @@ namespace Game.Tests
 		public void J35_IgnitionKeyHeldAndReleased()
 		{
 			IgnitionController key = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				var button = Box<gkButton>("Key", root, Vector2.zero, Vector2.one);
 				key = button.gameObject.AddComponent<IgnitionController>();
@@ -500,7 +471,7 @@ namespace Game.Tests
 		public void J35_PliersCloseWithTheirPercent()
 		{
 			PliersCloseController pliers = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				pliers = Make<PliersCloseController>("Pliers", root);
 				pliers.closeRotationMin = 10f;
@@ -519,7 +490,7 @@ namespace Game.Tests
 		{
 			ChairConstraintController chair = null;
 			Transform back = null, front = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				chair = Make<ChairConstraintController>("Constraint", root);
 				chair.controlledTransform_Position = new GameObject("Chair").transform;
@@ -545,7 +516,7 @@ namespace Game.Tests
 		public void J35_GasMaskSmokeSizeFollowsItsPercent()
 		{
 			GazMaskSmokeParticleController smoke = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				smoke = Make<ParticleSystem>("Smoke", root).gameObject.AddComponent<GazMaskSmokeParticleController>();
 				smoke.sizeMax = 4f;
@@ -559,7 +530,7 @@ namespace Game.Tests
 		public void J35_QuickTapSendsTheTriggerToTheAnimators()
 		{
 			OnTouchSendTriggerToAnimation door = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				door = Box<OnTouchSendTriggerToAnimation>("Door", root, Vector2.zero, Vector2.one);
 				door.triggerToSend = "Open";
@@ -580,7 +551,7 @@ namespace Game.Tests
 		[Fact]
 		public void J35_TapOnChangeSceneLoadsNothing()
 		{
-			Chapter(3, root => Box<OnTouchChangeScene>("Sign", root, Vector2.zero, Vector2.one).levelToLoad = "[06]MainMenu");
+			StartPuzzleChapter(3, root => Box<OnTouchChangeScene>("Sign", root, Vector2.zero, Vector2.one).levelToLoad = "[06]MainMenu");
 			var scene = SceneManager.GetActiveScene().name;
 			Tap(Vector3.zero);
 			EngineHost.Frames(3);
@@ -592,7 +563,7 @@ namespace Game.Tests
 		public void J35_OnEnableMovesFromItsTarget()
 		{
 			OnEnable_MoveFrom card = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				card = Make<OnEnable_MoveFrom>("Card", root);
 				card.transform.localPosition = new Vector3(3f, 0f, 0f);
@@ -620,7 +591,7 @@ namespace Game.Tests
 		public void J35_SelectorShowsTheNextChildOnEachReenable()
 		{
 			ActivationSelector faces = null;
-			Chapter(3, root =>
+			StartPuzzleChapter(3, root =>
 			{
 				faces = Make<ActivationSelector>("Faces", root);
 				Set(faces, "selectedIndex", 2);

@@ -1,70 +1,17 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using LorsaDex;
-using Player;
-using UnityEngine;
-using UnityEngine.SceneManagement;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	public class StepTests : GameTestBase
 	{
-		// Boots the game, lets fill put its objects under the chapter's step controller when "[11]Forest_Path" loads,
-		// and plays the launch of that chapter to its interlude's end (which takes the controller to step 1).
-		internal static SceneController StartChapter(int stepCount, Action<Transform> fill)
-		{
-			var controller = GameHost.Boot();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				if (scene.name != "[11]Forest_Path")
-					return;
-				var root = scene.GetRootGameObjects().First(r => r.name == "Chapter");
-				Set(root.GetComponent<StepController>(), "stepCount", stepCount);
-				fill(root.transform);
-			};
-			EngineHost.Frames(3);
-			GameHost.PlayTransition();
-			controller.LaunchChapter(2, 0);
-			GameHost.PlayTransition();
-			GameHost.PlayInterlude();
-			return controller;
-		}
-
-		// Serialized fields as a scene would hold them.
-		internal static T Set<T>(T target, string field, object value)
-		{
-			for (var t = target.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-				{
-					f.SetValue(target, value);
-					return target;
-				}
-			}
-			throw new ArgumentException(field);
-		}
-
-		internal static Transform Child(string name, Transform parent)
-		{
-			var child = new GameObject(name).transform;
-			child.SetParent(parent, false);
-			return child;
-		}
-
-		internal static T OnStep<T>(Transform parent, int step, string name = "Step") where T : StepBehaviour_ActivityBase
-		{
-			return Set(Make<T>(name, parent), "step", step);
-		}
-
 		[Fact]
 		public void J06_StepsRunInOrderAndTheLastOneCompletesTheChapter()
 		{
 			StepBehaviour_Activation first = null, second = null, third = null;
 			StepBehaviour_Position late = null, early = null;
-			var controller = StartChapter(3, root =>
+			var steps = StartChapter(3, root =>
 			{
 				first = OnStep<StepBehaviour_Activation>(root, 1);
 				second = OnStep<StepBehaviour_Activation>(root, 2);
@@ -77,7 +24,6 @@ namespace Game.Tests
 				early.stepBehaviourOrder = 1;
 				early.onStep = Vector3.up;
 			});
-			var steps = StepController.Instance;
 
 			Assert.Equal(1, steps.Step);
 			Assert.True(first.gameObject.activeSelf);
@@ -101,9 +47,9 @@ namespace Game.Tests
 
 			steps.NextStep();
 			steps.NextStep();
-			Assert.False(controller.ChapterEnd);
+			Assert.False(SceneController.Instance.ChapterEnd);
 			steps.NextStep();
-			Assert.True(controller.ChapterEnd);
+			Assert.True(SceneController.Instance.ChapterEnd);
 			Assert.True(GameSave.IsCompleted(2, 0));
 			Assert.Equal(EInterludeState.Opening, InterludeStateManager.State);
 		}
@@ -120,7 +66,7 @@ namespace Game.Tests
 			StepBehaviour_PlaySound sound = null;
 			UniAudio.AudioManager audio = null;
 			AnimationEvent_NextStep animationEvent = null;
-			var controller = StartChapter(6, root =>
+			var steps = StartChapter(6, root =>
 			{
 				audio = Make<UniAudio.AudioManager>("Audio", root);
 				shown = OnStep<StepBehaviour_Activation>(root, 1);
@@ -156,7 +102,6 @@ namespace Game.Tests
 				animationEvent = Make<AnimationEvent_NextStep>("Clip", root);
 				OnStep<StepBehaviour_ChapterEnd>(root, 5).onStepBegin.delay = 0.5f;
 			});
-			var steps = StepController.Instance;
 			var animator = trigger.GetComponent<Animator>();
 
 			Assert.Equal(Vector3.one * 2f, scaled.transform.localScale);
@@ -187,9 +132,9 @@ namespace Game.Tests
 			var onEnter = ScriptableObject.CreateInstance<StateMachineBehaviour_NextStep>();
 			onEnter.OnStateEnter(animator, animator.GetCurrentAnimatorStateInfo(0), 0);
 			Assert.Equal(5, steps.Step);
-			Assert.False(controller.ChapterEnd);
+			Assert.False(SceneController.Instance.ChapterEnd);
 			EngineHost.RunFor(0.6f);
-			Assert.True(controller.ChapterEnd);
+			Assert.True(SceneController.Instance.ChapterEnd);
 			Assert.True(GameSave.IsCompleted(2, 0));
 		}
 
@@ -197,7 +142,7 @@ namespace Game.Tests
 		public void ActivityRangesDecideWhichBehavioursAreActive()
 		{
 			StepBehaviour_Activation[] all = null;
-			var controller = StartChapter(3, root =>
+			StartChapter(3, root =>
 			{
 				Func<StepBehaviour_ActivityBase.Range, int, StepBehaviour_Activation> make = (range, step) =>
 				{
@@ -229,7 +174,7 @@ namespace Game.Tests
 			StepController.Instance.NextStep();
 			Assert.Equal("00101010", states());
 			StepController.Instance.NextStep();
-			Assert.True(controller.ChapterEnd);
+			Assert.True(SceneController.Instance.ChapterEnd);
 			Assert.Equal("00100010", states());
 		}
 	}

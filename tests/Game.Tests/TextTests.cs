@@ -1,11 +1,8 @@
-using LorsaDex;
 using Player;
 using selsavio;
 using UniLocalisation;
-using UnityEngine;
 using UnityEngine.UI;
-using Xunit;
-using static Game.Tests.StepTests;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
@@ -16,10 +13,7 @@ namespace Game.Tests
 		// The chapter's touch-to-continue parts: a camera, the full-screen button and the controller with its help canvas.
 		void AddTouchToContinue(Transform root)
 		{
-			var camera = Make<Camera>("Main Camera", root);
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.transform.position = new Vector3(0f, 0f, -10f);
+			MakeMainCamera(root);
 			var button = Make<gkButton>("ScreenButton", root);
 			button.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(100f, 100f);
 			button.gameObject.AddComponent<ScreenButton>();

@@ -1,22 +1,9 @@
-using LorsaDex;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	public class TouchTests : GameTestBase
 	{
-		static Camera MakeTouchArea()
-		{
-			var cam = Make<Camera>("Main Camera");
-			cam.tag = "MainCamera";
-			cam.orthographic = true;
-			cam.transform.position = new Vector3(0f, 0f, -10f);
-			var area = Make<ScreenClickArea>("Touch");
-			area.gameObject.AddComponent<PuzzleManager>().screenEvent = area;
-			return cam;
-		}
-
 		// An object that sets the trigger "Tap" on its animator when tapped.
 		static OnTouchSendTriggerToAnimation Tappable(string name, float size, float z, bool blockRay)
 		{
@@ -44,7 +31,8 @@ namespace Game.Tests
 		public void J10_TouchesAndMouseReachTheObjectsUnderThem()
 		{
 			// Under the finger, smallest first: the small one lets the ray through, the middle one stops it.
-			var cam = MakeTouchArea();
+			var cam = MakeMainCamera();
+			MakeTouchArea();
 			var small = Tappable("Small", 0.5f, 0f, false);
 			var middle = Tappable("Middle", 1f, 0f, true);
 			var large = Tappable("Large", 3f, 0f, false);
@@ -76,6 +64,7 @@ namespace Game.Tests
 		public void SmallestColliderComesFirstWhateverItsDepth()
 		{
 			// The nearer large object is behind the farther small one, which stops the ray.
+			MakeMainCamera();
 			MakeTouchArea();
 			var near = Tappable("Near", 3f, -2f, false);
 			var far = Tappable("Far", 1f, 2f, true);
@@ -91,6 +80,7 @@ namespace Game.Tests
 		[Fact]
 		public void EachFingerReleasesOnlyWhatItHolds()
 		{
+			MakeMainCamera();
 			MakeTouchArea();
 			var left = Tappable("Left", 1f, 0f, true);
 			left.transform.position = new Vector3(-2f, 0f, 0f);

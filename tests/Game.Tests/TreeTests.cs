@@ -1,22 +1,13 @@
-using System;
 using System.Linq;
-using LorsaDex;
 using selsavio;
 using UniAudio;
-using UnityEngine;
-using Xunit;
+using static Game.Tests.ChapterScene;
 
 namespace Game.Tests
 {
 	// J31: chopping a tree. A tap on the tree swings the axe; the clip's events hit (OnStrikeHit) and free the axe (OnCanLaunchStrikeAgain).
-	public class TreeTests : GameTestBase, IDisposable
+	public class TreeTests : LoggedErrorsTestBase
 	{
-		// What the engine logs as errors (exceptions in messages and coroutines) during a test.
-		readonly System.IO.StringWriter errors = new System.IO.StringWriter();
-		readonly System.IO.TextWriter stderr = Console.Error;
-		public TreeTests() { Console.SetError(errors); }
-		public new void Dispose() { Console.SetError(stderr); base.Dispose(); }
-
 		CutController cut;
 		DestroyingTheTrees_Strike strike;
 		CutVisualPart topCut;
@@ -26,10 +17,7 @@ namespace Game.Tests
 		void Build()
 		{
 			EngineHost.SetScreen(800, 600, 160);
-			var camera = Make<Camera>("Main Camera");
-			camera.tag = "MainCamera";
-			camera.orthographic = true;
-			camera.transform.position = new Vector3(0, 0, -10);
+			MakeMainCamera();
 			audio = Make<AudioManager>("Audio");
 
 			var tree = new GameObject("Tree");
