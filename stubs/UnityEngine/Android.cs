@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine API (UnityEngine): not Unity's code; plain behaviour for running the game's scripts here.
-// There is no Java VM: AndroidJavaObject records each Call in the static list Calls (stand-in only), as
+// There is no Java VM: AndroidJavaObject records each Call in a list the host reads (EngineHost.AndroidCalls), as
 // "<class>.<static field>.<method>(<args>)", and returns the default value of the asked type.
 using System.Collections.Generic;
 
@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class AndroidJavaObject
 	{
-		public static readonly List<string> Calls = new List<string>();
+		internal static readonly List<string> Calls = new List<string>();
 
 		readonly string path;
 

@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine API (UnityEngine): not Unity's code; plain behaviour for running the game's scripts here.
 // Animator without controllers or clips: it keeps its parameters (a trigger reads back through GetBool until it is reset),
 // its current state (set by Play/CrossFade) and that state's normalized time, which Update(dt) and each frame advance by
-// dt * speed / length. A state lasts 1 s unless SetStateLength (stand-in only) says otherwise. Animation events and
+// dt * speed / length. A state lasts 1 s unless the host's SetStateLength says otherwise. Animation events and
 // StateMachineBehaviour callbacks come from the host.
 using System.Collections.Generic;
 
@@ -94,8 +94,8 @@ namespace UnityEngine
 			return parameters.TryGetValue(StringToHash(name), out value) ? value : 0f;
 		}
 
-		// Stand-in only: the length in seconds of a state (a short name or "Layer.State"); states last 1 s otherwise.
-		public void SetStateLength(string stateName, float length)
+		// The length in seconds of a state (a short name or "Layer.State"), set by the host; states last 1 s otherwise.
+		internal void SetStateLength(string stateName, float length)
 		{
 			stateLengths[StringToHash(stateName)] = length;
 			if (state.IsName(stateName))

@@ -158,16 +158,14 @@ namespace UnityEngine.Audio
 {
 	public class AudioMixerSnapshot : Object
 	{
-		// Stand-in only: the snapshot last transitioned to, the transition's length and when it began (Unity's mixer state).
-		public static AudioMixerSnapshot current { get; private set; }
-		public static float transitionDuration { get; private set; }
-		public static float transitionStartTime { get; private set; }
+		// The mixer's state: the snapshot last transitioned to and the transition's length (the host reads them).
+		internal static AudioMixerSnapshot current;
+		internal static float transitionDuration;
 
 		public void TransitionTo(float timeToReach)
 		{
 			current = this;
 			transitionDuration = timeToReach;
-			transitionStartTime = Time.time;
 		}
 	}
 }

@@ -59,6 +59,18 @@ namespace UnityEngine
 
 		public static void SetPlaying(bool isPlaying) { Application.isPlaying = isPlaying; }
 
+		// What the engine does not simulate, the host gives or reads: a clip's length, the collision a contact message carries,
+		// the audio mixer's current snapshot and transition, the calls made to Android's Java side.
+		public static void SetStateLength(Animator animator, string stateName, float length) { animator.SetStateLength(stateName, length); }
+
+		public static Collision2D Collision(Collider2D collider) { return new Collision2D(collider); }
+
+		public static Audio.AudioMixerSnapshot CurrentAudioSnapshot { get { return Audio.AudioMixerSnapshot.current; } }
+
+		public static float AudioSnapshotTransitionTime { get { return Audio.AudioMixerSnapshot.transitionDuration; } }
+
+		public static System.Collections.Generic.List<string> AndroidCalls { get { return AndroidJavaObject.Calls; } }
+
 		// Where PlayerPrefs keeps its file.
 		public static string PlayerPrefsPath { get { return PlayerPrefs.path; } set { PlayerPrefs.path = value; } }
 

@@ -251,8 +251,7 @@ namespace UnityEngine
 	{
 		public Collision2D() { }
 
-		// Stand-in addition: lets the host and tests build the collision they send.
-		public Collision2D(Collider2D collider) { this.collider = collider; }
+		internal Collision2D(Collider2D collider) { this.collider = collider; }
 
 		public Collider2D collider { get; private set; }
 	}

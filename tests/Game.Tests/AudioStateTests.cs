@@ -47,8 +47,8 @@ namespace Game.Tests
 			GameHost.PlayTransition();
 
 			controller.LaunchChapter(2, 0);
-			Assert.Equal("Chapter", AudioMixerSnapshot.current.name);
-			Assert.Equal(2f, AudioMixerSnapshot.transitionDuration);
+			Assert.Equal("Chapter", EngineHost.CurrentAudioSnapshot.name);
+			Assert.Equal(2f, EngineHost.AudioSnapshotTransitionTime);
 			GameHost.PlayTransition();
 			GameHost.PlayInterlude();
 			Assert.Same(ambience, globals[0].clip);
@@ -63,7 +63,7 @@ namespace Game.Tests
 			System.Action count = () => ++begun;
 			AudioStateManager.onBeginMenuAudio += count;
 			controller.LaunchMenu();
-			Assert.Equal("Menu", AudioMixerSnapshot.current.name);
+			Assert.Equal("Menu", EngineHost.CurrentAudioSnapshot.name);
 			EngineHost.RunFor(1.9f);
 			Assert.Equal(0, begun);
 			Assert.Same(ambience, globals[0].clip);
@@ -86,10 +86,10 @@ namespace Game.Tests
 			GameHost.PlayTransition();
 
 			controller.ReloadChapter();
-			Assert.Equal("Menu", AudioMixerSnapshot.current.name);
-			Assert.Equal(1f, AudioMixerSnapshot.transitionDuration);
+			Assert.Equal("Menu", EngineHost.CurrentAudioSnapshot.name);
+			Assert.Equal(1f, EngineHost.AudioSnapshotTransitionTime);
 			EngineHost.RunFor(1.2f);
-			Assert.Equal("Chapter", AudioMixerSnapshot.current.name);
+			Assert.Equal("Chapter", EngineHost.CurrentAudioSnapshot.name);
 			EngineHost.RunFor(3f);
 			Assert.NotNull(globals[0].clip);
 			Assert.True(globals[0].enabled);

@@ -51,7 +51,7 @@ namespace Game.Tests
 			controller.LaunchMenu();
 			Assert.True(MenuTransitionController.Instance.InProgress);
 			Assert.Equal(1, selector.SelectedIndex);
-			Assert.Equal("Menu", AudioMixerSnapshot.current.name);
+			Assert.Equal("Menu", EngineHost.CurrentAudioSnapshot.name);
 			GameHost.PlayTransition();
 			Assert.False(MenuTransitionController.Instance.InProgress);
 			Assert.Equal(0, selector.SelectedIndex);
@@ -59,7 +59,7 @@ namespace Game.Tests
 			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
 
 			controller.LaunchChapter(2, 2);
-			Assert.Equal("Chapter", AudioMixerSnapshot.current.name);
+			Assert.Equal("Chapter", EngineHost.CurrentAudioSnapshot.name);
 			GameHost.PlayTransition();
 			Assert.Equal(EBookState.Story, controller.BookState);
 			Assert.True(Shown("[13]Forest_River"));

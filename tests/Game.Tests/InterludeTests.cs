@@ -98,7 +98,7 @@ namespace Game.Tests
 					clip.SetActive(false);
 					clip.transform.SetParent(child, false);
 					look.animator = clip.AddComponent<Animator>();
-					look.animator.SetStateLength("Transition", 8f);
+					EngineHost.SetStateLength(look.animator, "Transition", 8f);
 					clip.AddComponent<SelectInterludeTransitionType>().animator = look.animator;
 					clip.AddComponent<InterludeSkipTimeOnRestoreGameSave>().startTimeOnRestorGameSave = 2f;
 					clip.SetActive(true);

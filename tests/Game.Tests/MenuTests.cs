@@ -316,7 +316,7 @@ namespace Game.Tests
 			var hint = forest.GetComponentInChildren<TouchBookHint>().textComponent;
 			var chapters = forest.GetComponentInChildren<OpenChaptersAccordingToBookState>().animator;
 			Assert.Equal("Touch the book to open it", hint.text);
-			AndroidJavaObject.Calls.Clear();
+			EngineHost.AndroidCalls.Clear();
 
 			Click(forest.GetComponentInChildren<ToggleOpenBookButton>());
 			Assert.True(forest.Opened);
@@ -331,10 +331,10 @@ namespace Game.Tests
 
 			Press(shelf.cancel);
 			Assert.False(sea.Opened);
-			Assert.Empty(AndroidJavaObject.Calls);
+			Assert.Empty(EngineHost.AndroidCalls);
 
 			Press(shelf.cancel);
-			Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.moveTaskToBack(True)" }, AndroidJavaObject.Calls);
+			Assert.Equal(new[] { "com.unity3d.player.UnityPlayer.currentActivity.moveTaskToBack(True)" }, EngineHost.AndroidCalls);
 		}
 
 		[Fact]
@@ -403,9 +403,9 @@ namespace Game.Tests
 
 			// Before the first book is reached, the chapter's cancel button quits.
 			GameSave.SetMaxStoryAndChapterIndex(1, 3);
-			AndroidJavaObject.Calls.Clear();
+			EngineHost.AndroidCalls.Clear();
 			Press(cancel.GetComponent<gkButton>());
-			Assert.Single(AndroidJavaObject.Calls);
+			Assert.Single(EngineHost.AndroidCalls);
 			Assert.False(MenuTransitionController.Instance.InProgress);
 		}
 

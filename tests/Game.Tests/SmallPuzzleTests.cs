@@ -226,8 +226,8 @@ namespace Game.Tests
 			public static void Touch(ContactSensor a, ContactSensor b, bool touching = true)
 			{
 				var message = touching ? "OnCollisionEnter2D" : "OnCollisionExit2D";
-				a.SendMessage(message, new Collision2D(b.GetComponent<Collider2D>()));
-				b.SendMessage(message, new Collision2D(a.GetComponent<Collider2D>()));
+				a.SendMessage(message, EngineHost.Collision(b.GetComponent<Collider2D>()));
+				b.SendMessage(message, EngineHost.Collision(a.GetComponent<Collider2D>()));
 			}
 
 			public float Angle { get { return Mathf.DeltaAngle(0f, beam.GetComponent<Rigidbody2D>().rotation); } }
