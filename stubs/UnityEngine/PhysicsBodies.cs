@@ -69,7 +69,6 @@ namespace UnityEngine
 			base.OnDestroyed();
 		}
 
-		// Bodies never sleep here.
 		// Bodies never sleep here; a body put to sleep stops moving.
 		public void Sleep()
 		{
