@@ -36,8 +36,6 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		static readonly List<Animator> live = new List<Animator>();
-
 		Dictionary<int, float> parameters = new Dictionary<int, float>();
 		Dictionary<int, float> stateLengths = new Dictionary<int, float>();
 		AnimatorStateInfo state = new AnimatorStateInfo { stateLength = 1f };
@@ -49,20 +47,12 @@ namespace UnityEngine
 			base.OnAdded();
 			parameters = new Dictionary<int, float>(parameters);
 			stateLengths = new Dictionary<int, float>(stateLengths);
-			live.Add(this);
-		}
-
-		protected internal override void OnDestroyed()
-		{
-			live.Remove(this);
-			base.OnDestroyed();
 		}
 
 		internal static void UpdateAll(float dt)
 		{
-			foreach (var animator in live.ToArray())
-				if (animator.isActiveAndEnabled)
-					animator.Update(dt);
+			foreach (var animator in FindObjectsOfType<Animator>())
+				animator.Update(dt);
 		}
 
 		// CRC-32 of the name, as Unity hashes state and parameter names.

@@ -135,7 +135,8 @@ namespace UnityEngine
 				cloneGo.transform.position = src.position;
 				cloneGo.transform.rotation = src.rotation;
 			}
-			cloneGo.AttachToScene();
+			if (cloneGo.transform.parent == null)
+				cloneGo.sceneField = SceneManagement.SceneManager.GetActiveScene();
 			Engine.Activate(cloneGo);
 			return original is GameObject ? (Object)cloneGo : (Object)map[original];
 		}
@@ -147,6 +148,7 @@ namespace UnityEngine
 		internal static GameObject CloneHierarchy(GameObject source, Dictionary<object, object> map)
 		{
 			var clone = new GameObject(source.name, true);
+			Engine.Register(clone);
 			clone.activeSelfField = source.activeSelfField;
 			clone.tag = source.tag;
 			clone.layer = source.layer;

@@ -7,25 +7,11 @@ namespace UnityEngine
 {
 	public class Collider2D : Behaviour
 	{
-		internal static readonly List<Collider2D> all = new List<Collider2D>();
-
 		public bool isTrigger { get; set; }
 
 		public Vector2 offset { get; set; }
 
 		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
-
-		protected internal override void OnAdded()
-		{
-			base.OnAdded();
-			all.Add(this);
-		}
-
-		protected internal override void OnDestroyed()
-		{
-			all.Remove(this);
-			base.OnDestroyed();
-		}
 
 		// The shape in local space (before offset), whether it is a closed outline, and its world widening radius.
 		internal virtual Vector2[] LocalPoints() { return new Vector2[0]; }
@@ -326,7 +312,7 @@ namespace UnityEngine
 
 		static List<Collider2D> Live(int layerMask)
 		{
-			return Collider2D.all.Where(c => c.isActiveAndEnabled && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
+			return Object.FindObjectsOfType<Collider2D>().Where(c => (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
 		}
 	}
 }

@@ -57,18 +57,6 @@ namespace UnityEngine
 			}
 		}
 
-		protected internal override void OnAdded()
-		{
-			base.OnAdded();
-			all.Add(this);
-		}
-
-		protected internal override void OnDestroyed()
-		{
-			all.Remove(this);
-			base.OnDestroyed();
-		}
-
 		// Bodies never sleep here; a body put to sleep stops moving.
 		public void Sleep()
 		{
@@ -115,10 +103,10 @@ namespace UnityEngine
 
 		internal static void Simulate(float dt)
 		{
-			foreach (Rigidbody2D b in all.ToArray())
+			foreach (Rigidbody2D b in FindObjectsOfType<Rigidbody2D>())
 				foreach (RelativeJoint2D j in b.GetComponents<RelativeJoint2D>())
 					j.Pull(dt);
-			foreach (Rigidbody2D b in all.ToArray())
+			foreach (Rigidbody2D b in FindObjectsOfType<Rigidbody2D>())
 			{
 				if (b == null)
 					continue;
@@ -190,8 +178,6 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		static readonly List<Rigidbody> all = new List<Rigidbody>();
-
 		Vector3 acceleration;
 
 		public Vector3 velocity { get; set; }
@@ -204,18 +190,6 @@ namespace UnityEngine
 		public float mass { get; set; } = 1f;
 
 		public bool useGravity { get; set; } = true;
-
-		protected internal override void OnAdded()
-		{
-			base.OnAdded();
-			all.Add(this);
-		}
-
-		protected internal override void OnDestroyed()
-		{
-			all.Remove(this);
-			base.OnDestroyed();
-		}
 
 		// Bodies never sleep here.
 		public void WakeUp() { }
@@ -246,7 +220,7 @@ namespace UnityEngine
 
 		internal static void Simulate(float dt)
 		{
-			foreach (Rigidbody b in all.ToArray())
+			foreach (Rigidbody b in FindObjectsOfType<Rigidbody>())
 			{
 				if (b == null)
 					continue;
