@@ -13,6 +13,8 @@ namespace Player
 {
 	public static class GameHost
 	{
+		public const string BootScene = "[01]Boot";
+
 		public static readonly string[] FixedScenes = { "[02]Splash", "[03]InterludeScreen", "[04]MenuTransition", "[05]ChapterCommon", "[06]MainMenu", "[07]Credits" };
 
 		// Three stories: the prologue (story 0), the introduction (story 1) and a first book (story 2).
@@ -21,11 +23,13 @@ namespace Player
 		static GameObject transition;
 		static GameObject interlude;
 
-		// Makes the boot scene's objects and lets them wake, as Unity does when it opens the boot scene.
-		public static SceneController Boot(params string[] chapterScenes)
+		// Opens the game as Unity opens its first scene: that scene holds the scene manager, whose group lists the boot scene
+		// "[01]Boot" (loaded with the group, and again when the game reloads) beside the fixed and chapter scenes. The
+		// game's objects wake at the next frame, when FillScene makes the boot scene's objects.
+		public static void Boot(params string[] chapterScenes)
 		{
 			var group = ScriptableObject.CreateInstance<UniSceneGroup>();
-			var scenes = new List<UniScene>();
+			var scenes = new List<UniScene> { new UniScene { name = BootScene, path = BootScene, autoLoad = true } };
 			foreach (var name in FixedScenes)
 				scenes.Add(new UniScene { name = name, path = name, autoLoad = name == "[03]InterludeScreen" || name == "[04]MenuTransition" });
 			foreach (var name in chapterScenes.Length > 0 ? chapterScenes : ChapterScenes)
@@ -34,6 +38,17 @@ namespace Player
 
 			SceneManager.sceneLoaded += FillScene;
 
+			var first = new GameObject("SceneManager");
+			first.SetActive(false);
+			var sceneManager = first.AddComponent<UniSceneManager>();
+			sceneManager.sceneGroup = group;
+			sceneManager.runtimeOnly = true;
+			first.SetActive(true);
+		}
+
+		// The boot scene's objects: the menu transition, the state managers and the scene controller.
+		static GameObject MakeBootObjects()
+		{
 			var boot = new GameObject("Boot");
 			boot.SetActive(false);
 			transition = new GameObject("MenuTransition");
@@ -50,24 +65,24 @@ namespace Player
 			transition.AddComponent<ActivationSelector>();
 			transition.AddComponent<MenuTransitionController>();
 
-			var sceneManager = boot.AddComponent<UniSceneManager>();
-			sceneManager.sceneGroup = group;
-			sceneManager.runtimeOnly = true;
 			boot.AddComponent<InterludeStateManager>();
 			boot.AddComponent<ChapterStateManager>();
 			var audio = boot.AddComponent<AudioStateManager>();
 			audio.menu = new AudioMixerSnapshot { name = "Menu" };
 			audio.chapter = new AudioMixerSnapshot { name = "Chapter" };
-			var controller = boot.AddComponent<SceneController>();
+			boot.AddComponent<SceneController>();
 			boot.SetActive(true);
-			return controller;
+			return boot;
 		}
 
-		// A scene's content is not written; the interlude screen gets its animation events and each chapter a step controller.
+		// A scene's content is not written; the boot scene gets the game's objects, the interlude screen its animation events
+		// and each chapter a step controller.
 		static void FillScene(Scene scene, LoadSceneMode mode)
 		{
 			GameObject root = null;
-			if (scene.name == "[03]InterludeScreen")
+			if (scene.name == BootScene)
+				root = MakeBootObjects();
+			else if (scene.name == "[03]InterludeScreen")
 			{
 				root = interlude = new GameObject("Interlude");
 				root.AddComponent<InterludeAnimationEvent_LoadNextChapter>();

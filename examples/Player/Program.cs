@@ -16,8 +16,9 @@ namespace Player
 
 		static int Main()
 		{
-			var controller = GameHost.Boot();
+			GameHost.Boot();
 			EngineHost.Frames(3);
+			var controller = SceneController.Instance;
 			GameHost.PlayTransition();
 			Step("started (save restored)");
 

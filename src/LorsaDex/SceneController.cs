@@ -439,7 +439,7 @@ namespace LorsaDex
 			
 			SaveGame();
 
-			MenuTransitionController.Instance.LaunchTransition(_LaunchStory, null, MenuTransitionController.ETransitionType.FadeOutThenIn, false);
+			MenuTransitionController.Instance.LaunchTransition(_LaunchStory, storyIndex == 1 ? OnLaunchStoryTransitionEnd : (Action)null, MenuTransitionController.ETransitionType.FadeOutThenIn, false);
 		}
 
 		public void LaunchIntro()
@@ -764,7 +764,7 @@ namespace LorsaDex
 				
 				if (curStory == StoryIndex)
 				{
-					ChapterIndex = Mathf.Clamp(ChapterIndex, 0, story.chapters.Count - 1);
+					chapterIndex = Mathf.Clamp(chapterIndex, 0, story.chapters.Count - 1);
 				}
 				
 				// Activate First for Context Awareness

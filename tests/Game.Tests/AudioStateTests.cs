@@ -25,7 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void J24_ChapterSoundsFadeInAndTheMenuCrossFadeClearsTheGlobalSources()
 		{
-			var controller = GameHost.Boot();
+			GameHost.Boot();
 			var globals = GlobalSources(2);
 			var ambience = Clip("ambience");
 			AudioSource local = null;
@@ -45,6 +45,7 @@ namespace Game.Tests
 			};
 			EngineHost.Frames(3);
 			GameHost.PlayTransition();
+			var controller = SceneController.Instance;
 
 			controller.LaunchChapter(2, 0);
 			Assert.Equal("Chapter", EngineHost.CurrentAudioSnapshot.name);
@@ -77,11 +78,12 @@ namespace Game.Tests
 		[Fact]
 		public void RestartingOrSkippingAChapterFadesOutThenInWithoutClearingTheGlobalSources()
 		{
-			var controller = GameHost.Boot();
+			GameHost.Boot();
 			var globals = GlobalSources(1);
 			globals[0].clip = Clip("ambience");
 			EngineHost.Frames(3);
 			GameHost.PlayTransition();
+			var controller = SceneController.Instance;
 			controller.LaunchChapter(2, 2);
 			GameHost.PlayTransition();
 

@@ -11,10 +11,10 @@ namespace Game.Tests
 	{
 		static SceneController Start()
 		{
-			var controller = GameHost.Boot();
+			GameHost.Boot();
 			EngineHost.Frames(3);
 			GameHost.PlayTransition();
-			return controller;
+			return SceneController.Instance;
 		}
 
 		static void CompleteChapter(SceneController controller)
@@ -58,11 +58,20 @@ namespace Game.Tests
 			Assert.Equal(EBookState.Menu, controller.BookState);
 			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
 
-			controller.LaunchChapter(2, 2);
+			// A new game from the menu starts the introduction's first chapter at its first step.
+			controller.LaunchGame();
+			GameHost.PlayTransition();
+			Assert.True(Shown("[09]Intro_Wake"));
+			Assert.Equal(1, StepController.Instance.Step);
+
+			// A chapter past the story's last is its last, loaded once.
+			controller.LaunchChapter(2, 5);
 			Assert.Equal("Chapter", EngineHost.CurrentAudioSnapshot.name);
 			GameHost.PlayTransition();
 			Assert.Equal(EBookState.Story, controller.BookState);
+			Assert.Equal(2, controller.ChapterIndex);
 			Assert.True(Shown("[13]Forest_River"));
+			Assert.Single(Enumerable.Range(0, SceneManager.sceneCount), i => SceneManager.GetSceneAt(i).name == "[13]Forest_River");
 			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
 
 			// Reloading the chapter loads its scene anew.
@@ -81,11 +90,18 @@ namespace Game.Tests
 			GameHost.PlayTransition();
 			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
 
-			// Reloading the game unloads every scene of the group and loads the automatic ones again.
+			// Reloading the game unloads every scene of the group and loads the automatic ones again, the boot scene among
+			// them: the game restarts from the save, with its interlude.
 			controller.ReloadGame();
 			Assert.False(SceneManager.GetSceneByName("[06]MainMenu").IsValid());
-			EngineHost.Frames(2);
-			Assert.True(SceneManager.GetSceneByName("[03]InterludeScreen").isLoaded);
+			EngineHost.Frames(3);
+			var restarted = SceneController.Instance;
+			Assert.NotSame(controller, restarted);
+			Assert.Equal(new[] { 2, 2 }, new[] { restarted.StoryIndex, restarted.ChapterIndex });
+			Assert.Equal(EInterludeState.Interlude, InterludeStateManager.State);
+			Assert.True(Shown("[13]Forest_River"));
+			GameHost.PlayInterlude();
+			Assert.Equal(1, StepController.Instance.Step);
 		}
 
 		[Fact]

@@ -48,7 +48,7 @@ namespace Game.Tests
 		// skinned parts, the texts and the clip's animator.
 		SceneController Boot()
 		{
-			var controller = GameHost.Boot();
+			GameHost.Boot();
 			var clearing = UniSceneManager.Instance.sceneGroup.scenes.First(s => s.name == "[12]Forest_Clearing");
 			clearing.interludeSkinAsset = clearingInterlude;
 			clearing.openingSkinAsset = clearingOpening;
@@ -106,7 +106,7 @@ namespace Game.Tests
 				screen.SetActive(true);
 			};
 			EngineHost.Frames(3);
-			return controller;
+			return SceneController.Instance;
 		}
 
 		Look Shown()

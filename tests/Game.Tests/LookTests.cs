@@ -17,7 +17,7 @@ namespace Game.Tests
 			var dusk = ScriptableObject.CreateInstance<ColorAsset>();
 			dusk.color = new Color(0.2f, 0.3f, 0.6f);
 			ShadowSprite shadow = null;
-			var controller = BootWithChapter(2, root =>
+			BootWithChapter(2, root =>
 			{
 				var background = Make<SpriteRenderer>("Background", root);
 				background.sharedMaterial = new Material(Shader.Find("Sprites/Default")) { color = new Color(1f, 1f, 0f) };
@@ -36,7 +36,7 @@ namespace Game.Tests
 			});
 			foreach (var scene in UniSceneManager.Instance.sceneGroup.scenes)
 				scene.ambientColor = dusk;
-			PlayChapterLaunch(controller);
+			PlayChapterLaunch();
 			EngineHost.Frame();
 
 			// The chapter's ambient colour, at the manager's intensity scaled by the dimmer.

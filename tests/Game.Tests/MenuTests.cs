@@ -163,9 +163,10 @@ namespace Game.Tests
 			GameSave.SetCurrentStoryAndChapterIndex(2, 2);
 			GameSave.SetCompleted(2, 0);
 			GameSave.SetCompleted(2, 1);
-			var controller = GameHost.Boot(Scenes);
+			GameHost.Boot(Scenes);
 			var shelf = ShelfInMenu(3, 1);
 			EngineHost.Frames(3);
+			var controller = SceneController.Instance;
 			GameHost.PlayInterlude();
 			var rateBoxes = RateBox.Instance.Shown.Count;
 
@@ -341,7 +342,7 @@ namespace Game.Tests
 		public void J21_MenuButtonsTakeTheGameWhereTheySay()
 		{
 			GameSave.SetCurrentStoryAndChapterIndex(3, 0);
-			var controller = GameHost.Boot(Scenes);
+			GameHost.Boot(Scenes);
 			var shelf = ShelfInMenu(3, 1);
 			var toMenu = UIButton<GoToMainMenuButton>("ToMenu");
 			var restart = UIButton<RestartButton>("Restart");
@@ -352,6 +353,7 @@ namespace Game.Tests
 			var game = TouchButton("Game", new Vector2(500, 300)).gameObject.AddComponent<LaunchGameButton>();
 			var credits = Make<CreditsEnd>("Credits");
 			EngineHost.Frames(3);
+			var controller = SceneController.Instance;
 			System.Action<Component> go = button => { Click(button); GameHost.PlayTransition(); };
 
 			go(toMenu);
@@ -462,9 +464,10 @@ namespace Game.Tests
 		public void J22_InGameMenuOpensInChaptersAndClosesWhenItCanNoLongerOpen()
 		{
 			GameSave.SetCurrentStoryAndChapterIndex(3, 0);
-			var controller = GameHost.Boot(Scenes);
+			GameHost.Boot(Scenes);
 			var common = InGameMenuInChapters();
 			EngineHost.Frames(3);
+			var controller = SceneController.Instance;
 			controller.LaunchChapter(2, 1);
 			GameHost.PlayTransition();
 			GameHost.PlayInterlude();
@@ -521,9 +524,9 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Assert.True(common.demo.animator.GetBool("Blink"));
 			ClickIn<ConfirmRestartDemoButton>(common.demo);
-			EngineHost.Frame();
-			Assert.False(SceneManager.GetSceneByName("[05]ChapterCommon").IsValid());
-			Assert.True(SceneManager.GetSceneByName("[03]InterludeScreen").isLoaded);
+			EngineHost.Frames(3);
+			Assert.NotSame(controller, SceneController.Instance);
+			Assert.Equal(new[] { 2, 0 }, new[] { SceneController.Instance.StoryIndex, SceneController.Instance.ChapterIndex });
 		}
 	}
 }
