@@ -20,6 +20,9 @@ namespace LorsaDex{
 					return;
 				}
 			}
+			foreach(var coco in coconuts){
+				coco.OnCoconutExplode -= OnCoconutExplode;
+			}
 			StepController.Instance.NextStep();
 		}
 	}

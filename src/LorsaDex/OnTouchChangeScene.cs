@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace LorsaDex
 {
@@ -22,18 +23,30 @@ namespace LorsaDex
          */
         public float maxDiffClickScreen = 10;
         Vector2 posClickDown = Vector2.zero;
+        bool hasClickedDown = false;
 
         public override void OnBeginClick(Vector3 pointClicked)
         {
             posClickDown = TouchClickLocation;
+            hasClickedDown = true;
         }
 
         public override void OnEndClick()
         {
             if (timer < timeDetectionClick && Vector2.Distance(posClickDown, TouchClickLocation) < maxDiffClickScreen)
             {
+                SceneManager.LoadScene(levelToLoad);
             }
+            hasClickedDown = false;
             timer = 0;
+        }
+
+        private void Update()
+        {
+            if(hasClickedDown)
+            {
+                timer += Time.deltaTime;
+            }
         }
     }
 }

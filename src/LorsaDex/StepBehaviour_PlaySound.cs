@@ -34,10 +34,13 @@ public class StepBehaviour_PlaySound : StepBehaviour_ActivityBase
 	
 	void PlaySound()
 	{
-		UniAudio.AudioManager.Instance.PlaySound(sound, volume);
 		if(setAndPlay)
 		{
 			UniAudio.AudioManager.Instance.SetAndPlaySound(null, sound, volume, false, 1f);
+		}
+		else
+		{
+			UniAudio.AudioManager.Instance.PlaySound(sound, volume);
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace LorsaDex
@@ -7,9 +8,16 @@ namespace LorsaDex
     {
         static VoiceOverManager instance;
         public static VoiceOverManager Instance {  get { return instance; } }
+        // The voice-over clips, each named after its localisation ID.
+        public List<AudioClip> voiceOverClips = new List<AudioClip>();
         public void PlayVoiceOver(string voiceOverId)
         {
-            
+            var clip = voiceOverClips.Find(c => c.name == voiceOverId);
+            if (clip == null)
+                return;
+            var source = GetComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
         }
 
         

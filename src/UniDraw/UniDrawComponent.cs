@@ -204,7 +204,7 @@ namespace UniDraw
                 // Integer halving centres the brush on the hit pixel: a 64-wide brush at x = 10
                 // gives minX = -22, so offsetX skips 22 brush columns and 42 remain.
                 int minX = x - cursorWidth / 2;
-                int maxX = x + cursorWidth / 2;
+                int maxX = minX + cursorWidth;
                 if (minX < 0)
                 {
                     offsetX = -minX;
@@ -219,7 +219,7 @@ namespace UniDraw
                 }
 
                 int minY = y - cursorHeight / 2;
-                int maxY = y + cursorHeight / 2;
+                int maxY = minY + cursorHeight;
                 if (minY < 0)
                 {
                     offsetY = -minY;

@@ -1,7 +1,8 @@
 /*
  * Follows the touch that holds the controlled button: where it began, where it is, its finger id,
- * and how fast it moves (swipe, in screen units per second). Positions are read from the button,
- * so they are already right inside its onDown handlers; the swipe is sampled once per frame.
+ * and how fast it moves (swipe, in world units per second at the controller's depth, as the pulls
+ * move their bodies). Positions are read from the button, so they are already right inside its
+ * onDown handlers; the swipe is sampled once per frame.
  */
 using System;
 using UnityEngine;
@@ -87,9 +88,9 @@ namespace selsavio
 			if (!following)
 			{
 				following = true;
-				swipe.Begin(controlledButton.TouchStartPosition);
+				swipe.Begin(gkTouchUtility.ScreenToWorldPosition(controlledButton.TouchStartPosition, transform));
 			}
-			swipe.Sample(controlledButton.TouchPosition, Time.deltaTime);
+			swipe.Sample(gkTouchUtility.ScreenToWorldPosition(controlledButton.TouchPosition, transform), Time.deltaTime);
 		}
 	}
 }

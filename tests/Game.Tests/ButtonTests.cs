@@ -340,6 +340,24 @@ namespace Game.Tests
 			Touch(8, new Vector2(100f, 100f), TouchPhase.Began);
 			EngineHost.RunFor(0.5f);
 			Near(new Vector2(2f, 1f), apple.position);
+			EngineHost.SetTouches();
+
+			// The swipe impulse on release grows with the swipe's speed in world units a second, full from 25.
+			pull.swipeImpulse = new gkDragging_Pull_gkJoint.SwipeImpulse { use = true };
+			System.Func<float, float> impulseOfSwipe = pixelsAFrame =>
+			{
+				var from = new Vector2(400f, 300f);
+				Touch(9, from, TouchPhase.Began);
+				for (int i = 1; i <= 5; ++i)
+					Touch(9, from + Vector2.right * pixelsAFrame * i, TouchPhase.Moved);
+				var before = apple.velocity.x;
+				Touch(9, from + Vector2.right * pixelsAFrame * 5f, TouchPhase.Ended);
+				EngineHost.SetTouches();
+				return apple.velocity.x - before;
+			};
+			// 1 pixel a frame is 0.6 units a second: 0.6 / 25 of the impulse's 5; 50 pixels a frame is 30 units a second.
+			Assert.Equal(0.12f, impulseOfSwipe(1f), 2);
+			Assert.Equal(5f, impulseOfSwipe(50f), 2);
 		}
 
 		[Fact]

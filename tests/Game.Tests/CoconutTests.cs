@@ -65,6 +65,10 @@ namespace Game.Tests
 			Body(second).isKinematic = true;
 			Tap(second.transform.position);
 			Assert.Equal(2, steps.Step);
+
+			// The count goes on once: tapping a burst coconut again leaves the step as it is.
+			Tap(second.transform.position);
+			Assert.Equal(2, steps.Step);
 		}
 
 		[Fact]

@@ -29,6 +29,14 @@ namespace Game.Tests
 			Assert.Equal(Color.red, texture.GetPixel(2, 32));
 			Assert.Equal(Color.red, texture.GetPixel(42, 12));
 
+			// An odd brush at the top right corner (pixel (63, 63)) is clipped at the texture's edge.
+			draw.cursor.width = 5;
+			draw.cursor.height = 5;
+			Assert.True(draw.OnClick(new Ray(new Vector3(3.15f, 3.15f, -5f), Vector3.forward)));
+			Assert.Equal(Color.red, texture.GetPixel(63, 63));
+			Assert.Equal(Color.red, texture.GetPixel(61, 61));
+			Assert.Equal(0f, texture.GetPixel(60, 63).a);
+
 			// A ray outside the sprite paints nothing.
 			Assert.False(draw.OnClick(new Ray(new Vector3(10f, 0f, -5f), Vector3.forward)));
 		}

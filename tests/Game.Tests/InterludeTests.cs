@@ -175,6 +175,11 @@ namespace Game.Tests
 			Assert.Equal(Localisation.GetString("Forest_Launch").ToUpper(), look.launchText.text);
 			Assert.Equal(Localisation.GetString("Chapter").ToUpper() + " 1", look.chapterTitle.text);
 			Assert.Equal(Localisation.GetString("Forest_Title"), look.title.text);
+			// The clip's title event plays the story's title voice-over.
+			var voice = Make<AudioSource>("VoiceOver");
+			voice.gameObject.AddComponent<VoiceOverManager>().voiceOverClips.Add(AudioClip.Create("Forest_Title", 44100, 1, 44100, false));
+			look.animator.gameObject.AddComponent<InterludeTitleVoiceOver>().SendMessage("OnTitleVoiceOver");
+			Assert.True(voice.isPlaying && voice.clip.name == "Forest_Title");
 			PlayClip(false);
 			Assert.Equal(EInterludeState.None, InterludeStateManager.State);
 			Assert.Equal(1, StepController.Instance.Step);

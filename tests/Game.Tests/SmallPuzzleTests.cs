@@ -547,16 +547,20 @@ namespace Game.Tests
 				Assert.True(animator.GetBool("Open"));
 		}
 
-		// As written, the tap is timed but loads nothing.
 		[Fact]
-		public void J35_TapOnChangeSceneLoadsNothing()
+		public void J35_TapOnChangeSceneLoadsItsScene()
 		{
 			StartPuzzleChapter(3, root => Box<OnTouchChangeScene>("Sign", root, Vector2.zero, Vector2.one).levelToLoad = "[06]MainMenu");
 			var scene = SceneManager.GetActiveScene().name;
-			Tap(Vector3.zero);
+			Touch(TouchPhase.Began, Vector3.zero);
+			Touch(TouchPhase.Stationary, Vector3.zero);
+			EngineHost.RunFor(0.5f);
+			Touch(TouchPhase.Ended, Vector3.zero);
 			EngineHost.Frames(3);
 			Assert.Equal(scene, SceneManager.GetActiveScene().name);
-			Assert.Equal(0, SceneController.Instance.ChapterIndex);
+			Tap(Vector3.zero);
+			EngineHost.Frames(3);
+			Assert.Equal("[06]MainMenu", SceneManager.GetActiveScene().name);
 		}
 
 		[Fact]

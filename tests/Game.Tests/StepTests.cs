@@ -98,6 +98,7 @@ namespace Game.Tests
 				trigger.gameObject.AddComponent<Animator>();
 				sound = OnStep<StepBehaviour_PlaySound>(root, 2);
 				sound.sound = AudioClip.Create("Bell", 44100, 1, 44100, false);
+				sound.setAndPlay = true;
 				OnStep<StepBehaviour_NextStep>(root, 2).onStepBegin.delay = 1.5f;
 				animationEvent = Make<AnimationEvent_NextStep>("Clip", root);
 				OnStep<StepBehaviour_ChapterEnd>(root, 5).onStepBegin.delay = 0.5f;
@@ -115,8 +116,7 @@ namespace Game.Tests
 			Assert.Equal(Vector3.one, scaled.transform.localScale);
 			Assert.True(animator.GetBool("OnStepEnd"));
 			Assert.False(animator.GetBool("OnStepBegin"));
-			var source = audio.GetComponent<AudioSource>();
-			Assert.True(source.clip == sound.sound && source.isPlaying);
+			Assert.Single(audio.GetComponents<AudioSource>(), s => s.clip == sound.sound && s.isPlaying);
 			EngineHost.RunFor(1.2f);
 			Assert.False(shown.gameObject.activeSelf);
 			Assert.Equal(Vector3.zero, door.transform.localPosition);

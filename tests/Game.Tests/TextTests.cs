@@ -48,16 +48,20 @@ namespace Game.Tests
 		public void J09_BlockingTextWaitsForATapThenGoesOn()
 		{
 			StepBehaviour_Text line = null;
+			AudioSource voice = null;
 			var continued = 0;
 			StartChapter(3, root =>
 			{
 				AddTouchToContinue(root);
-				Make<VoiceOverManager>("VoiceOver", root);
+				voice = Make<AudioSource>("VoiceOver", root);
+				voice.gameObject.AddComponent<VoiceOverManager>().voiceOverClips.Add(AudioClip.Create("Chapter_Path_Line", 44100, 1, 44100, false));
 				line = Line(root, 1, "Chapter_Path_Line");
 				line.blockingText = true;
 				line.onContinue += () => ++continued;
 			});
 			var canvas = line.GetComponentInChildren<CanvasRenderer>();
+			Assert.True(voice.isPlaying);
+			Assert.Equal("Chapter_Path_Line", voice.clip.name);
 
 			Tap();
 			Assert.Equal(1, StepController.Instance.Step);
