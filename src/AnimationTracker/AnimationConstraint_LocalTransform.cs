@@ -15,6 +15,9 @@ namespace AnimationTracker
 
         void Start()
         {
+            if (slave == null)
+                return;
+
             slavePosition = slave.localPosition;
             slaveRotation = slave.localRotation;
             slaveScale = slave.localScale;

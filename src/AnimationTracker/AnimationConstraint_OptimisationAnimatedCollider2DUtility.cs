@@ -26,6 +26,10 @@ namespace AnimationTracker
 
 		void Start()
 		{
+			if (slaveRigidbody == null || slave == null)
+			{
+				return;
+			}
 			slavePosition = slaveRigidbody.position;
 			slaveRotation = slave.transform.eulerAngles.z;
 		

@@ -23,6 +23,10 @@ namespace AnimationTracker
 		/// </summary>
 		void Start()
 		{
+			if (slave == null)
+			{
+				return;
+			}
 			slavePosition = slave.position;
 			slaveRotation = slave.rotation;
 			UpdateSlave();

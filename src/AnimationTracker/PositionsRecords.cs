@@ -118,7 +118,7 @@ namespace AnimationTracker
 			
 			#region field and properties
 			
-			public Vector2Curve position = new Vector2Curve();
+			public Vector3Curve position = new Vector3Curve();
 			public QuaternionCurve rotation = new QuaternionCurve();
 
 			#endregion
@@ -132,8 +132,6 @@ namespace AnimationTracker
 				{
 					return;
 				}
-				// localPosition is stored as a Vector2, so Z is not recorded, and Playback writes
-				// Z back as 0.
 				position.AddKey(transform.localPosition, time);
 				rotation.AddKey(transform.localRotation, time);
 			}
@@ -155,32 +153,35 @@ namespace AnimationTracker
 			
 			//-------------------------------------------------
 			[System.Serializable]
-			public class Vector2Curve
+			public class Vector3Curve
 			{
 				
 				#region field and properties
 				
 				public AnimationCurve curveX = new AnimationCurve();
 				public AnimationCurve curveY = new AnimationCurve();
+				public AnimationCurve curveZ = new AnimationCurve();
 				
 				#endregion
 
 				#region gusass
 				//-------------------------------------------------
-				public void AddKey(Vector2 vector, float time)
+				public void AddKey(Vector3 vector, float time)
 				{
 					// AnimationCurve.AddKey does not add a key at a time that already has one, so
 					// a repeated time keeps the first sample.
 					curveX.AddKey(time, vector.x);
 					curveY.AddKey(time, vector.y);
+					curveZ.AddKey(time, vector.z);
 				}
 				
 				//-------------------------------------------------
-				public Vector2 Evaluate(float time)
+				public Vector3 Evaluate(float time)
 				{
-					Vector2 vector;
+					Vector3 vector;
 					vector.x = curveX.Evaluate(time);
 					vector.y = curveY.Evaluate(time);
+					vector.z = curveZ.Evaluate(time);
 					return vector;
 				}
 

@@ -129,13 +129,14 @@ namespace AnimationTracker
 
 			Vector3 currentSlavePosition = SlavePosition;
 
-			// Unfollowed axes take the slave's current value, so they pass through unchanged.
+			// Unfollowed axes take the slave's current value, also in the stored target, so they pass
+			// through unchanged once stopped too.
 			if (!x)
-				lastSlavePosition.x = currentSlavePosition.x;
+				lastSlavePosition.x = lastTargetPosition.x = currentSlavePosition.x;
 			if (!y)
-				lastSlavePosition.y = currentSlavePosition.y;
+				lastSlavePosition.y = lastTargetPosition.y = currentSlavePosition.y;
 			if (!z)
-				lastSlavePosition.z = currentSlavePosition.z;
+				lastSlavePosition.z = lastTargetPosition.z = currentSlavePosition.z;
 
 			Vector3 nextSlavePosition;
 			if (RuntimePlaying)

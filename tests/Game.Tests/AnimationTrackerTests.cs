@@ -117,7 +117,7 @@ namespace Game.Tests
 			group.play = true;
 			EngineHost.Frames(20);
 			Restart(group);
-			body.velocity = new Vector3(3f, 0f, 0f);
+			body.velocity = new Vector3(3f, 0f, 1f);
 			group.play = true;
 			var take = new List<Vector3>();
 			for (int i = 0; i < 20; ++i)
@@ -138,6 +138,30 @@ namespace Game.Tests
 				Assert.True((take[i] - body.transform.localPosition).magnitude < 1e-4f, i + ": " + take[i] + " != " + body.transform.localPosition);
 			}
 			Assert.True(body.isKinematic);
+		}
+
+		[Fact]
+		public void J38_SmoothFollowEasesItsAxesAndRestartsWhereItBegan()
+		{
+			var follow = Make<SmoothFollowPosition>("Follow");
+			follow.master = new GameObject("Master").transform;
+			follow.slave = new GameObject("Slave").transform;
+			follow.SendMessage("OnStartLevel", true);
+			follow.play = true;
+			follow.master.position = new Vector3(5f, 2f, 0f);
+			EngineHost.RunFor(3f);
+			Near(new Vector3(0f, 2f, 0f), follow.slave.position);
+
+			// Stopped, it leaves x, which it does not follow, to whatever else moves the slave.
+			follow.play = false;
+			EngineHost.Frame();
+			follow.slave.position = new Vector3(1f, 2f, 0f);
+			EngineHost.RunFor(1f);
+			Near(new Vector3(1f, 2f, 0f), follow.slave.position);
+
+			// Each restart of its scene puts the slave back where it began.
+			follow.SendMessage("OnStartLevel", false);
+			Assert.Equal(Vector3.zero, follow.slave.localPosition);
 		}
 	}
 }
