@@ -33,7 +33,7 @@ namespace LorsaDex
 
 		private void Start()
 		{
-			if (registerOnStart)
+			if (registerOnStart && AmbientManager.Instance != null)
 			{
 				AmbientManager.Instance.Register(this);
 				registerOnStart = false;

@@ -28,6 +28,7 @@ namespace LorsaDex
             InitializeIfNeeded();
 
             int numParticlesAlive = particleSystemComponent.GetParticles(particles);
+            Random.State randomState = Random.state;
 
             for (int i = 0; i < numParticlesAlive; i++)
             {
@@ -39,6 +40,7 @@ namespace LorsaDex
                 newPosition.y = amplitude * Mathf.Sin(frequency * particles[i].lifetime + phi);
                 particles[i].position = newPosition;
             }
+            Random.state = randomState;
 
 
             particleSystemComponent.SetParticles(particles, numParticlesAlive);

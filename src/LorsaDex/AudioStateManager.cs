@@ -41,6 +41,7 @@ namespace LorsaDex
 				}
 				else
 				{
+					CancelInvoke("OnBeginMenuAudio");
 					chapter.TransitionTo(menuToChapterCrossFade);
 				}
 			}

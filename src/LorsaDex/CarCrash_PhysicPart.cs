@@ -28,10 +28,11 @@ namespace LorsaDex
                 angleEnd = transform.eulerAngles.z;
                 timeEnd = Time.time;
                 float deltaTime = timeEnd - timeBegin;
-                if (deltaTime <= 0)
-                    return;
-                velocity = (positionEnd - positionBegin) / deltaTime;
-                angularVelocity = Angle2DUtility.DistanceBetweenAngleSigned(angleBegin, angleEnd) / deltaTime;
+                if (deltaTime > 0)
+                {
+                    velocity = (positionEnd - positionBegin) / deltaTime;
+                    angularVelocity = Angle2DUtility.DistanceBetweenAngleSigned(angleBegin, angleEnd) / deltaTime;
+                }
             }
             body.isKinematic = false;
             body.velocity = velocity;

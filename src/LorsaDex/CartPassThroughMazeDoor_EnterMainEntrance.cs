@@ -52,7 +52,7 @@ namespace LorsaDex
 		{
 			if (movementInProgress)
 			{
-				yield return null;
+				yield break;
 			}
 			movementInProgress = true;
 			puller.draggingHandle.button.enabled = false;

@@ -18,6 +18,12 @@ namespace LorsaDex
 		{
 			bool	isDiff		= false;
 
+			if (chapterIndex != chapter.chapterIndex)
+			{
+				chapterIndex	= chapter.chapterIndex;
+				isDiff			= true;
+			}
+
 			if (chapterName != chapter.chapterName)
 			{
 				chapterName		= chapter.chapterName;
@@ -34,6 +40,24 @@ namespace LorsaDex
 			{
 				interludeSkinAsset		= chapter.interludeSkinAsset;
 				isDiff					= true;
+			}
+
+			if (openingSkinAsset != chapter.openingSkinAsset)
+			{
+				openingSkinAsset		= chapter.openingSkinAsset;
+				isDiff					= true;
+			}
+
+			if (ambientColor != chapter.ambientColor)
+			{
+				ambientColor	= chapter.ambientColor;
+				isDiff			= true;
+			}
+
+			if (skipInterlude != chapter.skipInterlude)
+			{
+				skipInterlude	= chapter.skipInterlude;
+				isDiff			= true;
 			}
 
 			return isDiff;

@@ -28,14 +28,14 @@ namespace LorsaDex
 				{
 					Material material = this.materials[i];
 					if (material == null)
-						return;
+						continue;
 					material.SetColor("_Color", color);
 				}
 				for (int j = 0; j < this.colorAssets.Count; j++)
 				{
 					ColorAsset asset = this.colorAssets[j];
 					if (asset == null)
-						break;
+						continue;
 					asset.color = color;
 				}
 				lastColorApplied = color;

@@ -138,7 +138,7 @@ namespace LorsaDex
         */
         private InterludeSkinAsset GetOverridedSkinAsset(EInterludeState interludeState)
         {
-            if(SceneController.Instance == null || SceneController.Instance.CurrentStory == null)
+            if(SceneController.Instance == null || SceneController.Instance.CurrentChapter == null)
             {
                 return null;
             }

@@ -55,6 +55,8 @@ namespace LorsaDex
             Mastermind_Manager.onMastermind_Begin -= OnMastermindBegin;
             Mastermind_Manager.onMastermind_End += OnMastermindEnd;
 
+            mastermindInProgress = true;
+
             Letter.onLetterDrag_Begin += OnLetterBeginDrag;
 
             if (!Letter.IsValidForMastermind())

@@ -56,6 +56,8 @@ namespace LorsaDex
             Mastermind_Manager.onMastermind_Begin -= OnMastermindBegin;
             Mastermind_Manager.onMastermind_End += OnMastermindEnd;
 
+            mastermindInProgress = true;
+
             if (!parentLetter.IsValidForMastermind())
             {
                 if (transitionController == null)

@@ -78,6 +78,11 @@ namespace LorsaDex
 			audioSourceComponent.Play();
 			firstUpdate = true;
 		}
+
+		void OnDisable ()
+		{
+			audioSourceComponent.Stop();
+		}
 	
 	void LateUpdate ()
 	{

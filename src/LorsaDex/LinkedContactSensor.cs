@@ -22,6 +22,11 @@ namespace LorsaDex
 		void OnDestroy()
 		{
 			thisContactSensor.onContactsChange -= OnContactsChange;
+			foreach (var item in contacts)
+			{
+				if (item != null)
+					item.onContactsChange -= OnContactsChange;
+			}
 		}
 
 		void OnContactsChange(ContactSensor contactSensor)

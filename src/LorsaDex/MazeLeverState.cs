@@ -94,7 +94,12 @@ namespace LorsaDex
 		/// </summary>
 		public void ResetState()
 		{
+			if (master != null)
+			{
+				master.ResetState();
+			}
 			position1 = initialPosition1;
+			position1InProgress = initialPosition1;
 			waitForValidation = false;
 			if (onResetLeverState != null)
 			{

@@ -59,9 +59,7 @@ namespace LorsaDex
                 lastHeight = Height;
                 firstUpdate = false;
             }
-            else if (hasExternVelocity) {
-                // This branch runs only in frames where some caller reported a velocity. In other
-                // frames the volume stays where it is.
+            else {
                 var velocityPosition = Mathf.Abs(VerticalPosition - lastVerticalPosition) / Time.deltaTime;
                 lastVerticalPosition = VerticalPosition;
                 debug_velocityPosition = velocityPosition;

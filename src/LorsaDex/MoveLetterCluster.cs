@@ -93,7 +93,9 @@ namespace LorsaDex
 					max = (Vector2)cam.ViewportToWorldPoint(new Vector3(max.x, max.y, z)) - size * 0.5f - offset
 				};
 
-				return (Vector2)gkRectUtility.Clamp(finalBounds, position);
+				Vector3 clampedPosition = gkRectUtility.Clamp(finalBounds, position);
+				clampedPosition.z = position.z;
+				return clampedPosition;
 			}
 
 			public void DrawGizmos(Transform transform)

@@ -47,7 +47,7 @@ namespace LorsaDex {
 		
 		void OnDown()
 		{
-			posClickDown = Input.mousePosition;
+			posClickDown = TouchClickLocation;
 			hasClickedDown = true;
 			
 			ResetTrigger(nameTriggerToSendOnRelease);

@@ -197,6 +197,12 @@ namespace LorsaDex {
 			
 			if( canCheckDistance && detectOn==DetectionType.Loop && IsCloseEnough)
 			{
+				if(stepMode == ENextStepMode.OnMoveBegin)
+				{
+					StepController.Instance.NextStep();
+				}
+
+				selsavio.gkAnimatorUtility.SetTrigger(animatorsToSendTriggerOnFinishMove, nameTriggerOnBeginMove, false);
 				canCheckDistance = false;
 				StartMovement();
 			}

@@ -55,7 +55,7 @@ namespace LorsaDex
 				var							hit										= orderedHits[orderedHitsIndex].raycastHit;
 				var components		= (hit.transform.gameObject.GetComponents<IObjectThanCanReceiveClickNotification>());
 				if (hit.transform.gameObject == previousHitObject)
-					break;
+					continue;
 				previousHitObject	= hit.transform.gameObject;
 				
 				foreach (var iObject in components)

@@ -197,7 +197,7 @@ namespace LorsaDex
 						
 						if (!scene.IsValid() || !scene.isLoaded)
 						{
-							return;
+							continue;
 						}
 						
 						ActiveScene(scene, true, true);
@@ -221,7 +221,7 @@ namespace LorsaDex
 					
 					if (!scene.IsValid() || !scene.isLoaded)
 					{
-						return;
+						continue;
 					}
 
 					StopScene(scene);
@@ -680,6 +680,11 @@ namespace LorsaDex
 
 			foreach (var scene in UniSceneManager.Instance.sceneGroup.scenes)
 			{
+				if (scene == null)
+				{
+					continue;
+				}
+
 				string fileName = scene.name;
 
 				string fileNameWithoutNumbers = Regex.Replace(fileName, @"\[\d+\]", string.Empty);

@@ -21,7 +21,7 @@ namespace LorsaDex
                         }
                     }
 
-                    if (touch.phase == TouchPhase.Ended)
+                    if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                     {
                         if(onUp != null)
                         {

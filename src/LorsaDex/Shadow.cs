@@ -11,6 +11,7 @@ namespace LorsaDex
 		void		Awake()
 		{
 			sourceSprite = GetComponent<SpriteRenderer>();
+			GetComponent();
 		}
 		void		Start()
 		{

@@ -8,6 +8,10 @@ namespace LorsaDex
 	{
 		// Methods
 		
+		void		Awake()
+		{
+			GetComponent();
+		}
 		void		GetComponent()
 		{
 			if (sprite == null)

@@ -79,7 +79,7 @@ namespace LorsaDex
 			foreach (StepBehaviour stepBehaviour in stepBehaviours)
 			{
 				if (stepBehaviour == null)
-					return;
+					continue;
 				
 				stepBehaviour.UpdateStepBehaviour(this, firstUpdate);
 			}	

@@ -18,7 +18,13 @@ namespace LorsaDex
 		{
 			if (story.ChapterCount != ChapterCount)
 			{
-				chapters = story.chapters;
+				chapters = new List<Chapter>();
+				foreach (Chapter chapter in story.chapters)
+				{
+					Chapter copy = new Chapter();
+					copy.CopyFrom(chapter);
+					chapters.Add(copy);
+				}
 				return true;
 			}
 

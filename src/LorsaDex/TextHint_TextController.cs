@@ -15,6 +15,7 @@ namespace LorsaDex
             {
                 if(IsActive)
                 {
+                    TextHint_Manager.onTextHint_Begin -= OnTextHintBegin;
                     TextHint_Manager.onTextHint_Begin += OnTextHintBegin;
                 }
                 else
@@ -25,6 +26,11 @@ namespace LorsaDex
 
             externalActivation = true;
             base.OnStepChange(currentStep, firstUpdate);
+        }
+
+        private void OnDestroy()
+        {
+            TextHint_Manager.onTextHint_Begin -= OnTextHintBegin;
         }
 
         private void OnTextHintBegin()

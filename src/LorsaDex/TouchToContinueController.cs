@@ -89,6 +89,10 @@ namespace LorsaDex
 		}
 		void OnChapterQuit()
 		{
+			CancelInvoke("_LaunchHelp");
+			if (inProgress)
+				ScreenButton.Instance.Button.onClick-= OnClick;
+			
 			touchCanvasAnimator.gameObject.SetActive(false);
 			inProgress = false;
 			user_onEnd = null;

@@ -52,7 +52,7 @@ namespace LorsaDex
 
             float elapsedTime = 0f;
 
-            while (elapsedTime <= duration || dontStopTransition)
+            while (elapsedTime < duration || dontStopTransition)
             {
                 elapsedTime += Time.deltaTime;
                 elapsedTime = Mathf.Clamp(elapsedTime, 0f, duration);

@@ -145,7 +145,7 @@ namespace LorsaDex
             if (properties.clampVelocity)
             {
                 var clampedVelocity = Mathf.Clamp(velocity, properties.velocityMin, properties.velocityMax);
-                if (velocity != clampedVelocity)
+                if (velocity != clampedVelocity && distanceValue > 0f)
                 {
                     velocity = clampedVelocity;
                     duration = distanceValue / velocity;

@@ -20,6 +20,9 @@ namespace UniCurves
         {
             GetComponents();
 
+            if (bezierCurve == null || edgeCollider == null)
+                return;
+
             UpdateCollider();
         }
 

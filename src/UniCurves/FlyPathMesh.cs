@@ -60,7 +60,7 @@ namespace UniCurves
 
 				// to take account of the begin factor
 				float pointsBeginIndexFloat = pathPercentBegin * pathPointCount;
-				int pointsBeginIndex = Mathf.FloorToInt(pointsBeginIndexFloat);
+				int pointsBeginIndex = Mathf.Min(Mathf.FloorToInt(pointsBeginIndexFloat), pointsLastIndex);
 
 				int pointPairCount = pointsLastIndex - pointsBeginIndex + 1;
 

@@ -96,8 +96,9 @@ namespace UniSceneManagement
 			UniScene[] l_aUniScenes = sceneGroup.scenes;
 			foreach( UniScene l_rUniScene in l_aUniScenes )
 			{
-				// Each entry is read without a null check, so the array must hold no null entries
-				// here.
+				if( l_rUniScene == null )
+					continue;
+
 				if( l_rUniScene.autoLoad )
 					SceneManager.LoadScene( l_rUniScene.name, LoadSceneMode.Additive );
 				else

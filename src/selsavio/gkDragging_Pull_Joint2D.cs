@@ -144,10 +144,6 @@ namespace selsavio {
             draggingHandle.onStartDragging += OnStartDragging;
             draggingHandle.onStopDragging += OnStopDragging;
 
-            if (draggingHandle.IsDragging) {
-                OnStartDragging(draggingHandle);
-            }
-
             pullJointRigidbody2D = pullJoint.GetComponent<Rigidbody2D>();
             pullJointRigidbody2D.isKinematic = true;
 
@@ -157,6 +153,10 @@ namespace selsavio {
             pullJoint_Relative = pullJoint as RelativeJoint2D;
 
             initialJointPositionInDraggedBodyReferential = rigidBodyToDrag.transform.InverseTransformPoint(pullJoint.transform.position);
+
+            if (draggingHandle.IsDragging) {
+                OnStartDragging(draggingHandle);
+            }
         }
 
         void OnDestroy() {
@@ -227,11 +227,11 @@ namespace selsavio {
                 Vector2 l_f2ConnectedAnchor = ConnectedAnchor;
                 Vector3 l_f3WorldAnchor = pullJoint.connectedBody.transform.TransformPoint(l_f2ConnectedAnchor);
 
-                if (freezeX) {
+                if (!freezeInLocalSpace && freezeX) {
                     l_f3DraggingPosition.x = l_f3WorldAnchor.x;
                 }
 
-                if (freezeY) {
+                if (!freezeInLocalSpace && freezeY) {
                     l_f3DraggingPosition.y = l_f3WorldAnchor.y;
                 }
 

@@ -124,13 +124,13 @@ namespace selsavio {
             draggingHandle.onStartDragging += OnStartDragging;
             draggingHandle.onStopDragging += OnStopDragging;
 
-            if (draggingHandle.IsDragging) {
-                OnStartDragging(draggingHandle);
-            }
-
             ActiveJoint = false;
 
             initialJointPositionInDraggedBodyReferential = rigidBodyToDrag.transform.InverseTransformPoint(pullJoint.transform.position);
+
+            if (draggingHandle.IsDragging) {
+                OnStartDragging(draggingHandle);
+            }
         }
 
         void OnDestroy() {
@@ -205,11 +205,11 @@ namespace selsavio {
                 Vector2 l_f2ConnectedAnchor = pullJoint.connectedAnchor;
                 Vector3 l_f3WorldAnchor = pullJoint.connectedBody.transform.TransformPoint(l_f2ConnectedAnchor);
 
-                if (freezeX) {
+                if (!freezeInLocalSpace && freezeX) {
                     l_f3DraggingPosition.x = l_f3WorldAnchor.x;
                 }
 
-                if (freezeY) {
+                if (!freezeInLocalSpace && freezeY) {
                     l_f3DraggingPosition.y = l_f3WorldAnchor.y;
                 }
 

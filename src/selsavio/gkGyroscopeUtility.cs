@@ -97,7 +97,7 @@ namespace selsavio
 
             var minAngle = Mathf.Min(Vector3.Angle(YWorld, Vector3.up), Vector3.Angle(YDevice_Next, Vector3.up));
             if (minAngle < minimumAngleFromUp) {
-                result.x = 0;
+                result.y = 0;
             } else {
                 
                 var YWorld_HorizontalProjection = new Vector2(YWorld.x, YWorld.z);

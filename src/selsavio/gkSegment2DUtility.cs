@@ -19,11 +19,12 @@ public static class gkSegment2DUtility {
 		nom2 =	(segmentA_begin.y-segmentB_begin.y)*(segmentA_end.x-segmentA_begin.x)-(segmentA_begin.x-segmentB_begin.x)*(segmentA_end.y-segmentA_begin.y);
 		
 		// A zero denominator means the lines are parallel, and both numerators zero means they
-		// coincide, which counts as a hit.
+		// coincide: a hit where the segments overlap, which on one line their x and y ranges tell.
 		if(denominator==0)
 		{
 			if(nom1==0 && nom2==0)
-				return true;
+				return Mathf.Max(Mathf.Min(segmentA_begin.x,segmentA_end.x),Mathf.Min(segmentB_begin.x,segmentB_end.x)) <= Mathf.Min(Mathf.Max(segmentA_begin.x,segmentA_end.x),Mathf.Max(segmentB_begin.x,segmentB_end.x))
+					&& Mathf.Max(Mathf.Min(segmentA_begin.y,segmentA_end.y),Mathf.Min(segmentB_begin.y,segmentB_end.y)) <= Mathf.Min(Mathf.Max(segmentA_begin.y,segmentA_end.y),Mathf.Max(segmentB_begin.y,segmentB_end.y));
 			else
 				return false;
 		}			

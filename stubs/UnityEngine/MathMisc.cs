@@ -137,6 +137,15 @@ namespace UnityEngine
 			}
 		}
 
+		// The generator's whole state, to save and give back.
+		public struct State { internal int seed; internal uint s0, s1, s2, s3; }
+
+		public static State state
+		{
+			get { return new State { seed = currentSeed, s0 = s0, s1 = s1, s2 = s2, s3 = s3 }; }
+			set { currentSeed = value.seed; s0 = value.s0; s1 = value.s1; s2 = value.s2; s3 = value.s3; }
+		}
+
 		static uint Next()
 		{
 			uint t = s0 ^ (s0 << 11);

@@ -387,6 +387,38 @@ namespace Game.Tests
 			Near(new Vector2(-100f, 0f), apple.velocity);
 		}
 
+		// A pull made while its handle is held takes that drag; an axis frozen in the body's space stays so under a distance limit.
+		[Fact]
+		public void DragPullTakesADragAlreadyBegunAndFreezesInTheBodysSpace()
+		{
+			MakeCamera();
+			var pull = MakeAppleDrag();
+			pull.freezeInLocalSpace = pull.freezeX = pull.limitDistance = true;
+			pull.maxDistance = 10f;
+			pull.rigidBodyToDrag.transform.eulerAngles = new Vector3(0f, 0f, 90f);
+			EngineHost.Frame();
+			Touch(7, new Vector2(410f, 300f), TouchPhase.Began);
+
+			var cart = Make<Rigidbody2D>("Cart");
+			cart.gravityScale = 0f;
+			cart.transform.eulerAngles = new Vector3(0f, 0f, 90f);
+			var puller = Make<Rigidbody2D>("Puller");
+			var relative = puller.gameObject.AddComponent<RelativeJoint2D>();
+			relative.connectedBody = cart;
+			var pull2D = Make<gkDragging_Pull_Joint2D>("CartDrag");
+			pull2D.draggingHandle = pull.draggingHandle;
+			pull2D.rigidBodyToDrag = cart;
+			pull2D.pullJoint = relative;
+			pull2D.freezeInLocalSpace = pull2D.freezeX = pull2D.limitDistance = true;
+			pull2D.maxDistance = 10f;
+
+			// The finger at world (2.1, 1): both pulls keep to their bodies' x, the world's y, and follow it along world x.
+			Touch(7, new Vector2(610f, 400f), TouchPhase.Moved);
+			Assert.True(relative.enabled);
+			Near(new Vector3(2.1f, 0f, 0f), pull.pullJoint.transform.position, 0.01f);
+			Assert.Equal(2.1f, puller.transform.position.x, 2);
+		}
+
 		static void Press(string button)
 		{
 			EngineHost.SetButton(button, true);

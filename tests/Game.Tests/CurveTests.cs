@@ -102,6 +102,12 @@ namespace Game.Tests
 			Near(quarter, (vertices[0] + vertices[4]) * 0.5f, 1e-4f);
 			Near(new Vector3(5f, 2f, 0f), (vertices[3] + vertices[7]) * 0.5f, 1e-4f);
 
+			// Begun at the end, it is one pair there.
+			mesh.pathPercentBegin = 1f;
+			EngineHost.Frame();
+			Assert.Equal(2, trail.sharedMesh.vertices.Length);
+			Near(new Vector3(5f, 2f, 0f), (trail.sharedMesh.vertices[0] + trail.sharedMesh.vertices[1]) * 0.5f, 1e-4f);
+
 			// A curve of one point holds there, and with none at its own place.
 			var single = new GameObject("Single");
 			single.transform.position = new Vector3(-2f, 0f, 0f);

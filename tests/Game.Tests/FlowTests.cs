@@ -43,6 +43,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void J01_AnEmptySlotOfTheSceneGroupIsPassedOver()
+		{
+			var group = ScriptableObject.CreateInstance<UniSceneManagement.UniSceneGroup>();
+			group.scenes = new[] { null, new UniSceneManagement.UniScene { name = "[03]InterludeScreen", autoLoad = true } };
+			var go = new GameObject("SceneManager");
+			go.SetActive(false);
+			go.AddComponent<UniSceneManagement.UniSceneManager>().sceneGroup = group;
+			go.SetActive(true);
+			EngineHost.Frame();
+			Assert.True(SceneManager.GetSceneByName("[03]InterludeScreen").isLoaded);
+		}
+
+		[Fact]
+		public void J01_AChapterCopiedFromAnotherTakesAllItsSettings()
+		{
+			var from = new Chapter { chapterIndex = 2, chapterName = "River", openingSkinAsset = ScriptableObject.CreateInstance<InterludeSkinAsset>(), ambientColor = ScriptableObject.CreateInstance<ColorAsset>(), skipInterlude = true };
+			var chapter = new Chapter();
+			Assert.True(chapter.CopyFrom(from));
+			Assert.Equal(new object[] { 2, "River", from.openingSkinAsset, from.ambientColor, true }, new object[] { chapter.chapterIndex, chapter.chapterName, chapter.openingSkinAsset, chapter.ambientColor, chapter.skipInterlude });
+			Assert.False(chapter.CopyFrom(from));
+		}
+
+		[Fact]
 		public void J02_NavigationGoesThroughTheMenuTransition()
 		{
 			var controller = Start();

@@ -40,6 +40,12 @@ namespace Game.Tests
 			EngineHost.Frame();
 			Near(Vector3.forward, oriented.transform.forward);
 			Near(Vector3.right, oriented.transform.up);
+
+			// Stood up in portrait, its top at the world's up, a tilt still turns it vertically; turning about the vertical is not told.
+			Screen.orientation = ScreenOrientation.Portrait;
+			var rate = gkGyroscopeUtility.GetWorldPolarRotationRate(new Vector3(20f, 0f, 0f), Upright, 0.1f);
+			Assert.Equal(0f, rate.y);
+			Assert.InRange(Mathf.Abs(rate.x), 10f, 30f);
 		}
 
 		[Fact]

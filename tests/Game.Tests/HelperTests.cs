@@ -144,6 +144,9 @@ namespace Game.Tests
 			Assert.True(gkSegment2DUtility.SegmentIntersectsSegment(new Vector2(0f, 0f), new Vector2(2f, 2f), new Vector2(0f, 2f), new Vector2(2f, 0f)));
 			Assert.False(gkSegment2DUtility.SegmentIntersectsSegment(new Vector2(0f, 0f), new Vector2(1f, 1f), new Vector2(0f, 3f), new Vector2(3f, 0f)));
 			Assert.False(gkSegment2DUtility.SegmentIntersectsSegment(new Vector2(0f, 0f), new Vector2(2f, 0f), new Vector2(0f, 1f), new Vector2(2f, 1f)));
+			// On one line, segments meet only where they overlap.
+			Assert.True(gkSegment2DUtility.SegmentIntersectsSegment(new Vector2(0f, 0f), new Vector2(2f, 2f), new Vector2(1f, 1f), new Vector2(3f, 3f)));
+			Assert.False(gkSegment2DUtility.SegmentIntersectsSegment(new Vector2(0f, 0f), new Vector2(1f, 1f), new Vector2(2f, 2f), new Vector2(3f, 3f)));
 
 			Assert.True(Vector2DUtility.DirectionFromAngleRad(Mathf.PI / 2f) == Vector2.up);
 			var direction = Vector2DUtility.RandomDirection();
@@ -182,6 +185,14 @@ namespace Game.Tests
 			go.SendMessage("OnDrawGizmos", SendMessageOptions.DontRequireReceiver);
 			EngineHost.Frames(2);
 			Assert.Equal(DataAndGizmoComponents.Length + 3, go.GetComponents<Component>().Length);
+
+			// An editor colour reaches the materials and colour assets past an empty slot.
+			var material = new Material(Shader.Find("Sprites/Default"));
+			var asset = ScriptableObject.CreateInstance<ColorAsset>();
+			var colour = new Edition_ColorManager.ColorParameters { color = Color.green, materials = new List<Material> { null, material }, colorAssets = new List<ColorAsset> { null, asset } };
+			colour.UpdateAssetsColor(true);
+			Assert.Equal(Color.green, material.GetColor("_Color"));
+			Assert.Equal(Color.green, asset.color);
 		}
 	}
 }

@@ -163,6 +163,10 @@ namespace Game.Tests
 			Assert.DoesNotContain("FF0000FF", keyword.text);
 			EngineHost.RunFor(0.2f);
 			Assert.Equal(string.Format(KeywordText, "FF0000FF"), keyword.text);
+			// There, the transition is over and leaves the text to others.
+			keyword.text = "Found";
+			EngineHost.Frame();
+			Assert.Equal("Found", keyword.text);
 		}
 
 		[Fact]
@@ -189,6 +193,20 @@ namespace Game.Tests
 			EngineHost.RunFor(0.6f);
 			Assert.Equal(1f, Alpha(textHint));
 			Assert.False(laterHint.gameObject.activeSelf);
+			// Destroyed, the text hint no longer listens for hints.
+			UnityEngine.Object.Destroy(textHint.gameObject);
+			EngineHost.Frame();
+			Assert.Null(TextHint_Manager.onTextHint_Begin);
+
+			// Flashing again when the chapter assembles the word: the flash ends with the word, before the button goes.
+			Mastermind_Manager.Instance.Launch();
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(Color.red, ColorOf(shadow));
+			word.assembleTransition.letterMovement.duration = 0.2f;
+			StepController.Instance.NextStep();
+			EngineHost.RunFor(0.6f);
+			Assert.Equal(LetterColor, ColorOf(misplaced));
+			Assert.Equal(LetterColor, ColorOf(shadow));
 		}
 
 		// Keyword is skipped when no text listens; the hints end on TextHint, which each later press launches again.

@@ -258,6 +258,28 @@ namespace Game.Tests
 			Assert.True(basket.animToTrigger.GetBool("AllLettersFished"));
 		}
 
+		// Watching for its target every frame, an object goes on to the next step as it begins to move onto it.
+		[Fact]
+		public void WatchingObjectStepsOnAsItBeginsToMove()
+		{
+			OnObjectCloseMoveMyself key = null;
+			var steps = StartChapter(3, root =>
+			{
+				key = Make<OnObjectCloseMoveMyself>("Key", root);
+				key.ActivateOnObjectAssembled = false;
+				key.detectOn = OnObjectCloseMoveMyself.DetectionType.Loop;
+				key.stepMode = OnObjectCloseMoveMyself.ENextStepMode.OnMoveBegin;
+				key.objectTransform = Child("Lock", root);
+				key.objectTransform.position = new Vector3(9f, 0f, 0f);
+			});
+			Assert.Equal(1, steps.Step);
+			key.objectTransform.position = new Vector3(1f, 0f, 0f);
+			EngineHost.Frame();
+			Assert.Equal(2, steps.Step);
+			EngineHost.RunFor(1.1f);
+			Near(new Vector3(1f, 0f, 0f), key.transform.position);
+		}
+
 		[Fact]
 		public void AssembledWordIsReplacedByItsPrefabWhereItStands()
 		{

@@ -30,9 +30,9 @@ namespace Game.Tests
 				var caster = Make<SpriteRenderer>("Apple", root);
 				caster.transform.position = new Vector3(1f, 1f, 0f);
 				caster.color = new Color(1f, 1f, 1f, 0.5f);
-				shadow = Make<ShadowSprite>("Shadow", caster.transform);
-				shadow.sprite = shadow.gameObject.AddComponent<SpriteRenderer>();
-				caster.gameObject.AddComponent<Shadow>().shadowSprite = shadow;
+				// The shadow finds its sprite, and the sprite its renderer, themselves.
+				shadow = Make<SpriteRenderer>("Shadow", caster.transform).gameObject.AddComponent<ShadowSprite>();
+				caster.gameObject.AddComponent<Shadow>();
 			});
 			foreach (var scene in UniSceneManager.Instance.sceneGroup.scenes)
 				scene.ambientColor = dusk;

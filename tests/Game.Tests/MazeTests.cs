@@ -234,6 +234,9 @@ namespace Game.Tests
 			Assert.True(lever.Position1);
 			Assert.True(b.openState.open);
 			Assert.False(c.openState.open);
+			// The clip taking the lever back ends there.
+			lever.SendMessage("PositionChangeEnd");
+			Assert.True(lever.Position1);
 		}
 
 		[Fact]

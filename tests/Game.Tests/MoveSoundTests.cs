@@ -124,6 +124,15 @@ namespace Game.Tests
 			Assert.Equal(0.012f, scroll.audioSourceComponent.volume, 3);
 			EngineHost.Frames(20);
 			Assert.Equal(0f, scroll.audioSourceComponent.volume, 3);
+
+			// With no item reporting, the content's own scrolling sounds.
+			item.enabled = false;
+			for (int i = 0; i < 20; ++i)
+			{
+				scroll.scrollRect.content.localPosition += new Vector3(0f, 15f, 0f);
+				EngineHost.Frame();
+			}
+			Assert.Equal(0.012f, scroll.audioSourceComponent.volume, 3);
 		}
 
 		[Fact]

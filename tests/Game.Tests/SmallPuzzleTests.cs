@@ -589,6 +589,15 @@ namespace Game.Tests
 			Near(new Vector3(3f, 0f, 0f), card.transform.localPosition);
 			Near(Vector3.one, card.transform.localScale);
 			Assert.Equal(0f, Mathf.DeltaAngle(0f, card.transform.localEulerAngles.z), 3);
+
+			// From a target where it stands, its speed clamped, it still turns and grows back.
+			card.gameObject.SetActive(false);
+			card.target.localPosition = new Vector3(3f, 0f, 0f);
+			card.movement.clampVelocity = true;
+			card.gameObject.SetActive(true);
+			EngineHost.RunFor(0.6f);
+			Near(Vector3.one, card.transform.localScale);
+			Assert.Equal(0f, Mathf.DeltaAngle(0f, card.transform.localEulerAngles.z), 3);
 		}
 
 		[Fact]

@@ -139,5 +139,20 @@ namespace Game.Tests
 			Tap();
 			Assert.True(interlude.GetComponent<Animator>().GetBool("continue"));
 		}
+
+		// A chapter quitted while a tap is awaited drops the help still to come.
+		[Fact]
+		public void QuittingTheChapterDropsTheAwaitedTapsHelp()
+		{
+			StartChapter(3, root =>
+			{
+				AddTouchToContinue(root);
+				Line(root, 1, "Plain").blockingText = true;
+			});
+			EngineHost.RunFor(1f);
+			SceneController.Instance.Skip();
+			EngineHost.RunFor(1.5f);
+			Assert.False(Help.activeSelf);
+		}
 	}
 }
