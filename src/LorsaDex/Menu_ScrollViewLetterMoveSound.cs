@@ -38,7 +38,6 @@ namespace LorsaDex
         
         public void AddVelocity(float velocity)
         {
-            hasExternVelocity = true;
             velocityExtern += velocity;
         }
 
@@ -83,7 +82,6 @@ namespace LorsaDex
             // The external sum is reset every frame. AddVelocity calls that arrive after this
             // LateUpdate count toward the next frame.
             velocityExtern = 0f;
-            hasExternVelocity = false;
         }
 
         /// <summary>
@@ -98,7 +96,6 @@ namespace LorsaDex
         float lastVerticalPosition;
         float lastHeight;
         float velocityExtern;
-        bool hasExternVelocity;
         bool firstUpdate = true;
         #endregion Private Area
 
