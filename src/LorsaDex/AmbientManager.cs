@@ -17,8 +17,7 @@ namespace LorsaDex
 		{
 			get
 			{
-				float ambientIntensityCurrent = ambientIntensity * AmbientIntensityScale;
-				return ambientIntensityCurrent;
+				return ambientIntensity * AmbientIntensityScale;
 			}
 		}
 
