@@ -12,8 +12,7 @@ namespace LorsaDex
         public float ComputeLightInfluence(Vector2 position, float radius)
         {
             float distance = (position - (Vector2)transform.position).magnitude - radius;
-            float influence = Mathf.InverseLerp(lightRadius + lightFalloff, lightRadius, distance);
-            return influence;
+            return Mathf.InverseLerp(lightRadius + lightFalloff, lightRadius, distance);
         }
 
         private void OnDrawGizmos()
