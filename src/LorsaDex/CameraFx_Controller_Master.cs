@@ -82,8 +82,7 @@ public class CameraFx_Controller_Master : MonoBehaviour
     
     public void UpdateParameters(CameraFx_Controller_Slave slave)
     {
-        VignetteAndChromaticAberration vignette = slave.Vignette;
-        vignetteParameters.UpdateParameters(vignette, Time.deltaTime);
+        vignetteParameters.UpdateParameters(slave.Vignette, Time.deltaTime);
     }
     
 	void OnEnable () 
