@@ -55,7 +55,7 @@ namespace LorsaDex
 
                 Vector3 center = rotationPivot.position;
                 Vector3 toCursorVector = CursorPosition + tipOffsetFromCursor - center;
-                float userRotationOffset = Angle2DUtility.DistanceBetweenAngleSigned((Vector2)lastToCursorVector, (Vector2)toCursorVector);
+                float userRotationOffset = Angle2DUtility.DistanceBetweenAngleSigned(lastToCursorVector, toCursorVector);
                 lastToCursorVector = toCursorVector;
 
                 controlRotation += userRotationOffset;
