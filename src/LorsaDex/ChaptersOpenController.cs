@@ -98,9 +98,9 @@ namespace LorsaDex
                 var childRect = GetLocalRect(childRectTransform);
                 // Both rects are in this object's local space, so the overlap test compares like
                 // with like.
-                var contentActive = childRect.Overlaps(thisRect);
+                var childActive = childRect.Overlaps(thisRect);
 
-                childRectTransform.gameObject.SetActive(contentActive);
+                childRectTransform.gameObject.SetActive(childActive);
             }
         }
 
