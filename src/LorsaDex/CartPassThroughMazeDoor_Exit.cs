@@ -85,8 +85,7 @@ namespace LorsaDex
 		/// <returns>MazeDoor or null.</returns>
 		private MazeDoor TryToGetEnterableDoor()
 		{
-			Vector3 drawPosition = puller.DraggingWorldPosition;
-			float x = drawPosition.x;
+			float x = puller.DraggingWorldPosition.x;
 			// Get all the doors on the stage
 			foreach (MazeDoor mazeDoor in MazeDoorManager.Instance.Doors)
 			{
