@@ -67,7 +67,7 @@ namespace LorsaDex{
 				}
 			}
 		}
-		void beginClickLetter(Letter l,Vector3 pointClicked){
+		void beginClickLetter(Letter letter,Vector3 pointClicked){
 			if(coconuts.Count > 0){
 				coconuts[0].transform.SetParent(transform);
 				//enabled box collider + isKinematic = false
