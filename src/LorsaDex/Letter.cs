@@ -652,7 +652,7 @@ namespace LorsaDex
 
         void CreateLetterBehaviour<T>() where T : LetterBehaviourBase
         {
-            behaviours.Add(gameObject.AddComponent<T>() as LetterBehaviourBase);
+            behaviours.Add(gameObject.AddComponent<T>());
         }
         #endregion
 
