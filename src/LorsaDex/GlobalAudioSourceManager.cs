@@ -46,10 +46,10 @@ namespace LorsaDex
 
 		void OnBeginMenuAudio()
 		{
-            foreach (var animSource in audioSources)
+            foreach (var audioSource in audioSources)
 			{
-				animSource.enabled = false;
-				animSource.clip = null;
+				audioSource.enabled = false;
+				audioSource.clip = null;
 			}
 		}
 	}
