@@ -612,8 +612,7 @@ namespace LorsaDex
                         }
                     }
 
-                    Vector3 pointTouchedWithOffset = pointTouched - diffWithObjectCenter;
-                    transform.position = pointTouchedWithOffset;
+                    transform.position = pointTouched - diffWithObjectCenter;
                 }
             }
         }
