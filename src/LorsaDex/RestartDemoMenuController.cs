@@ -34,17 +34,17 @@ namespace LorsaDex
 
         private void UpdateOpen()
         {
-            float num;
+            float openSpeed;
             if (open)
             {
-                num = 1;
+                openSpeed = 1;
             }
             else
             {
-                num = -1;
+                openSpeed = -1;
             }
             animator.Play(0, 0, Mathf.Clamp01(animator.GetCurrentAnimatorStateInfo(0).normalizedTime));
-            animator.SetFloat("OpenSpeed", num);
+            animator.SetFloat("OpenSpeed", openSpeed);
         }
 	}
 }
