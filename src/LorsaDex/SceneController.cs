@@ -689,14 +689,14 @@ namespace LorsaDex
 
 				string fileNameWithoutNumbers = Regex.Replace(fileName, @"\[\d+\]", string.Empty);
 
-				var gapped = "_";
+				var separator = "_";
 
-				if (fileNameWithoutNumbers.Contains(gapped))
+				if (fileNameWithoutNumbers.Contains(separator))
 				{
-					var searchValues = fileNameWithoutNumbers.Split(new string[] { gapped }, 2, System.StringSplitOptions.RemoveEmptyEntries);
+					var nameParts = fileNameWithoutNumbers.Split(new string[] { separator }, 2, System.StringSplitOptions.RemoveEmptyEntries);
 
-					var storyName = searchValues[0];
-					var chapterName = searchValues[1];
+					var storyName = nameParts[0];
+					var chapterName = nameParts[1];
 
 					// Find story
 
