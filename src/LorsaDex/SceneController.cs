@@ -169,9 +169,7 @@ namespace LorsaDex
 		{
 			SaveStories();
 			
-			var launchAnimation = true;
-
-			launchAnimation = InitialiseBook();
+			var launchAnimation = InitialiseBook();
 
 			UpdateSceneActivation();
 			
