@@ -116,10 +116,10 @@ namespace LorsaDex
 				if (objectBHit == null)
 					return -1;
 				
-				float				sortingOrderB		= objectA.area;
-				float				sortingOrderA		= objectBHit.area;
+				float				areaA		= objectA.area;
+				float				areaB		= objectBHit.area;
 
-				int result						= sortingOrderB.CompareTo(sortingOrderA);
+				int result						= areaA.CompareTo(areaB);
 				return		result;
 			}
 		}
