@@ -119,8 +119,7 @@ namespace LorsaDex
 				float				areaA		= objectA.area;
 				float				areaB		= objectBHit.area;
 
-				int result						= areaA.CompareTo(areaB);
-				return		result;
+				return areaA.CompareTo(areaB);
 			}
 		}
 
