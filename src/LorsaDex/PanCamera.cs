@@ -34,8 +34,7 @@ namespace LorsaDex {
 			get
 			{			
 				float cameraDistance = camera.WorldToViewportPoint(Vector3.zero).z;
-				float width = Mathf.Abs(camera.ViewportToWorldPoint(new Vector3(1,0,cameraDistance)).x - camera.ViewportToWorldPoint(new Vector3(0,0,cameraDistance)).x)*0.5f;
-				return width;
+				return Mathf.Abs(camera.ViewportToWorldPoint(new Vector3(1,0,cameraDistance)).x - camera.ViewportToWorldPoint(new Vector3(0,0,cameraDistance)).x)*0.5f;
 			}
 		}
 
