@@ -38,8 +38,7 @@ namespace LorsaDex
 				{
 					totalPercent += part.CleanPercent;
 				}
-				var percent = totalPercent / parts.Count;
-				return percent;
+				return totalPercent / parts.Count;
 			}
 		}
 		
