@@ -97,7 +97,7 @@ namespace LorsaDex
 			
 			
 		float velocity = (((Vector2)transform.position - lastPosition).magnitude)/Time.deltaTime;	
-		lastPosition = (Vector2)transform.position;
+		lastPosition = transform.position;
 		
 		debug_velocity= velocity;
 		
