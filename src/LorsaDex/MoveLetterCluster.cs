@@ -220,7 +220,7 @@ namespace LorsaDex
 			{
 				Camera cam = PuzzleManager.Instance.mainCamera;
 				
-				Vector2 cursor = (Vector2)cam.ScreenToViewportPoint(TouchClickLocation);
+				Vector2 cursor = cam.ScreenToViewportPoint(TouchClickLocation);
 				cursor = viewportClampZone.Clamp(cursor);
 
 				Ray ray = cam.ViewportPointToRay(cursor);
