@@ -28,7 +28,7 @@ namespace LorsaDex {
 			}
 			
 			
-			instancePrefab = GameObject.Instantiate(prefab) as GameObject;
+			instancePrefab = GameObject.Instantiate(prefab);
 			instancePrefab.transform.SetParent(transform.parent);
 			instancePrefab.transform.position = move.FinalPositionPivot;
 			
