@@ -65,18 +65,18 @@ namespace LorsaDex
 
 			var speed = body.velocity.magnitude;
 			debug_currentSpeed = speed;
-			var normalizedSpeed = 0f;
+			var erasedLife = 0f;
 			if (speed > 0.0f)
 			{
 				var relativeSpeed = Mathf.InverseLerp(0.0f, parameters.speedMax, speed);
-				normalizedSpeed = Time.deltaTime * relativeSpeed * parameters.eraseStrength;
+				erasedLife = Time.deltaTime * relativeSpeed * parameters.eraseStrength;
 				blownedAtLeastOnce = true;
 			}
 			if (blownedAtLeastOnce && !colliderComponent.IsTouching(parameters.boundsCollider) )
 			{
-				normalizedSpeed += Time.deltaTime * parameters.outOfBoundsAdditionalEraseStrength;
+				erasedLife += Time.deltaTime * parameters.outOfBoundsAdditionalEraseStrength;
 			} 
-			Life = life - normalizedSpeed;
+			Life = life - erasedLife;
 			
 		}
 		void OnLifeChange()
