@@ -30,7 +30,7 @@ namespace LorsaDex
             }
         }
 
-        void OnOpenBook(bool select)
+        void OnOpenBook(bool open)
         {
             UpdateCaption();
         }
