@@ -100,7 +100,7 @@ namespace LorsaDex
 			
 			if (IsActive)
 				TouchToContinueController.Instance.LaunchHelp();
-			SetImmediateActiveState();		// Rely on StepBehaviourBase to store the actual state
+			SetImmediateActiveState();		// Rely on StepBehaviour_ActivityBase to store the actual state
 		}
 		
 		private void	NotifyCanTouchToContinue()
