@@ -10,17 +10,17 @@ namespace selsavio
 
         void OnDrawGizmos()
         {
-var dc = boxColliderComponent;
-            if (dc == null)
-                dc = GetComponent<BoxCollider>();
-            if (dc == null)
+var boxCollider = boxColliderComponent;
+            if (boxCollider == null)
+                boxCollider = GetComponent<BoxCollider>();
+            if (boxCollider == null)
                 return;
  
             Gizmos.color = gizmoColor;
            
-            Gizmos.matrix = dc.transform.localToWorldMatrix;
+            Gizmos.matrix = boxCollider.transform.localToWorldMatrix;
            
-            Gizmos.DrawWireCube(dc.center, dc.size);
+            Gizmos.DrawWireCube(boxCollider.center, boxCollider.size);
         }
     }
 }
