@@ -11,24 +11,24 @@ namespace selsavio
 
         void OnDrawGizmos()
         {
-var dc = cameraComponent;
-            if (dc == null)
-                dc = GetComponent<Camera>();
-            if (dc == null)
+var camera = cameraComponent;
+            if (camera == null)
+                camera = GetComponent<Camera>();
+            if (camera == null)
                 return;
  
             Gizmos.color = gizmoColor;
            
-            Gizmos.matrix = dc.transform.localToWorldMatrix;
+            Gizmos.matrix = camera.transform.localToWorldMatrix;
            
-            if (alwaysDrawOrthographic || dc.orthographic) {
-                var center = new Vector3(dc.orthographicSize*2*dc.aspect, 
-                                         dc.orthographicSize*2, 
-                                         dc.farClipPlane - dc.nearClipPlane);
-                var localPosition = Vector3.forward * (dc.nearClipPlane + center.z*0.5f);
-                Gizmos.DrawWireCube(localPosition, center);
+            if (alwaysDrawOrthographic || camera.orthographic) {
+                var size = new Vector3(camera.orthographicSize*2*camera.aspect, 
+                                         camera.orthographicSize*2, 
+                                         camera.farClipPlane - camera.nearClipPlane);
+                var localPosition = Vector3.forward * (camera.nearClipPlane + size.z*0.5f);
+                Gizmos.DrawWireCube(localPosition, size);
             } else {
-                Gizmos.DrawFrustum(Vector3.zero, dc.fieldOfView, dc.farClipPlane, dc.nearClipPlane, dc.aspect);
+                Gizmos.DrawFrustum(Vector3.zero, camera.fieldOfView, camera.farClipPlane, camera.nearClipPlane, camera.aspect);
             }
         }
     }
