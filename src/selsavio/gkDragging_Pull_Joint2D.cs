@@ -42,13 +42,13 @@ namespace selsavio {
                 }
 
                 Vector3 l_f3Force = rigidbody.velocity * value;
-                float l_fForceSqrMagnitude = l_f3Force.magnitude;
+                float l_fForceMagnitude = l_f3Force.magnitude;
 
                 if (clamp) {
-                    if (l_fForceSqrMagnitude < min || l_fForceSqrMagnitude > max) {
-                        l_fForceSqrMagnitude = Mathf.Clamp(l_fForceSqrMagnitude, min, max);
+                    if (l_fForceMagnitude < min || l_fForceMagnitude > max) {
+                        l_fForceMagnitude = Mathf.Clamp(l_fForceMagnitude, min, max);
 
-                        l_f3Force = l_fForceSqrMagnitude * l_f3Force.normalized;
+                        l_f3Force = l_fForceMagnitude * l_f3Force.normalized;
                     }
                 }
 
