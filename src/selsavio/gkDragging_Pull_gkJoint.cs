@@ -239,8 +239,7 @@ namespace selsavio {
             Vector3 l_f3PositionOnScreen = a_f2Position + a_f2Offset;
             l_f3PositionOnScreen.z = l_fDraggedObjectScreenZ;
 
-            Vector3 l_f3WordPosition = draggingMovementCamera.ScreenToWorldPoint(l_f3PositionOnScreen);
-            return l_f3WordPosition;
+            return draggingMovementCamera.ScreenToWorldPoint(l_f3PositionOnScreen);
         }
 
         Vector3 startDraggingJointPositionInDraggedBodyReferential;
