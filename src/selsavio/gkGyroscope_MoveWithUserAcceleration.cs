@@ -16,8 +16,8 @@ namespace selsavio
         // Update is called once per frame
         void Update()
         {
-            var u = Input.gyro.userAcceleration;
-            var localDeltaPosition = new Vector3(-u.x, -u.y, u.z);
+            var userAcceleration = Input.gyro.userAcceleration;
+            var localDeltaPosition = new Vector3(-userAcceleration.x, -userAcceleration.y, userAcceleration.z);
             localDeltaPosition = transform.TransformVector(localDeltaPosition);
             transform.position += localDeltaPosition;
 
