@@ -10,8 +10,8 @@ namespace selsavio
         public static Vector2 RandomDirection()
         {
             // The angle lies between 0 and π, so y is never negative.
-            float r = Random.Range(0, Mathf.PI);
-            return DirectionFromAngleRad(r);
+            float angleRad = Random.Range(0, Mathf.PI);
+            return DirectionFromAngleRad(angleRad);
         }
 
         public static Vector2 DirectionFromAngleRad(float angleRad)
