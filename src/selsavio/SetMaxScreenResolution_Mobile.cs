@@ -41,8 +41,7 @@ public class SetMaxScreenResolution_Mobile : MonoBehaviour {
 				return 1.0f;
 			
 			float newScreenHeight=Screen.height;
-			float effectiveScreenScaleDown=newScreenHeight/oldScreenHeight;
-			return effectiveScreenScaleDown;
+			return newScreenHeight/oldScreenHeight;
 		}
 	}
 	
