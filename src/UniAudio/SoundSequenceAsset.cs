@@ -1,5 +1,5 @@
 /*
- * Asset wrapper that returns its serialized sound sequence as the asset's Sound through a cast.
+ * Asset wrapper that returns its serialized sound sequence as the asset's Sound.
  */
 using UnityEngine;
 using System;
@@ -13,7 +13,7 @@ namespace UniAudio
 
 		public override Sound Sound
 		{
-			get {return (Sound)soundSequence;}
+			get {return soundSequence;}
 		}
 	}
 }
