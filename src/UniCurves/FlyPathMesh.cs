@@ -78,7 +78,7 @@ namespace UniCurves
 				{
 					int pointPairIndex = i - pointsBeginIndex;
 
-					float pathCurvePercentAbsolute = (float)i / (float)(pathPointCount - 1);
+					float pathCurvePercentAbsolute = (float)i / (pathPointCount - 1);
 					pathCurvePercentAbsolute = Mathf.Clamp(pathCurvePercentAbsolute, 0, pathPercent);
 					
 					Vector3 point = bezierCurve.GetPoint(pathCurvePercentAbsolute);
