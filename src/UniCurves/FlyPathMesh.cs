@@ -93,8 +93,8 @@ namespace UniCurves
 							pointMirror = bezierCurve.GetPoint(pathCurvePercentAbsoluteMirror);
 						}
 
-						Vector3 normal = bezierCurve.GetTangent(pathCurvePercentAbsoluteMirror).normalized;
-						Vector3 off = Vector3.Cross(normal, Vector3.forward);
+						Vector3 tangent = bezierCurve.GetTangent(pathCurvePercentAbsoluteMirror).normalized;
+						Vector3 off = Vector3.Cross(tangent, Vector3.forward);
 
 						Vector3 p1 = pointMirror - off * thickness * 0.5f;
 						Vector3 p2 = pointMirror + off * thickness * 0.5f;
