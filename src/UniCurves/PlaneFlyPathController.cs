@@ -21,8 +21,7 @@ namespace UniCurves
 		{
 			if (bezierCurve == null)
 				return;
-			Vector3 p = bezierCurve.GetPoint(positionPercent);
-			transform.position = p;
+			transform.position = bezierCurve.GetPoint(positionPercent);
 
 			Vector3 tangent = bezierCurve.GetTangent(positionPercent);
 			float angle = Angle2DUtility.Angle(tangent) - 90;
