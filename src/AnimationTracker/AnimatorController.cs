@@ -136,8 +136,7 @@ namespace AnimationTracker
             {
                 get 
                 {
-                    float f = index;
-                    return Mathf.Clamp(Mathf.FloorToInt(f), 0, states.Count - 1);
+                    return Mathf.Clamp(Mathf.FloorToInt(index), 0, states.Count - 1);
                 }
                 set 
                 {
